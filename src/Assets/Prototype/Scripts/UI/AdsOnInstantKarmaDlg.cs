@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class AdsOnInstantKarmaDlg : MonoBehaviour {
+
+	public GameObject background, ad_Btn, bottomLeftStars, bottomRightStars;
+	
+	void OnEnable() {
+		UpdateDialog();
+	}
+	
+	public void UpdateDialog(){
+		
+		
+		double curTimeStamp = cUtils.ConvertFromTimeToUnix( System.DateTime.Now );  //current timestamp
+		
+		double timeCheckForVideoPotion = curTimeStamp - cMasterPrefs.Instance.VideoForPotionTimeStamp; //Time elasped since Video played
+		// If 48 Hours aren't completed
+		if ( timeCheckForVideoPotion < 172800 ){
+			background.gameObject.transform.localScale = new Vector2(background.gameObject.transform.localScale.x, 530);
+			NGUITools.SetActive(ad_Btn, false);
+			NGUITools.SetActive(bottomLeftStars, false);
+			NGUITools.SetActive(bottomRightStars, false);
+		}
+		
+	}
+	
+	
+}

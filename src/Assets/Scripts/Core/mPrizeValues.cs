@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class mPrizeValues
+{
+    public int Coins;
+    public int Bucks;
+
+    public mPrizeValues()
+    {
+        
+    }
+}

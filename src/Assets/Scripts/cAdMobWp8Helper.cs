@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class cAdMobWp8Helper : MonoBehaviour {
+
+	private bool showVideo=false;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class eQuestCardSceneLoad : MonoBehaviour {
+	void Awake () {
+	}
+}

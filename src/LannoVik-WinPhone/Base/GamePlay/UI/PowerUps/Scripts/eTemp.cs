@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eTemp : MonoBehaviour
+{
+	public void OnClick()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+//------------------------------------------------------------------------------
+
+public class ePrizeBar : MonoBehaviour
+{
+	//--------------------------------------------------------------------------
+
+	void OnClick()
+	{
+		cData.AddPrizeDropperCoins();
+		cHud.UpdatePrizeDropperBar();
+	}
+}

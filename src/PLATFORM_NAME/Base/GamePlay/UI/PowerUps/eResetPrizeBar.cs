@@ -1,0 +1,13 @@
+using UnityEngine;
+
+//------------------------------------------------------------------------------
+
+public class eResetPrizeBar : MonoBehaviour
+{
+	//--------------------------------------------------------------------------
+
+	void OnClick()
+	{
+		cMasterPrefs.Instance.PrizeDropperCoins = 0;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eConfirmCancel : MonoBehaviour
+{
+	void OnClick()
+	{
+		cPrizeCabinet.HideDialog();
+	}
+}

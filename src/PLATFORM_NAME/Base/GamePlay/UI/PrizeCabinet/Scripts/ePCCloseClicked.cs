@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ePCCloseClicked : MonoBehaviour 
+{
+	public void OnClick()
+	{
+		cUI.SetUI( cUI.UI.mainMenu );
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ePCSceneLoad : MonoBehaviour
+{
+	void Awake()
+	{
+		cPrizeCabinet.OnOpen(this.gameObject);
+	}
+}

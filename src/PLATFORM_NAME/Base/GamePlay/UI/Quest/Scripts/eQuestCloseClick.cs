@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class eQuestCloseClick : MonoBehaviour
+{
+	void OnClick()
+	{
+		cQuest.OnClose();
+		cUI.SetUI(cUI.UI.mainMenu);
+	}
+}

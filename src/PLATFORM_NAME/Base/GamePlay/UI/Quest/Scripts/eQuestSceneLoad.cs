@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eQuestSceneLoad : MonoBehaviour
+{
+	void Awake()
+	{
+		cQuest.OnOpen();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eCoinSCoreInstantUnlock : MonoBehaviour
+{
+	void OnClick()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eBuyBundle : MonoBehaviour {
+	
+	public void OnClick() {
+			cShop.BuyIBundle();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eBuyEBundle : MonoBehaviour {
+	
+	public void OnClick() {
+			cShop.BuyEBundle();
+	}
+}

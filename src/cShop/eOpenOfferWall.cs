@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eOpenOfferWall : MonoBehaviour {
+		
+	void OnClick() {
+		cShop.ShowFreeShopUI();
+	}
+}

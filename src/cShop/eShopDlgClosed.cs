@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class eShopDlgClosed : MonoBehaviour
+{
+
+    public void OnClick()
+    {
+        cHudDialogs.ClosePurchaseDialog();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eShopSceneHelper : MonoBehaviour {
+
+    void Awake()
+    {
+        cShop.OnOpen(gameObject);
+    }
+}

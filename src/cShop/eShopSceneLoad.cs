@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eShopSceneLoad : MonoBehaviour {
+	
+	void Awake () {
+		cShop.OnOpen(gameObject);
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class eAnimateBoxes : MonoBehaviour {
+	float startTime;
+	public GameObject parent;
+	
+	void OnEnable() {
+		startTime = Time.time;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+			if (Time.time - startTime >= (float)0.2f) {
+				startTime = Time.time;
+				NGUITools.SetActive(parent, !parent.activeSelf);
+			}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eBet : MonoBehaviour
+{
+    void OnClick() {
+	        cSlot.betGoldFactorIndex++;
+            cSlot.UpdateBet();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eBetBucks : MonoBehaviour
+{
+    void OnClick() {
+			cSlot.betBucksFactorIndex++;
+            cSlot.UpdateBetBucks();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eCloseDiamondsDialogClick : MonoBehaviour {
+	
+	void OnClick () {
+         cSlot.HideDiamondDialog();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class eMoreBucksDialogClose : MonoBehaviour {
+
+     void OnClick(){
+        cSlot.HideMorePartyBucksDialog();
+    }
+}

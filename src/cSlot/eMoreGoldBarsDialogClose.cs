@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eMoreGoldBarsDialogClose : MonoBehaviour {
+
+	
+	void OnClick(){
+        cSlot.HideMoreGoldBarDialog();
+    }
+}

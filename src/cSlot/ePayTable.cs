@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ePayTable : MonoBehaviour {
+    void OnClick () {
+			cSlot.ShowPayTableDlg();
+	}
+}

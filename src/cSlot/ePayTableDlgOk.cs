@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ePayTableDlgOk : MonoBehaviour
+{    
+    void OnClick() {
+		cSlot.HidePayTableDlg();
+    }
+}

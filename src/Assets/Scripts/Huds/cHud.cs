@@ -253,7 +253,7 @@ public static class cHud
 			refs.weekendSaleBtn.SetActive(false);
 		} 
 		else {
-			bool revealed = cQuestData.IsCardRevealed((int)QuestCards.LazyOneCard) && !cMasterPrefs.Instance.PromoClickedOnce;
+			bool revealed = cQuestData.IsCardRevealed(cQuestData.cCard_Spirt) && !cMasterPrefs.Instance.PromoClickedOnce;
 			refs.promoBtnHud.SetActive(revealed);
 			refs.eventSaleBtn.SetActive(false);
 			refs.eventPrizeBtn.SetActive(false);
@@ -423,7 +423,7 @@ public static class cHud
 				possibleKarmas.Add(3);
 			}
 			
-			if(cTableCurrentKarmas.GetKarmaTypeForTable(0) != 5 &&  cQuestData.IsCardRevealed((int)QuestCards.MarieSheCard)) { //tornado
+			if(cTableCurrentKarmas.GetKarmaTypeForTable(0) != 5 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Tornado)) { //tornado
 				possibleKarmas.Add(5);
 			}
 			int randomIdx = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];
@@ -443,19 +443,19 @@ public static class cHud
 			cTableCurrentKarmas.SetKarmaTypeForTable(0, nextKarma);
 		} else if (cTable.IsJungleTable()) {
 			possibleKarmas.Add(7);
-			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 6 &&  cQuestData.IsCardRevealed((int)QuestCards.JungleFenceCard)) { //jungle_fence_active
+			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 6 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Fence)) { //jungle_fence_active
 				possibleKarmas.Add(6);
 			}
 			
-			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 8 &&  cQuestData.IsCardRevealed((int)QuestCards.MegaDozerCard)) { //mega_dozer_active
+			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 8 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Monkey)) { //mega_dozer_active
 				possibleKarmas.Add(8);
 			}
 			
-			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 9 &&  cQuestData.IsCardRevealed((int)QuestCards.RitaCard)) { //pigme_active
+			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 9 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Pigme)) { //pigme_active
 				possibleKarmas.Add(9);
 			}
 			
-			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 10 &&  cQuestData.IsCardRevealed((int)QuestCards.LazyOneCard)) { //spirit_call_active
+			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 10 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Spirt)) { //spirit_call_active
 				possibleKarmas.Add(10);
 			}
 			int randomIdx = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];

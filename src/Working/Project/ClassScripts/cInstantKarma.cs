@@ -36,7 +36,7 @@ public static class cInstantKarma {
 				cTableCurrentKarmas.SetKarmaTypeForCurrentTable (karmaType);
 				
 				// update karma fill meter and powerup icons
-				cHud.UpdateKarmaFill (bufferChange: true);
+				cHud.UpdateKarmaFill (useFx: true);
 				cHud.OnOpen();
 				
 				string chipName = "Coin Cannon";

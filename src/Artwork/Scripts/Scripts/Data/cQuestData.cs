@@ -10,6 +10,9 @@ public static class cQuestData
     private const int CardStateInProgress = 1;
     private const int CardStateRevealed = 2;
 
+    public const int cCard_Cannon = 1, cCard_Shield = 2, cCard_MegaDozer = 3, cCard_Tornado = 4;
+    public const int cCard_Pigme = 5, cCard_Monkey = 6, cCard_Fence = 7, cCard_Spirt = 8;
+
     private static bool needToCalculateNextCardStateAsWell = false;
 
     private static int questCardCannonState = CardDataNotLoaded;

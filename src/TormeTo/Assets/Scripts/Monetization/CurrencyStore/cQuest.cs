@@ -156,7 +156,7 @@ static public class cQuest
 		
 		if( isOcean )
 		{
-			int cardInProgress = cQuestData.GetCurrentCardInProgressId( Database.IslandID.Ocean );
+			int cardInProgress = cQuestData.GetCurrentCardInProgressId( (int)TableType.TT_First );
 				
 			if( cardInProgress == cQuestData.cCard_Cannon )
 			{
@@ -183,7 +183,7 @@ static public class cQuest
 		}
 		else
 		{
-			int cardInProgress = cQuestData.GetCurrentCardInProgressId( Database.IslandID.Jungle );
+			int cardInProgress = cQuestData.GetCurrentCardInProgressId( (int)TableType.TT_Jungle );
 			
 			if( cardInProgress == cQuestData.cCard_Pigme )
 			{
@@ -221,7 +221,7 @@ static public class cQuest
 		
 		switch( cMasterPrefs.Instance.TableId )
 		{
-		case Database.IslandID.Ocean :
+		case (int)TableType.TT_First :
 			Vector4 clip = refs.subPanel.clipRange;
 			clip.x = 40;
 			refs.subPanel.clipRange = clip;
@@ -233,7 +233,7 @@ static public class cQuest
 			scroll.enabled = true;
 		    break;
 		    
-		case Database.IslandID.Jungle :
+		case (int)TableType.TT_Jungle :
 			break;
 		}
 	}
@@ -243,10 +243,10 @@ static public class cQuest
 		string backBtnSpriteName = string.Empty;
 		switch( cMasterPrefs.Instance.TableId )
 		{
-		case Database.IslandID.Ocean :
+		case (int)TableType.TT_First :
 			return;
 			
-		case Database.IslandID.Jungle :
+		case (int)TableType.TT_Jungle :
 			backBtnSpriteName = "back_button_jungle";
 			break;
 		}
@@ -261,7 +261,7 @@ static public class cQuest
 		{
 			refs.castleJungle.transform.Find("locked_state").gameObject.SetActive( false );
 			
-			if( cMasterPrefs.Instance.TableId != Database.IslandID.Jungle )
+			if( cMasterPrefs.Instance.TableId != (int)TableType.TT_Jungle )
 			{
 				showParticles = true;
 			}

@@ -159,7 +159,7 @@ public static class cTable
 		{	
 			megaDozerOn = true;
 			megaDozerGlowOn = true;
-			if(cQuestData.IsCardRevealed(QuestData.questCodes.questMegaDozer))
+			if(cQuestData.IsCardRevealed(cQuestData.cCard_MegaDozer))
 			{
 				ActivatePortal(500);
 			}
@@ -485,12 +485,12 @@ public static class cTable
 
 	public static bool IsOceanTable()
 	{
-		return cMasterPrefs.Instance.TableId == (int)cMasterPrefs.Tables.tableOcean;		
+		return cMasterPrefs.Instance.TableId == (int)TableType.TT_First;		
 	}
 
 	public static bool IsJungleTable()
 	{
-		return cMasterPrefs.Instance.TableId == (int)cMasterPrefs.Tables.tableJungle;		
+		return cMasterPrefs.Instance.TableId == (int)TableType.TT_Jungle;		
 	}
 
 	public static void DoEventPigme(int level)
@@ -526,7 +526,7 @@ public static class cTable
 		{
 			megaDozerOn = true;
 			megaDozerGlowOn = true;		
-			if(cQuestData.IsCardRevealed(QuestData.questCodes.questMegaDozer))
+			if(cQuestData.IsCardRevealed(cQuestData.cCard_MegaDozer))
 			{
 				ActivatePortal(500);
 			}

@@ -48,7 +48,7 @@ public static class cTableCannon
 
 		if(coinsLeft > 0)
 		{
-			if(Time.time - fireStamp > fireDelay && cQuestData.IsCardRevealed(QuestData.questCodes.questEgyptUpgrade))
+			if(Time.time - fireStamp > fireDelay && cQuestData.IsCardRevealed(cQuestData.cCard_Cannon))
 			{
 				DisableAllFlares();
 				FireCoins();			
@@ -60,7 +60,7 @@ public static class cTableCannon
 	{
 		string tableid = 4 + "_" + level;
 		ballsLeft = (int)gEconomy.upgradesKarma[tableid].value3;
-		if(cQuestData.IsCardRevealed(QuestData.questCodes.questEgyptUpgrade))
+		if(cQuestData.IsCardRevealed(cQuestData.cCard_Cannon))
 		{
 			coinsLeft = ballsLeft;
 		}
@@ -68,7 +68,7 @@ public static class cTableCannon
 	public static void Launch()
 	{
 		ballsLeft = cData.GetBallsForCoinCannon();
-		if(cQuestData.IsCardRevealed(QuestData.questCodes.questEgyptUpgrade))
+		if(cQuestData.IsCardRevealed(cQuestData.cCard_Cannon))
 		{
 			coinsLeft = ballsLeft;
 		}

@@ -1,0 +1,9 @@
+public enum RewardType
+{
+	Coins,
+	Bucks,
+	SpinTokens,
+	GoldBars,
+	Potions,
+	None
+}

@@ -1,0 +1,204 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Switches the game's screens: the table with its HUD (mainMenu), the shop, the slot machine, the grand wheel,
+/// the coin lab, the quest map and its cards and the prize cabinet. One screen is up at a time (activeId).
+/// </summary>
+public static class cUI
+{
+	public enum UI {
+		none,
+		mainMenu,
+		shop,
+		slotMachine,
+		grandWheel,
+		coinLab,
+		quest,
+		questCard,
+		prizeCabinet,
+		// not screens: who sent the player to the shop (for the analytics)
+		potion,
+		outOfCoins
+	}
+
+	public static UI activeId = UI.none;
+
+	/// <summary>
+	/// The screen to come back to when the screen opened next is closed (closing always asks for mainMenu).
+	/// </summary>
+	public static UI redirectOnCloseUI = UI.none;
+
+	/// <summary>
+	/// True while a screen is being brought up.
+	/// </summary>
+	public static bool openingUI = false;
+
+	private static UI senderId = UI.none;
+	private static bool senderGiven = false;
+
+	/// <summary>
+	/// The screen the player came from. SetUI records the screen that was up, unless the caller named another sender first.
+	/// </summary>
+	public static UI sender {
+		get { return senderId; }
+		set {
+			senderId = value;
+			senderGiven = true;
+		}
+	}
+
+	private static pUIReferences uiRefs = null;
+
+	public static pUIReferences refs {
+		get {
+			if(uiRefs == null) {
+				uiRefs = GameObject.Find("UIReferences").GetComponent<pUIReferences>();
+				// every screen group is down until SetUI brings it up
+				DeactivateList(new GameObject[] { uiRefs.uiMainHud, uiRefs.uiShop, uiRefs.uiSlotMachine, uiRefs.uiGrandWheel,
+					uiRefs.uiCoinLab, uiRefs.uiQuest, uiRefs.uiPrizeCabinet });
+			}
+			return uiRefs;
+		}
+	}
+
+	public static void SetUI(UI id) {
+		if(id == UI.mainMenu && redirectOnCloseUI != UI.none) {
+			// the closing screen was opened on the way from somewhere (the slot machine, a quest card ...): go back there
+			id = redirectOnCloseUI;
+			redirectOnCloseUI = UI.none;
+		}
+
+		if(id == UI.mainMenu && !IsTableSceneLoaded()) {
+			// the table was changed (from the quest map): its scene opens the main menu once loaded
+			ForceLoadMainScene();
+			return;
+		}
+
+		openingUI = true;
+
+		UI previous = activeId;
+		if(!senderGiven) {
+			senderId = previous;
+		}
+		senderGiven = false;
+
+		if(previous != id) {
+			CloseScreen(previous);
+		}
+		activeId = id;
+		OpenScreen(id);
+
+		openingUI = false;
+	}
+
+	/// <summary>
+	/// Loads the scene of the current table again (after the player's state was taken from the server, or the table changed).
+	/// The scene brings the main menu up (SetUI(UI.mainMenu)) when loaded.
+	/// </summary>
+	public static void ForceLoadMainScene() {
+		CloseScreen(activeId);
+		activeId = UI.none;
+		redirectOnCloseUI = UI.none;
+		openingUI = false;
+
+		// the scene's objects go with the old scene
+		uiRefs = null;
+		cHudDialogs.Reset();
+
+		Application.LoadLevel(TableSceneName());
+	}
+
+	public static void DeactivateList(IEnumerable<GameObject> list) {
+		if(list == null) {
+			return;
+		}
+		foreach(GameObject go in list) {
+			if(go != null) {
+				NGUITools.SetActive(go, false);
+			}
+		}
+	}
+
+	private static string TableSceneName() {
+		if(cTable.IsJungleTable()) {
+			return Scenes.SceneJungle.ToString();
+		}
+		return Scenes.SceneMain.ToString();
+	}
+
+	private static bool IsTableSceneLoaded() {
+		return Application.loadedLevelName == TableSceneName();
+	}
+
+	private static void OpenScreen(UI id) {
+		switch(id) {
+		case UI.mainMenu:
+			NGUITools.SetActive(refs.uiMainHud, true);
+			cHud.OnOpen();
+			break;
+		case UI.shop:
+			NGUITools.SetActive(refs.uiShop, true);
+			cShop.OnOpen(refs.uiShop);
+			break;
+		case UI.slotMachine:
+			NGUITools.SetActive(refs.uiSlotMachine, true);
+			cSlot.OnOpen();
+			break;
+		case UI.grandWheel:
+			NGUITools.SetActive(refs.uiGrandWheel, true);
+			cWheel.OnOpen(refs.uiGrandWheel);
+			break;
+		case UI.coinLab:
+			NGUITools.SetActive(refs.uiCoinLab, true);
+			cCoinLab.OnOpen(refs.uiCoinLab);
+			break;
+		case UI.questCard:
+			// the card of the current quest island, over the quest map
+			gSimulation.isRedirectedToQuest = true;
+			NGUITools.SetActive(refs.uiQuest, true);
+			cQuest.OnOpen();
+			break;
+		case UI.quest:
+			NGUITools.SetActive(refs.uiQuest, true);
+			cQuest.OnOpen();
+			break;
+		case UI.prizeCabinet:
+			NGUITools.SetActive(refs.uiPrizeCabinet, true);
+			cPrizeCabinet.OnOpen(refs.uiPrizeCabinet);
+			break;
+		}
+	}
+
+	private static void CloseScreen(UI id) {
+		switch(id) {
+		case UI.mainMenu:
+			NGUITools.SetActive(refs.uiMainHud, false);
+			break;
+		case UI.shop:
+			cShop.OnClose();
+			NGUITools.SetActive(refs.uiShop, false);
+			break;
+		case UI.slotMachine:
+			cSlot.OnClose();
+			NGUITools.SetActive(refs.uiSlotMachine, false);
+			break;
+		case UI.grandWheel:
+			cWheel.OnClose();
+			NGUITools.SetActive(refs.uiGrandWheel, false);
+			break;
+		case UI.coinLab:
+			cCoinLab.OnClose();
+			NGUITools.SetActive(refs.uiCoinLab, false);
+			break;
+		case UI.quest:
+		case UI.questCard:
+			cQuest.OnClose();
+			NGUITools.SetActive(refs.uiQuest, false);
+			break;
+		case UI.prizeCabinet:
+			NGUITools.SetActive(refs.uiPrizeCabinet, false);
+			break;
+		}
+	}
+}

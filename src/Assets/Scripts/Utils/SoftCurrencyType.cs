@@ -1,0 +1,7 @@
+public enum SoftCurrencyType
+{
+	Bucks,
+	GoldBars,
+	SpinTokens,
+	InstantKarma
+}

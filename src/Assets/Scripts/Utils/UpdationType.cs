@@ -1,0 +1,5 @@
+public enum UpdationType
+{
+	tAdd,
+	tRemove
+}

@@ -1,0 +1,205 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 	The prize cabinet: the prizes won on each table by colour, with their counts.
+/// 	A prize sold lowers its count and gives coins and bucks.
+/// </summary>
+public static class cPrizeCabinet
+{
+	private const int ColorsPerPrize = 3;
+
+	// what a prize sells for: coins per prize id of each colour (yellow, blue, red), bucks of each colour;
+	// the jungle table's prizes are worth twice as much
+	private static readonly int[] coinsPerPrizeId = new int[] { 5, 10, 20 };
+	private static readonly int[] bucksForColor = new int[] { 1, 2, 3 };
+
+	public static pUIPrizeCabinetReferences pcRefs;
+
+	// the prize the player picked to sell
+	public static int currentPrizeId;
+	public static int currentPrizeColor;
+	public static int currentTableId;
+	public static Vector3 sellbuttonPos;
+
+	public static void OnOpen(GameObject sceneKit)
+	{
+		pcRefs = GameObject.Find("UIPrizeCabinetReferences").GetComponent<pUIPrizeCabinetReferences>();
+
+		NGUITools.SetActive(pcRefs.floatingCoins, false);
+		NGUITools.SetActive(pcRefs.floatingBucks, false);
+		NGUITools.SetActive(pcRefs.sellConfirmationDialog, false);
+
+		UpdateTableSpecificTxtrs(cMasterPrefs.Instance.TableId);
+		RefreshCountLables();
+
+		Resources.UnloadUnusedAssets();
+		cLoadingView.Hide();
+	}
+
+	public static void RefreshCountLables()
+	{
+		if (pcRefs == null)
+		{
+			return;
+		}
+
+		RefreshTableCountLabels((int)TableType.TT_First, pcRefs.oceanCountLabels);
+		RefreshTableCountLabels((int)TableType.TT_Jungle, pcRefs.jungleCountLabels);
+
+		pcRefs.lblCoins.text = cMasterPrefs.Instance.Coins.ToString();
+		pcRefs.lblBucks.text = cMasterPrefs.Instance.Dollars.ToString();
+	}
+
+	private static void RefreshTableCountLabels(int tableId, UILabel[] labels)
+	{
+		Dictionary<int, mPrizeSet> prizes = cMasterPrefs.Instance.GetTablePrizes(tableId);
+		if (prizes == null || labels == null)
+		{
+			return;
+		}
+
+		foreach (KeyValuePair<int, mPrizeSet> prize in prizes)
+		{
+			SetCountLabel(labels, prize.Key, 0, prize.Value.yellowCount);
+			SetCountLabel(labels, prize.Key, 1, prize.Value.blueCount);
+			SetCountLabel(labels, prize.Key, 2, prize.Value.redCount);
+		}
+	}
+
+	private static void SetCountLabel(UILabel[] labels, int prizeId, int color, int count)
+	{
+		int index = (prizeId - 1) * ColorsPerPrize + color;
+		if (index >= 0 && index < labels.Length && labels[index] != null)
+		{
+			labels[index].text = count.ToString();
+		}
+	}
+
+	public static void UpdateTableSpecificTxtrs(int index)
+	{
+		bool isJungle = index == (int)TableType.TT_Jungle;
+		NGUITools.SetActive(pcRefs.oceanTxtrs, !isJungle);
+		NGUITools.SetActive(pcRefs.jungleTxtrs, isJungle);
+	}
+
+	public static void SetSelectedPrizeInfo(int prizeId, int colorId, int tableId)
+	{
+		currentPrizeId = prizeId;
+		currentPrizeColor = colorId;
+		currentTableId = tableId;
+	}
+
+	public static void ShowSellConfirmationDialog(int prizeId, int colorId, int tableId)
+	{
+		SetSelectedPrizeInfo(prizeId, colorId, tableId);
+
+		pcRefs.confirmationPrizeImg.spriteName = cQuestCard.GetPrizeSpriteName(tableId, prizeId, colorId);
+		NGUITools.SetActive(pcRefs.sellConfirmationDialog, true);
+
+		TweenScale tween = pcRefs.sellConfirmationDialog.GetComponent<TweenScale>();
+		if (tween != null)
+		{
+			tween.enabled = true;
+			tween.Reset();
+			tween.Play(true);
+		}
+	}
+
+	public static void HideDialog()
+	{
+		if (pcRefs != null)
+		{
+			NGUITools.SetActive(pcRefs.sellConfirmationDialog, false);
+		}
+	}
+
+	public static void SellSelectedPrize()
+	{
+		SellPrize(currentPrizeId, currentPrizeColor, currentTableId);
+	}
+
+	public static void SellPrize(int prizeId, int color, int tableId)
+	{
+		if (!HasPrize(tableId, prizeId, color))
+		{
+			return;
+		}
+
+		mPrizeValues value = GetSellValue(tableId, prizeId, color);
+
+		cPrizeData.ConsumePrizeWithAmount(tableId, prizeId, color, 1);
+		cData.AddCoins(value.Coins);
+		cData.AddDollars(value.Bucks);
+
+		cAnalyticsInterface.PrizeSold(prizeId);
+		cLeaderboards.ValidateSellPrizeAchievement();
+	}
+
+	/// <summary>
+	/// 	Floats the coins and bucks of the selected prize from its sell button up to the counters
+	/// </summary>
+	public static void FloatCoinsAndBucks()
+	{
+		mPrizeValues value = GetSellValue(currentTableId, currentPrizeId, currentPrizeColor);
+		pcRefs.floatingCoinsLabel.text = "+" + value.Coins;
+		pcRefs.floatingBucksLabel.text = "+" + value.Bucks;
+
+		iTween.Stop();
+		NGUITools.SetActive(pcRefs.floatingCoins, true);
+		NGUITools.SetActive(pcRefs.floatingBucks, true);
+
+		pcRefs.floatingCoins.transform.localPosition = sellbuttonPos;
+		pcRefs.floatingBucks.transform.localPosition = sellbuttonPos;
+
+		float counterY = pcRefs.dragCamera.transform.position.y + 1f;
+		FloatTo(pcRefs.floatingBucks, new Vector3(1004.22f, counterY, 0));
+		FloatTo(pcRefs.floatingCoins, new Vector3(1004.1f, counterY, 0));
+
+		pcRefs.StartCoroutine(RefreshAfterFloat());
+	}
+
+	private static void FloatTo(GameObject floating, Vector3 target)
+	{
+		Hashtable hash = new Hashtable();
+		hash.Add("time", 0.75f);
+		hash.Add("easetype", iTween.EaseType.easeOutCubic);
+		hash.Add("looptype", iTween.LoopType.none);
+		hash.Add("path", new Vector3[] { floating.transform.position, target });
+		iTween.MoveTo(floating, hash);
+	}
+
+	private static IEnumerator RefreshAfterFloat()
+	{
+		yield return new WaitForSeconds(0.35f);
+		RefreshCountLables();
+
+		yield return new WaitForSeconds(0.4f);
+		if (pcRefs == null)
+		{
+			yield break;
+		}
+		NGUITools.SetActive(pcRefs.floatingCoins, false);
+		NGUITools.SetActive(pcRefs.floatingBucks, false);
+	}
+
+	private static bool HasPrize(int tableId, int prizeId, int color)
+	{
+		return cPrizeData.GetPrizeForTable(tableId, prizeId) != null && cPrizeData.GetCountForPrizeWithColor(tableId, prizeId, color) > 0;
+	}
+
+	private static mPrizeValues GetSellValue(int tableId, int prizeId, int color)
+	{
+		mPrizeValues value = new mPrizeValues();
+		if (color < 0 || color >= ColorsPerPrize)
+		{
+			return value;
+		}
+
+		int tableFactor = tableId == (int)TableType.TT_Jungle ? 2 : 1;
+		value.Coins = coinsPerPrizeId[color] * prizeId * tableFactor;
+		value.Bucks = bucksForColor[color] * tableFactor;
+		return value;
+	}
+}

@@ -1,0 +1,6 @@
+public enum UpgradeType
+{
+	Chip,
+	Karma,
+	Special
+}

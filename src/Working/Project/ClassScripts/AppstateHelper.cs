@@ -1,0 +1,53 @@
+using UnityEngine;
+
+// the permanent UI that lives through the scene loads: the loading screen and the lab notification.
+// It is the start that Unity calls: it launches the game, sets each loaded game scene going and ticks it.
+public class AppstateHelper : MonoBehaviour
+{
+	public GameObject LoadingUI;
+	public GameObject uiLabNotification;
+
+	bool sceneReady = false;
+
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+		gameObject.AddComponent<cMasterPrefs>();
+		cAppManager.GameLaunched(Resources.Load("economy") as TextAsset);
+	}
+
+	void OnLevelWasLoaded(int level)
+	{
+		cTable.Initialize(GameObject.Find("dozer"));
+		cTableCannon.Initialize();
+		cHud.Initialize();
+		cMainMenu.Initialize(cHud.dlgRefs);
+		cFireworks.Initialize();
+		cUI.SetUI(cUI.UI.mainMenu);
+		sceneReady = true;
+	}
+
+	void Update()
+	{
+		if (!sceneReady)
+			return;
+		cTable.Tick();
+		cTableCannon.Update();
+		cTableFence.Tick();
+		cHud.Tick();
+		cFireworks.TickFireWorks();
+		cCoinLab.Tick();
+		cLeaderboards.Tick();
+	}
+
+	void OnApplicationPause(bool paused)
+	{
+		if (paused)
+			cAppManager.GamePaused();
+	}
+
+	void OnApplicationQuit()
+	{
+		cAppManager.GameQuit();
+	}
+}

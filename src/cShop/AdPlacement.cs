@@ -1,0 +1,7 @@
+public enum AdPlacement
+{
+	PlacementName1,
+	GetMore,
+	GetMoreHUD,
+	Fairy
+}

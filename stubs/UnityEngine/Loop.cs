@@ -322,7 +322,7 @@ namespace UnityEngine
 		}
 
 		// Blank scene: null public fields of a new component that hold GameObjects, components or arrays of them
-		// get blank child objects named after the field (arrays: 16 entries), down to a few levels.
+		// get blank child objects named after the field (arrays and lists: 16 entries), down to a few levels.
 		internal static void FillBlankFields(Component c)
 		{
 			if (fillDepth >= maxFillDepth)
@@ -341,6 +341,13 @@ namespace UnityEngine
 						for (int i = 0; i < a.Length; i++)
 							a.SetValue(Blank(t.GetElementType(), f.Name + i, c), i);
 						f.SetValue(c, a);
+					}
+					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Fillable(t.GetGenericArguments()[0]))
+					{
+						IList l = (IList)Activator.CreateInstance(t);
+						for (int i = 0; i < 16; i++)
+							l.Add(Blank(t.GetGenericArguments()[0], f.Name + i, c));
+						f.SetValue(c, l);
 					}
 					else if (Fillable(t))
 						f.SetValue(c, Blank(t, f.Name, c));

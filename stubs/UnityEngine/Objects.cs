@@ -238,9 +238,11 @@ namespace UnityEngine
 			return GetComponent<T>();
 		}
 
+		// Blank scene: when no active child holds one, the one the scene would have held is added blank.
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
-			return GetComponentsInChildren<T>(false);
+			T[] found = GetComponentsInChildren<T>(false);
+			return found.Length > 0 ? found : new T[] { GetComponent<T>() };
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component

@@ -20,7 +20,11 @@ public static class GameRun
 	public static void Start(string keepPrefsDir = null, Action beforeStart = null)
 	{
 		if (statics == null) {
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Start(8643));
+			System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Start(port));
 			statics = new List<KeyValuePair<FieldInfo, object>>();
 			foreach (Type t in typeof(AppstateHelper).Assembly.GetTypes().Concat(typeof(GameServer).Assembly.GetTypes()))
 				if (t.Namespace != "UnityEngine" && t != typeof(GameServer) && !t.ContainsGenericParameters)

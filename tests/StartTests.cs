@@ -1,4 +1,5 @@
 using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -30,5 +31,36 @@ public class StartTests
 		Assert.Equal(coins, cMasterPrefs.Instance.Coins);
 		Assert.Equal(bars, cMasterPrefs.Instance.GoldBars);
 		Assert.Equal(coins.ToString(), GameRun.Label("coinText"));
+	}
+
+	[Fact]
+	public void OldPrefsAreTakenOverIntoMasterPrefsAndDeleted()
+	{
+		GameRun.Start(null, () => {
+			mPlayer old = new mPlayer();
+			old.coins = 4321;
+			old.dollars = 55;
+			old.level = 7;
+			StringWriter xml = new StringWriter();
+			new XmlSerializer(typeof(mPlayer)).Serialize(xml, old);
+			PlayerPrefs.SetString("kPlayerData", xml.ToString());
+		});
+		Assert.Equal(4321, cMasterPrefs.Instance.Coins);
+		Assert.Equal(55, cMasterPrefs.Instance.Dollars);
+		Assert.Equal("7", GameRun.Label("levelText"));
+		Assert.False(PlayerPrefs.HasKey("kPlayerData"));
+		GameRun.Start(GameRun.prefsDir);
+		Assert.Equal(4321, cMasterPrefs.Instance.Coins);
+	}
+
+	[Fact]
+	public void XpProgressIsTheShareOfTheWayToTheNextLevel()
+	{
+		GameRun.Start();
+		int start = gEconomy.levels[1].exp, next = gEconomy.levels[2].exp;
+		cMasterPrefs.Instance.XP = start + (next - start) / 2;
+		Assert.Equal(0.5f, cData.GetXPProgress(), 1);
+		cMasterPrefs.Instance.XP = next + 1;
+		Assert.Equal(1f, cData.GetXPProgress());
 	}
 }

@@ -1,6 +1,7 @@
 // The example that does the engine's part: it starts the game's server stand-in and the start object, runs
 // frames, and reads one action a line from standard input as a player's taps would come (see README).
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -11,6 +12,7 @@ public static class Program
 		GameServer.Start (new Uri (Environment.GetEnvironmentVariable ("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/").Port);
 		new GameObject ("permanentUI").AddComponent<AppstateHelper> ();
 		Engine.Run (1f);
+		SetUpTable ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
 			string[] words = line.Trim ().Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -45,22 +47,51 @@ public static class Program
 		GameServer.Stop ();
 	}
 
+	// The table's tap receiver as the scene holds it: cInput with its camera looking straight down at the drop zone
+	// (layer 10, tag "dropZone", gSimulation's drop area), the middle of the screen on the zone's middle.
+	static void SetUpTable ()
+	{
+		GameObject zone = new GameObject ("dropZone");
+		zone.layer = 10;
+		zone.tag = "dropZone";
+		zone.transform.position = new Vector3 ((gSimulation.dropMinX + gSimulation.dropMaxX) / 2f, 0f, (gSimulation.dropMinZ + gSimulation.dropMaxZ) / 2f);
+		zone.AddComponent<BoxCollider> ().size = new Vector3 (gSimulation.dropMaxX - gSimulation.dropMinX, 0.2f, gSimulation.dropMaxZ - gSimulation.dropMinZ);
+		GameObject cam = new GameObject ("inputCamera");
+		cam.transform.position = zone.transform.position + new Vector3 (0f, 10f, 0f);
+		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
+		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
+		cTable.refs.collectZone.AddComponent<eCollectZone> ();
+	}
+
 	// Sends OnClick to the handler NAME on the scene object that has it, or on a new one set with the given fields.
 	static void Tap (string[] words)
 	{
-		Type type = typeof(AppstateHelper).Assembly.GetType (words [0 + 1]);
+		Type type = typeof(AppstateHelper).Assembly.GetType (words [0 + 1]) ?? typeof(UICamera).Assembly.GetType (words [1]);
 		if (type == null) {
 			Console.WriteLine ("no such handler: " + words [1]);
 			return;
 		}
-		Component handler = (Component)UnityEngine.Object.FindObjectOfType (type);
-		if (handler == null || words.Length > 2)
-			handler = new GameObject (words [1]).AddComponent (type);
+		// x=.. y=.. place the pointer (Input.mousePosition, screen pixels) for the tap
+		List<string[]> pairs = new List<string[]> ();
 		for (int i = 2; i < words.Length; i++) {
 			string[] pair = words [i].Split ('=');
-			FieldInfo field = type.GetField (pair [0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-			field.SetValue (handler, field.FieldType.IsEnum ? Enum.Parse (field.FieldType, pair [1]) : Convert.ChangeType (pair [1], field.FieldType));
+			if (pair [0] == "x")
+				Input.mousePosition.x = float.Parse (pair [1]);
+			else if (pair [0] == "y")
+				Input.mousePosition.y = float.Parse (pair [1]);
+			else
+				pairs.Add (pair);
 		}
+		Component handler = (Component)UnityEngine.Object.FindObjectOfType (type);
+		if (handler == null || pairs.Count > 0)
+			handler = new GameObject (words [1]).AddComponent (type);
+		foreach (string[] pair in pairs) {
+			FieldInfo field = type.GetField (pair [0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			// a GameObject field names the scene object (e.g. a UIButtonMessage's target)
+			field.SetValue (handler, field.FieldType == typeof(GameObject) ? GameObject.Find (pair [1])
+				: field.FieldType.IsEnum ? Enum.Parse (field.FieldType, pair [1]) : Convert.ChangeType (pair [1], field.FieldType));
+		}
+		Engine.Frame ();
 		handler.gameObject.SendMessage ("OnClick");
 	}
 }

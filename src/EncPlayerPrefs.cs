@@ -33,6 +33,7 @@ public static class EncPlayerPrefs
     public static void SetPrefsEncrypted()
     {
         PlayerPrefs.SetString(kPrefsEncrypted, kPrefsEncrypted);
+        _havePrefsEncrypted = kPrefsEncrypted;
         WriteToDisk();
     }
 

@@ -54,6 +54,7 @@ public static class cAppManager
 	{
 		cMasterPrefs.Instance.CopyTableItemsToPrefsData ();
 		EncPlayerPrefs.WriteToDisk ();
+		cFBStateManager.SaveStatOnServer ();
 	}
 
 	public static void GameQuit()

@@ -6,6 +6,7 @@ public class cAdsManager
 {
 	/// <summary>placement and rewardType are the game's AdPlacement and RewardType values.</summary>
 	public delegate void VideoListener(Enum placement, Enum rewardType);
+	public delegate void NoVideoListener();
 
 	private static cAdsManager instance;
 
@@ -24,7 +25,7 @@ public class cAdsManager
 	/// <summary>A requested video was watched to its end: the viewer earns the reward.</summary>
 	public event VideoListener videoFinishedListeners;
 	/// <summary>A video was requested but none could be shown.</summary>
-	public event VideoListener videoNotAvailableListeners;
+	public event NoVideoListener videoNotAvailableListeners;
 
 	private bool playNextAdToEnd = false;
 
@@ -65,7 +66,7 @@ public class cAdsManager
 		Debug.Log("Ads: no video available at " + placement);
 		if (videoNotAvailableListeners != null)
 		{
-			videoNotAvailableListeners(placement, rewardType);
+			videoNotAvailableListeners();
 		}
 	}
 }

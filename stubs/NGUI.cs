@@ -143,6 +143,19 @@ public class UIDraggablePanel : MonoBehaviour
 {
 }
 
+// A button that sends its click on as the message functionName to target (its own object when none is set),
+// as the scene's buttons call the dialogs' methods (cuUpcomingPrize, cHudNotEnoughCurrencyDialog, cEventRewardBankDlg).
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
 // Sends touch events into the UI; touches that hit nothing go to fallThrough.
 public class UICamera : MonoBehaviour
 {

@@ -1,6 +1,7 @@
-// Stands in for the sign-in services (Prime31 Facebook, Prime31 Google Play Game Services, Amazon GameCircle): the user is GAME_FB_USER, none set = sign-in fails.
+// Stands in for the sign-in services (Prime31 Facebook, Prime31 Google Play Game Services, Amazon GameCircle): the user is GAME_FB_USER, none set = sign-in fails; a Facebook session stays open on the device until logout; network answers come a frame later.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -42,6 +43,33 @@ public static class SignInAccount
 			string name = Name;
 			return name == null ? null : name.ToLowerInvariant().Replace(' ', '.');
 		}
+	}
+}
+
+/// <summary>
+/// The services answer over the network: an answer comes on a later frame, not inside the call.
+/// </summary>
+public class SignInAnswer : MonoBehaviour
+{
+	private Action answer;
+	private bool waited = false;
+
+	public static void Later(Action answer)
+	{
+		GameObject holder = new GameObject("SignInAnswer");
+		DontDestroyOnLoad(holder);
+		holder.AddComponent<SignInAnswer>().answer = answer;
+	}
+
+	void Update()
+	{
+		if (!waited)
+		{
+			waited = true;
+			return;
+		}
+		Destroy(gameObject);
+		answer();
 	}
 }
 
@@ -92,9 +120,16 @@ namespace Prime31
 		internal static bool initialized = false;
 		internal static string sessionUserId = null;
 
+		/// <summary>Opens again the session kept on the device (the app's data folder, where PlayerPrefs keeps its file).</summary>
 		public static void init(bool printDebug)
 		{
 			initialized = true;
+			sessionUserId = File.Exists(SessionFile) ? File.ReadAllText(SessionFile) : null;
+		}
+
+		private static string SessionFile
+		{
+			get { return Path.Combine(Path.GetDirectoryName(PlayerPrefs.FilePath), "FacebookSession.txt"); }
 		}
 
 		/// <summary>The session is valid while the account it was opened for is still the device's account.</summary>
@@ -118,12 +153,14 @@ namespace Prime31
 				return;
 			}
 			sessionUserId = id;
+			File.WriteAllText(SessionFile, id);
 			FacebookManager.OnSessionOpened();
 		}
 
 		public static void logout()
 		{
 			sessionUserId = null;
+			File.Delete(SessionFile);
 		}
 	}
 
@@ -136,7 +173,7 @@ namespace Prime31
 		{
 			if (!FacebookAndroid.isSessionValid())
 			{
-				completionHandler("An active access token must be used to query information about the current user.", null);
+				SignInAnswer.Later(() => completionHandler("An active access token must be used to query information about the current user.", null));
 				return;
 			}
 			FacebookMeResult me = new FacebookMeResult();
@@ -144,7 +181,7 @@ namespace Prime31
 			me.name = SignInAccount.Name;
 			me.username = SignInAccount.UserName;
 			me.email = SignInAccount.UserName + "@example.com";
-			completionHandler(null, me);
+			SignInAnswer.Later(() => completionHandler(null, me));
 		}
 
 		/// <summary>The user's picture: a blank placeholder, as all art is here.</summary>
@@ -290,12 +327,15 @@ public static class AGSClient
 	public static void Init(bool supportsLeaderboards, bool supportsAchievements, bool supportsWhispersync)
 	{
 		playerId = SignInAccount.Id;
-		if (playerId == null)
+		SignInAnswer.Later(delegate ()
 		{
-			if (ServiceNotReadyEvent != null) ServiceNotReadyEvent("No Amazon account on this device");
-			return;
-		}
-		if (ServiceReadyEvent != null) ServiceReadyEvent();
+			if (playerId == null)
+			{
+				if (ServiceNotReadyEvent != null) ServiceNotReadyEvent("No Amazon account on this device");
+				return;
+			}
+			if (ServiceReadyEvent != null) ServiceReadyEvent();
+		});
 	}
 
 	public static bool IsServiceReady()

@@ -79,7 +79,8 @@ public static class MSShopManager
 	}
 
 	/// <summary>
-	/// TEST ONLY: the next StartPurchase is paid and answers success with its product id and a receipt.
+	/// TEST ONLY: the next StartPurchase is paid and answers success with its product id and a receipt,
+	/// and the receipt is submitted to the game's server.
 	/// </summary>
 	public static void TestSucceedNextPurchase()
 	{
@@ -106,6 +107,13 @@ public static class MSShopManager
 			{
 				purchaseSuccessListeners(result);
 			}
+			// the delivered purchase's receipt goes to the game's receipt submission (UnitySendMessage to its object),
+			// whose answer comes back through PurchaseVerifiedCE
+			MSIAPDetail detail = new MSIAPDetail();
+			detail.productID = pid;
+			detail.receipt = result.receipt;
+			detail.transID = result.transactionId;
+			GameObject.Find("cServerReciptController").SendMessage("SubmitReceipt", detail);
 			return;
 		}
 

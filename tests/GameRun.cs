@@ -55,12 +55,13 @@ public static class GameRun
 		return value;
 	}
 
-	// A player's tap on the button whose handler is T, set as the scene's button would be.
+	// A player's tap on the button whose handler is T, set as the scene's button would be (started a frame before).
 	public static T Tap<T>(Action<T> setUp = null) where T : MonoBehaviour
 	{
 		T handler = new GameObject(typeof(T).Name).AddComponent<T>();
 		if (setUp != null)
 			setUp(handler);
+		Engine.Frame();
 		handler.gameObject.SendMessage("OnClick");
 		Engine.Run(0.5f);
 		return handler;

@@ -19,6 +19,7 @@ public class cUpcomingPrizeAnim : MonoBehaviour {
 	
 	void Start(){
 		spriteObj=gameObject.GetComponent<UISprite>();
+		endAnim=gameObject.GetComponent<TweenScale>();
 	}
 	
 	public void PlayAnim(string nextPrizeSprite_, GameObject cbRecvr_, string cb){

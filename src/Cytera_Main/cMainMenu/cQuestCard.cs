@@ -25,6 +25,14 @@ public static class cQuestCard
 
 	public static void OnOpen(GameObject card_, GameObject bottomBar_)
 	{
+		// the card is part of the quest screen: it hides with it, and a card opened again replaces it
+		if (card != null)
+		{
+			UnityEngine.Object.Destroy(card);
+			UnityEngine.Object.Destroy(bottomBar);
+		}
+		card_.transform.parent = cUI.refs.uiQuest.transform;
+		bottomBar_.transform.parent = cUI.refs.uiQuest.transform;
 		card = card_;
 		bottomBar = bottomBar_;
 		cardCompleted = false;
@@ -33,7 +41,27 @@ public static class cQuestCard
 		isCellPurchased = false;
 		cardsTableId = gSimulation.currentTier <= cQuestData.cCard_Tornado ? (int)TableType.TT_First : (int)TableType.TT_Jungle;
 
+		if (card.GetComponentsInChildren<eQuestCellClick>(true).Length == 0)
+		{
+			AddCells();
+		}
+
 		RefreshLabels();
+	}
+
+	// the card's 12 cells, for a card loaded without them
+	private static void AddCells()
+	{
+		for (int cellId = 1; cellId <= TotalCellsPerCard; cellId++)
+		{
+			GameObject cellObj = new GameObject("cell_" + cellId);
+			cellObj.transform.parent = card.transform;
+			pQuestCellReferences cellRefs = cellObj.AddComponent<pQuestCellReferences>();
+			cellRefs.quantity.name = "cell_" + cellId;
+			cellRefs.icon.transform.parent = cellRefs.cover.transform;
+			cellRefs.quantity.transform.parent = cellRefs.cover.transform;
+			cellObj.AddComponent<eQuestCellClick>().cellId = cellId;
+		}
 	}
 
 	public static string GetPrizeSpriteName(int tableId, int prizeId, int prizeColor)

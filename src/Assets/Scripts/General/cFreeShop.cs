@@ -36,8 +36,30 @@ public static class cFreeShop
         spinReward = isSpinReward;
     }
 
-    public static void GiveRewardOnVideoSuccess()
+    public static void GiveRewardOnVideoSuccess(System.Enum placement, System.Enum reward)
     {
+        global::RewardType type = (global::RewardType)reward;
+        if (type == global::RewardType.Coins)
+        {
+            cShop.AddCoins(kVideoSeenCoinsReward);
+        }
+        else if (type == global::RewardType.Bucks)
+        {
+            cShop.AddBucks(kVideoSeenBucksReward);
+        }
+        else if (type == global::RewardType.SpinTokens)
+        {
+            cShop.AddTokens(kVideoSeenSpinTokenReward);
+        }
+        else if (type == global::RewardType.GoldBars)
+        {
+            cShop.AddGoldBars(otherRewards);
+        }
+        else if (type == global::RewardType.Potions)
+        {
+            cMasterPrefs.Instance.VideoForPotionTimeStamp = cUtils.ConvertFromTimeToUnix(System.DateTime.Now);
+            cShop.AddPotions(otherRewards);
+        }
     }
 
     public static void NoVideoAvailable()

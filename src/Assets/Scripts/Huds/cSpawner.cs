@@ -13,7 +13,7 @@ public static class cSpawner
 	public static bool zombieWarningShown = false;
 
 	/// <summary>
-	/// The player tapped the table: one of the player's coins drops there.
+	/// The player tapped the table: one of the player's coins drops there, using one of the tap limiter's stars.
 	/// </summary>
 	public static void DropTapCoin(Vector3 position)
 	{
@@ -22,6 +22,9 @@ public static class cSpawner
 		}
 		int coins = cData.AddCoins(-1);
 		cHud.SetCoinText(coins.ToString());
+		gSimulation.limiterCount--;
+		cHud.UpdateLimiterIcons(gSimulation.limiterCount);
+		cTutorialData.MarkTutorialStepComplete(TutorialSteps.tStepTapHere);
 
 		GameObject prefab = Resources.Load(kCoinPrefab) as GameObject;
 		GameObject coin = Object.Instantiate(prefab, position, Quaternion.identity) as GameObject;

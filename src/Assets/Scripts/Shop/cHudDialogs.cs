@@ -143,12 +143,23 @@ public static class cHudDialogs
 		Open(refs.needCoinsDialog, false);
 	}
 
+	/// <summary>
+	/// The dialog to change the upcoming prize (cuUpcomingPrize); opening it completes that tutorial step.
+	/// </summary>
+	public static void ShowChangeUpcomingDialog() {
+		Open(refs.changeUpcomingDialog, false);
+		refs.changeUpcomingDialog.GetComponent<cuUpcomingPrize>().Show();
+		cTutorialData.MarkTutorialStepComplete(TutorialSteps.tStepUpcomingPrizeChange);
+		NGUITools.SetActive(cHud.refs.tutorialArrow, false);
+	}
+
 	public static void HideChangeUpcomingDialog() {
 		Close(refs.changeUpcomingDialog);
 	}
 
 	public static void ShowInstantKarmaDialog() {
 		UpdateKarmaDlgBuyBtn();
+		refs.instantKarmaDialog.GetComponent<AdsOnInstantKarmaDlg>().UpdateDialog();	// the potion video waits out its 48 hours
 		Open(refs.instantKarmaDialog, false);
 	}
 

@@ -86,6 +86,8 @@ public static class cShop {
         MSShopManager.purchaseSuccessListeners += PurchaseComplete;
         MSShopManager.purchaseFailedListeners += PurchaseFailed;
         MSShopManager.purchaseCanceledListeners += PurchaseCanceled;
+        cAdsManager.Instance.videoFinishedListeners += cFreeShop.GiveRewardOnVideoSuccess;
+        cAdsManager.Instance.videoNotAvailableListeners += cFreeShop.NoVideoAvailable;
 
         isFreeShopRedirect  = false;
 

@@ -13,6 +13,7 @@ public class AppstateHelper : MonoBehaviour
 	{
 		DontDestroyOnLoad(gameObject);
 		gameObject.AddComponent<cMasterPrefs>();
+		gameObject.AddComponent<cFBStateManager>();
 		cAppManager.GameLaunched(Resources.Load("economy") as TextAsset);
 	}
 
@@ -24,6 +25,9 @@ public class AppstateHelper : MonoBehaviour
 		cMainMenu.Initialize(cHud.dlgRefs);
 		cFireworks.Initialize();
 		cUI.SetUI(cUI.UI.mainMenu);
+		cRegen.OfflineRegen();
+		if (cTutorialData.ShouldShowTutorial(TutorialSteps.tStepTapHere))
+			cHud.EnableTapHere();
 		sceneReady = true;
 	}
 
@@ -35,19 +39,26 @@ public class AppstateHelper : MonoBehaviour
 		cTableCannon.Update();
 		cTableFence.Tick();
 		cHud.Tick();
+		cRegen.Tick();
 		cFireworks.TickFireWorks();
 		cCoinLab.Tick();
 		cLeaderboards.Tick();
+		cWheel.SpinWheel();
 	}
 
 	void OnApplicationPause(bool paused)
 	{
-		if (paused)
+		if (paused) {
+			cRegen.SaveLeaveTime();
 			cAppManager.GamePaused();
+		} else if (sceneReady) {
+			cRegen.OfflineRegen();
+		}
 	}
 
 	void OnApplicationQuit()
 	{
+		cRegen.SaveLeaveTime();
 		cAppManager.GameQuit();
 	}
 }

@@ -128,7 +128,7 @@ public static class cQuestData
         {
             case (1):
                 {
-                    questCardShieldState = CardStateInProgress;//This is because the first Quest Card is always at this state.
+                    questCardCannonState = CardStateInProgress;//This is because the first Quest Card is always at this state.
 
                     questCardCannonState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardCannon);
 

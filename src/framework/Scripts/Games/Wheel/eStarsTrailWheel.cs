@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// 	Shows what was won, and a trail of stars flying from it to the counters.
-/// 	On the prize wheel the award ends with cWheel.AwardAnimComplete; on the slot machine the won counter grows.
+/// 	On the prize wheel the award ends with cWheel.AwardAnimComplete; on the slot machine the won counter grows
+/// 	(won diamonds show the diamonds dialog).
 /// </summary>
 public class eStarsTrailWheel : MonoBehaviour
 {
@@ -85,6 +86,10 @@ public class eStarsTrailWheel : MonoBehaviour
 		{
 			cSlot.PlayLabelAddAnim();
 			cSlot.RefreshLabels();
+			if (slotAwardType == cSlot.PrizeType.diamonds)
+			{
+				cSlot.ShowDiamondDialog();
+			}
 		}
 	}
 }

@@ -177,7 +177,7 @@ public class cServerController : Singleton<cServerController>
         wwwform.AddField("device", SystemInfo.deviceModel.ToString());
         wwwform.AddField("fb_id", cMasterPrefs.Instance.UserFbId);
       startTimeErroLog = Time.time;
-      string url = "http://errors.example:8888/CoinPartyGlobalClientErrors";
+      string url = gConstants.SERVER_URL_ERRORS;
       var www = new WWW(url, wwwform);
       StartCoroutine(SendBadState(www, errorCode));
   }

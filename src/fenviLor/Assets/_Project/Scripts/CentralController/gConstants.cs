@@ -45,6 +45,11 @@ public static class gConstants
 		get { return ServerUrl("devicetoken"); }
 	}
 
+	public static string SERVER_URL_ERRORS
+	{
+		get { return ServerUrl("errors"); }
+	}
+
 	public static string SERVER_URL_IAP
 	{
 		get { return ServerUrl("iap"); }

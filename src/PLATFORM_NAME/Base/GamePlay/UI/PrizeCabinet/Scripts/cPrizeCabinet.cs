@@ -10,7 +10,8 @@ public static class cPrizeCabinet
 {
 	private const int ColorsPerPrize = 3;
 
-	// what a prize sells for: coins per prize id of each colour (yellow, blue, red), bucks of each colour;
+	// what a prize sells for (the game's code gives no sale values, mPrizeValues only their fields: these are
+	// this project's): coins per prize id of each colour (yellow, blue, red), bucks of each colour;
 	// the jungle table's prizes are worth twice as much
 	private static readonly int[] coinsPerPrizeId = new int[] { 5, 10, 20 };
 	private static readonly int[] bucksForColor = new int[] { 1, 2, 3 };
@@ -45,33 +46,34 @@ public static class cPrizeCabinet
 			return;
 		}
 
-		RefreshTableCountLabels((int)TableType.TT_First, pcRefs.oceanCountLabels);
-		RefreshTableCountLabels((int)TableType.TT_Jungle, pcRefs.jungleCountLabels);
+		RefreshTableCountLabels((int)TableType.TT_First, new UILabel[][] { pcRefs.oceanYellowCounts, pcRefs.oceanBlueCounts, pcRefs.oceanRedCounts });
+		RefreshTableCountLabels((int)TableType.TT_Jungle, new UILabel[][] { pcRefs.jungleYellowCounts, pcRefs.jungleBlueCounts, pcRefs.jungleRedCounts });
 
 		pcRefs.lblCoins.text = cMasterPrefs.Instance.Coins.ToString();
 		pcRefs.lblBucks.text = cMasterPrefs.Instance.Dollars.ToString();
 	}
 
-	private static void RefreshTableCountLabels(int tableId, UILabel[] labels)
+	// labelsByColor: the yellow, blue and red count labels of the table, each by prizeId - 1
+	private static void RefreshTableCountLabels(int tableId, UILabel[][] labelsByColor)
 	{
 		Dictionary<int, mPrizeSet> prizes = cMasterPrefs.Instance.GetTablePrizes(tableId);
-		if (prizes == null || labels == null)
+		if (prizes == null)
 		{
 			return;
 		}
 
 		foreach (KeyValuePair<int, mPrizeSet> prize in prizes)
 		{
-			SetCountLabel(labels, prize.Key, 0, prize.Value.yellowCount);
-			SetCountLabel(labels, prize.Key, 1, prize.Value.blueCount);
-			SetCountLabel(labels, prize.Key, 2, prize.Value.redCount);
+			SetCountLabel(labelsByColor[0], prize.Key, prize.Value.yellowCount);
+			SetCountLabel(labelsByColor[1], prize.Key, prize.Value.blueCount);
+			SetCountLabel(labelsByColor[2], prize.Key, prize.Value.redCount);
 		}
 	}
 
-	private static void SetCountLabel(UILabel[] labels, int prizeId, int color, int count)
+	private static void SetCountLabel(UILabel[] labels, int prizeId, int count)
 	{
-		int index = (prizeId - 1) * ColorsPerPrize + color;
-		if (index >= 0 && index < labels.Length && labels[index] != null)
+		int index = prizeId - 1;
+		if (labels != null && index >= 0 && index < labels.Length && labels[index] != null)
 		{
 			labels[index].text = count.ToString();
 		}
@@ -120,32 +122,36 @@ public static class cPrizeCabinet
 		SellPrize(currentPrizeId, currentPrizeColor, currentTableId);
 	}
 
+	/// <summary>
+	/// 	Sells one of the prize when the player has it; the floating labels show what it gave
+	/// </summary>
 	public static void SellPrize(int prizeId, int color, int tableId)
 	{
-		if (!HasPrize(tableId, prizeId, color))
+		mPrizeValues value = new mPrizeValues();
+		if (HasPrize(tableId, prizeId, color))
 		{
-			return;
+			value = GetSellValue(tableId, prizeId, color);
+
+			cPrizeData.ConsumePrizeWithAmount(tableId, prizeId, color, 1);
+			cData.AddCoins(value.Coins);
+			cData.AddDollars(value.Bucks);
+
+			cAnalyticsInterface.PrizeSold(prizeId);
+			cLeaderboards.ValidateSellPrizeAchievement();
 		}
 
-		mPrizeValues value = GetSellValue(tableId, prizeId, color);
-
-		cPrizeData.ConsumePrizeWithAmount(tableId, prizeId, color, 1);
-		cData.AddCoins(value.Coins);
-		cData.AddDollars(value.Bucks);
-
-		cAnalyticsInterface.PrizeSold(prizeId);
-		cLeaderboards.ValidateSellPrizeAchievement();
+		if (pcRefs != null)
+		{
+			pcRefs.floatingCoins.GetComponentInChildren<UILabel>().text = "+" + value.Coins;
+			pcRefs.floatingBucks.GetComponentInChildren<UILabel>().text = "+" + value.Bucks;
+		}
 	}
 
 	/// <summary>
-	/// 	Floats the coins and bucks of the selected prize from its sell button up to the counters
+	/// 	Floats the coins and bucks of the sale (SellPrize sets them) from the sell button up to the counters
 	/// </summary>
 	public static void FloatCoinsAndBucks()
 	{
-		mPrizeValues value = GetSellValue(currentTableId, currentPrizeId, currentPrizeColor);
-		pcRefs.floatingCoinsLabel.text = "+" + value.Coins;
-		pcRefs.floatingBucksLabel.text = "+" + value.Bucks;
-
 		iTween.Stop();
 		NGUITools.SetActive(pcRefs.floatingCoins, true);
 		NGUITools.SetActive(pcRefs.floatingBucks, true);

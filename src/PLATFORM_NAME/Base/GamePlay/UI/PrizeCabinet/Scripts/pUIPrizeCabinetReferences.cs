@@ -5,9 +5,13 @@ public class pUIPrizeCabinetReferences : MonoBehaviour
 {
 	public GameObject dragCamera;
 
-	// the prize counts, one label per prize and colour: index (prizeId - 1) * 3 + colour
-	public UILabel[] oceanCountLabels;
-	public UILabel[] jungleCountLabels;
+	// the prize counts of each table, one label per colour slot: index prizeId - 1
+	public UILabel[] oceanYellowCounts;
+	public UILabel[] oceanBlueCounts;
+	public UILabel[] oceanRedCounts;
+	public UILabel[] jungleYellowCounts;
+	public UILabel[] jungleBlueCounts;
+	public UILabel[] jungleRedCounts;
 	public UILabel lblCoins;
 	public UILabel lblBucks;
 
@@ -15,11 +19,9 @@ public class pUIPrizeCabinetReferences : MonoBehaviour
 	public GameObject oceanTxtrs;
 	public GameObject jungleTxtrs;
 
-	// "+coins" and "+bucks" that float up to the counters when a prize is sold
+	// "+coins" and "+bucks" (their labels) that float up to the counters when a prize is sold
 	public GameObject floatingCoins;
 	public GameObject floatingBucks;
-	public UILabel floatingCoinsLabel;
-	public UILabel floatingBucksLabel;
 
 	// asks before selling a prize that the current quest card needs
 	public GameObject sellConfirmationDialog;

@@ -12,9 +12,10 @@ public static class Program
 		GameServer.Start (new Uri (Environment.GetEnvironmentVariable ("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/").Port);
 		new GameObject ("permanentUI").AddComponent<AppstateHelper> ();
 		Engine.Run (1f);
-		SetUpTable ();
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
+			if (UnityEngine.Object.FindObjectOfType (typeof(cInput)) == null)
+				SetUpScene ();
 			string[] words = line.Trim ().Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
@@ -47,9 +48,12 @@ public static class Program
 		GameServer.Stop ();
 	}
 
-	// The table's tap receiver as the scene holds it: cInput with its camera looking straight down at the drop zone
-	// (layer 10, tag "dropZone", gSimulation's drop area), the middle of the screen on the zone's middle.
-	static void SetUpTable ()
+	// What the loaded table scene holds beyond blank objects, for the jobs that need it: the table's tap receiver
+	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle of
+	// the screen on the zone's middle) and the collect zone's script; the lab's 10 chip, 10 karma and 3 special
+	// slots; the slot machine's 3 reels and its win title (hidden until a win) with its tweens handing on to each other; the tags of the quest
+	// dialogs that send the player to the shop.
+	public static void SetUpScene ()
 	{
 		GameObject zone = new GameObject ("dropZone");
 		zone.layer = 10;
@@ -61,6 +65,37 @@ public static class Program
 		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
 		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
 		cTable.refs.collectZone.AddComponent<eCollectZone> ();
+
+		pUICoinLabReferences lab = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ().uiCoinLab.transform.Find ("UICoinLabReferences").GetComponent<pUICoinLabReferences> ();
+		Trim (lab.coin_slot_set, 10);
+		Trim (lab.karma_slot_set, 10);
+		Trim (lab.special_slot_set, 3);
+
+		pSlotMachineReferences slot = GameObject.Find ("UISlotReferences").GetComponent<pSlotMachineReferences> ();
+		for (int i = 3; i < slot.reels.Length; i++)
+			UnityEngine.Object.Destroy (slot.reels [i]);
+		Array.Resize (ref slot.reels, 3);
+		slot.winTitle.SetActive (false);
+		SlotMachineWInAnimation win = slot.winTitle.GetComponent<SlotMachineWInAnimation> ();
+		HandOn (win.winSprite.GetComponent<TweenScale> (), win, "PlayWinRotation");
+		HandOn (win.winSprite.GetComponent<TweenPosition> (), win, "ShowBoxes");
+		HandOn (win.winBoxLeft.GetComponent<TweenAlpha> (), win, "ShowWinLabel");
+
+		pQuestDialogReferences quest = GameObject.Find ("quest_dialogs_references").GetComponent<pQuestDialogReferences> ();
+		quest.goldBarsDialog.tag = quest.bucksDialog.tag = "bucksDialog";
+	}
+
+	static void Trim (List<GameObject> slots, int count)
+	{
+		for (int i = count; i < slots.Count; i++)
+			UnityEngine.Object.Destroy (slots [i]);
+		slots.RemoveRange (count, slots.Count - count);
+	}
+
+	static void HandOn (UITweener tween, Component receiver, string method)
+	{
+		tween.eventReceiver = receiver.gameObject;
+		tween.callWhenFinished = method;
 	}
 
 	// Sends OnClick to the handler NAME on the scene object that has it, or on a new one set with the given fields.
@@ -86,6 +121,14 @@ public static class Program
 		if (handler == null || pairs.Count > 0)
 			handler = new GameObject (words [1]).AddComponent (type);
 		foreach (string[] pair in pairs) {
+			// name= and parent= place the button as the scene holds it (a quest island, a dialog's OK button)
+			if (pair [0] == "name" || pair [0] == "parent") {
+				if (pair [0] == "name")
+					handler.name = pair [1];
+				else
+					handler.transform.parent = GameObject.Find (pair [1]).transform;
+				continue;
+			}
 			FieldInfo field = type.GetField (pair [0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			// a GameObject field names the scene object (e.g. a UIButtonMessage's target)
 			field.SetValue (handler, field.FieldType == typeof(GameObject) ? GameObject.Find (pair [1])

@@ -33,7 +33,6 @@ public static class EncPlayerPrefs
     public static void SetPrefsEncrypted()
     {
         PlayerPrefs.SetString(kPrefsEncrypted, kPrefsEncrypted);
-        _havePrefsEncrypted = kPrefsEncrypted;
         WriteToDisk();
     }
 

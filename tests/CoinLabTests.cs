@@ -4,21 +4,9 @@ using Xunit;
 
 public class CoinLabTests
 {
-	// The lab scene holds 10 chip slots, 10 karma slots and 3 special slots (the lab has none for the third special).
 	static void StartWithLab()
 	{
 		GameRun.Start();
-		pUICoinLabReferences r = cUI.refs.uiCoinLab.transform.Find("UICoinLabReferences").GetComponent<pUICoinLabReferences>();
-		Trim(r.coin_slot_set, 10);
-		Trim(r.karma_slot_set, 10);
-		Trim(r.special_slot_set, 3);
-	}
-
-	static void Trim(List<GameObject> slots, int count)
-	{
-		for (int i = count; i < slots.Count; i++)
-			Object.Destroy(slots[i]);
-		slots.RemoveRange(count, slots.Count - count);
 	}
 
 	static void Tap(eLabClick.ButtonType type, int upgradeId = 0, UpgradeType tab = UpgradeType.Chip)

@@ -1,5 +1,6 @@
 // The tests' start: a fresh run of the game as a new process would have it (static state restored, a new
-// prefs folder or a kept one), the server stand-in on this machine, and the start object set going.
+// prefs folder or a kept one), the server stand-in on this machine, the start object set going and the scene
+// set up as the host does it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,6 +43,7 @@ public static class GameRun
 			beforeStart();
 		new GameObject("permanentUI").AddComponent<AppstateHelper>();
 		Engine.Run(1f);
+		Program.SetUpScene();
 	}
 
 	static object Copy(object value)

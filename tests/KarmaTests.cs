@@ -53,7 +53,6 @@ public class KarmaTests
 		GameRun.Start();
 		GameRun.Tap<eSetKarma>(h => h.karmaType = 2);
 		Assert.Equal("COIN QUAKE", GameRun.Label("typeName"));
-		cTable.refs.collectZone.AddComponent<eCollectZone>();
 		for (int i = 0; i < gEconomy.generalSettings.minKarma; i++) {
 			GameObject coin = new GameObject("Coin(Clone)");
 			coin.AddComponent<BoxCollider>();

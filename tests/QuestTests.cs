@@ -175,7 +175,6 @@ public class QuestTests
 		TapCell(4);		// 20 gold bars, none
 		Assert.Equal("20", dlg.countGoldBars.text);
 		Assert.True(dlg.blocker.activeSelf);
-		dlg.goldBarsDialog.tag = "bucksDialog";		// as the scene tags the dialogs of the shop's currencies
 		GameRun.Tap<eQuestDialogOkClick>(h => h.transform.parent = dlg.goldBarsDialog.transform);
 		Assert.Equal(cUI.UI.shop, cUI.activeId);
 		Back();

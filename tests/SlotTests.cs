@@ -7,24 +7,12 @@ public class SlotTests
 {
 	static cMasterPrefs P { get { return cMasterPrefs.Instance; } }
 
-	// A new game with the slot machine opened from the quest card's prize dialog. As in the scene, the machine
-	// has three reels and its win title's tweens hand on to each other (scale, rotation, boxes, label, stars).
+	// A new game with the slot machine opened from the quest card's prize dialog.
 	static void Open(int goldBars)
 	{
 		GameRun.Start();
 		cData.AddGoldbars(goldBars);
 		GameRun.Tap<eDialogPrizeClick>(h => h.type = eDialogPrizeClick.PrizeType.Diamond);
-		cSlot.slotRefs.reels = cSlot.slotRefs.reels.Take(3).ToArray();
-		SlotMachineWInAnimation win = cSlot.slotRefs.winTitle.GetComponent<SlotMachineWInAnimation>();
-		HandOn(win.winSprite.GetComponent<TweenScale>(), win, "PlayWinRotation");
-		HandOn(win.winSprite.GetComponent<TweenPosition>(), win, "ShowBoxes");
-		HandOn(win.winBoxLeft.GetComponent<TweenAlpha>(), win, "ShowWinLabel");
-	}
-
-	static void HandOn(UITweener tween, Component receiver, string method)
-	{
-		tween.eventReceiver = receiver.gameObject;
-		tween.callWhenFinished = method;
 	}
 
 	// Spins with reels that stop on the given symbols, until the win animation has played.

@@ -9,21 +9,10 @@ public class TableTests
 {
 	static cInput input;
 
-	// the scene's table as the host sets it up: cInput's camera straight over the drop zone, the collect zone's script
 	static void StartTable(string keepPrefs = null)
 	{
 		GameRun.Start(keepPrefs);
-		GameObject zone = new GameObject("dropZone");
-		zone.layer = 10;
-		zone.tag = "dropZone";
-		zone.transform.position = new Vector3(-2.85f, 0f, -2.75f);
-		zone.AddComponent<BoxCollider>().size = new Vector3(2.7f, 0.2f, 1.5f);
-		GameObject cam = new GameObject("inputCamera");
-		cam.transform.position = zone.transform.position + new Vector3(0f, 10f, 0f);
-		cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-		input = new GameObject("cInput").AddComponent<cInput>();
-		input.inputCamera = cam.AddComponent<Camera>();
-		cTable.refs.collectZone.AddComponent<eCollectZone>();
+		input = (cInput)UnityEngine.Object.FindObjectOfType(typeof(cInput));
 	}
 
 	static void TapTable(float x, float y)
@@ -138,13 +127,13 @@ public class TableTests
 		StartTable();
 		int now = cUtils.ConvertFromTimeToUnix(DateTime.Now);
 		Engine.Broadcast("OnApplicationPause", true);
-		EncPlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 3000);	// away 3000 s: one coin each 300 s
+		PlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 3000);	// away 3000 s: one coin each 300 s
 		Engine.Broadcast("OnApplicationPause", false);
 		Assert.Equal(110, cMasterPrefs.Instance.Coins);
 		Assert.Equal("110", GameRun.Label("coinText"));
 
 		Engine.Broadcast("OnApplicationQuit");
-		EncPlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 86400);
+		PlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 86400);
 		PlayerPrefs.Save();
 		StartTable(GameRun.prefsDir);
 		Assert.Equal(110 + cData.GetRegenMax(), cMasterPrefs.Instance.Coins);	// a day away gives the regen max

@@ -40,7 +40,7 @@ public static class cRegen
 	/// </summary>
 	public static void SaveLeaveTime()
 	{
-		EncPlayerPrefs.SetInt(kLeaveTimeKey, cUtils.ConvertFromTimeToUnix(DateTime.Now));
+		PlayerPrefs.SetInt(kLeaveTimeKey, cUtils.ConvertFromTimeToUnix(DateTime.Now));
 	}
 
 	/// <summary>
@@ -48,11 +48,11 @@ public static class cRegen
 	/// </summary>
 	public static void OfflineRegen()
 	{
-		int leaveTime = EncPlayerPrefs.GetInt(kLeaveTimeKey, 0);
+		int leaveTime = PlayerPrefs.GetInt(kLeaveTimeKey, 0);
 		if(leaveTime <= 0) {
 			return;
 		}
-		EncPlayerPrefs.SetInt(kLeaveTimeKey, 0);
+		PlayerPrefs.SetInt(kLeaveTimeKey, 0);
 
 		int away = cUtils.ConvertFromTimeToUnix(DateTime.Now) - leaveTime;
 		int coins = Math.Min(away / cData.GetOfflineRegenRate(), cData.GetRegenMax());

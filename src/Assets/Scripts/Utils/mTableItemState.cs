@@ -1,16 +1,8 @@
 using UnityEngine;
 
 // an item lying on a table, saved by cMasterPrefs as JSON: the prefab it is made from, where it lies and how it is turned
-public class mTableItemState
+public class mTableItemState : mTableItem
 {
-	public string prefabName = string.Empty;
-	public float posX;
-	public float posY;
-	public float posZ;
-	public float rotX;
-	public float rotY;
-	public float rotZ;
-
 	public void Populate(mTableInstance tableInstance)
 	{
 		GameObject source = tableInstance.prefab != null ? tableInstance.prefab : tableInstance.instance;

@@ -12,9 +12,14 @@ public class eTornado : MonoBehaviour
 
 	public void initializeTornado(mTornado tornadoInfo)
 	{
-		cTable.tornadoOn = true;
+		SetOn(true);
 		endTime = Time.time + tornadoInfo.duration;
 		running = true;
+	}
+
+	protected virtual void SetOn(bool on)
+	{
+		cTable.tornadoOn = on;
 	}
 
 	void Update()
@@ -29,7 +34,7 @@ public class eTornado : MonoBehaviour
 		if (Time.time >= endTime)
 		{
 			running = false;
-			cTable.tornadoOn = false;
+			SetOn(false);
 			cTable.OpenQuedDlgs();
 
 			// the effect made for this tornado holds it

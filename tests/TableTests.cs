@@ -259,8 +259,9 @@ public class TableTests
 	public void TheEventRewardBankGivesRandomCoinsOrGoldBars()
 	{
 		StartTable();
-		cEventRewardBankDlg bank = new GameObject("eventRewardBank").AddComponent<cEventRewardBankDlg>();
-		bank.InitializeDlg();
+		eEventPrizeClick prizeBtn = GameRun.Tap<eEventPrizeClick>();
+		cEventRewardBankDlg bank = prizeBtn.rewardBankDlg;
+		Assert.False(cMasterPrefs.Instance.ShouldShowEventRewardBtn);
 		Button(bank.gameObject, "CoinsClicked");
 		Assert.Equal(bank.coinReward25.activeSelf ? 125 : 150, cMasterPrefs.Instance.Coins);
 		Assert.True(bank.coinReward25.activeSelf != bank.coinReward50.activeSelf);

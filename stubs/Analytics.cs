@@ -93,11 +93,9 @@ public class cUnityAnalytics
 	}
 
 	public static List<string> events = new List<string>();
-	public bool isInitialized;
 
 	public void InitializeSdk()
 	{
-		isInitialized = true;
 	}
 
 	public void SendCustomEvent(string customEventName, Dictionary<string, object> eventData)

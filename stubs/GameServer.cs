@@ -22,21 +22,14 @@ public static class GameServer
 {
 	public class User
 	{
-		public string id;
 		public string data;
 		public int xp;
 		public int level;
-		public string username;
-		public string email;
-		public string fbUsername;
-		public string appVersion;
 	}
 
 	/// <summary>Lock this while reading the lists below from another thread.</summary>
 	public static readonly object sync = new object();
 	public static Dictionary<string, User> users = new Dictionary<string, User>();
-	/// <summary>Registered device tokens, each with the Facebook id sent along.</summary>
-	public static Dictionary<string, string> deviceTokens = new Dictionary<string, string>();
 	public static List<Dictionary<string, string>> errorReports = new List<Dictionary<string, string>>();
 	public static List<Dictionary<string, string>> receiptChecks = new List<Dictionary<string, string>>();
 
@@ -52,7 +45,6 @@ public static class GameServer
 		lock (sync)
 		{
 			users.Clear();
-			deviceTokens.Clear();
 			errorReports.Clear();
 			receiptChecks.Clear();
 		}
@@ -209,14 +201,9 @@ public static class GameServer
 			return Reply("E10", "S2", null);
 		}
 		User user = new User();
-		user.id = userId;
 		user.data = data;
 		user.xp = ToInt(form, "xp");
 		user.level = ToInt(form, "level");
-		user.username = Field(form, "username");
-		user.email = Field(form, "email");
-		user.fbUsername = Field(form, "fb_username");
-		user.appVersion = Field(form, "app_version");
 		users[userId] = user;
 		return Reply("", "S1", null);
 	}
@@ -228,12 +215,6 @@ public static class GameServer
 		{
 			return Reply("E3", "S2", null);
 		}
-		string oldToken = Field(form, "old_device_token");
-		if (oldToken != "" && oldToken != token)
-		{
-			deviceTokens.Remove(oldToken);
-		}
-		deviceTokens[token] = Field(form, "fb_id");
 		return Reply("", "S1", null);
 	}
 

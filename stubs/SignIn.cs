@@ -199,7 +199,6 @@ namespace Prime31
 	public static class GPGManager
 	{
 		public static event Action<string> authenticationSucceededEvent;
-		public static event Action<string> authenticationFailedEvent;
 		public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
 		public static event Action<string, string> submitScoreFailedEvent;
 		public static event Action<string, bool> unlockAchievementSucceededEvent;
@@ -208,11 +207,6 @@ namespace Prime31
 		internal static void OnAuthenticationSucceeded(string playerId)
 		{
 			if (authenticationSucceededEvent != null) authenticationSucceededEvent(playerId);
-		}
-
-		internal static void OnAuthenticationFailed(string error)
-		{
-			if (authenticationFailedEvent != null) authenticationFailedEvent(error);
 		}
 
 		internal static void OnSubmitScoreSucceeded(string leaderboardId, Dictionary<string, object> info)
@@ -256,7 +250,6 @@ namespace Prime31
 			signedInId = SignInAccount.Id;
 			if (signedInId == null)
 			{
-				GPGManager.OnAuthenticationFailed("No Google account on this device");
 				return;
 			}
 			GPGManager.OnAuthenticationSucceeded(signedInId);

@@ -50,32 +50,23 @@ public static class MSShopManager
 	public static StoreStateListener networkUnavailableListeners;
 	public static StoreStateListener purchasesDisabledListeners;
 
-	public static string storeName = string.Empty;
-	public static string[] productIds = new string[0];
-
 	private static bool succeedNextPurchase = false;
 	private static int transactionCount = 0;
 
 	public static void InitializeIOS(string[] products)
 	{
-		storeName = "iOS";
-		productIds = products;
 	}
 
 	public static void InitializeGoogle(string publicKey)
 	{
-		storeName = "Google";
 	}
 
 	public static void InitializeAmazon(string[] products)
 	{
-		storeName = "Amazon";
-		productIds = products;
 	}
 
 	public static void InitializeWP8()
 	{
-		storeName = "WP8";
 	}
 
 	/// <summary>

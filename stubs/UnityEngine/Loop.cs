@@ -6,11 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 
@@ -20,7 +16,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -49,11 +45,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.invokes.Add(new Engine.InvokeEntry(this, methodName, Engine.now + time, repeatRate));
-		}
-
-		public void CancelInvoke()
-		{
-			CancelInvoke(null);
 		}
 
 		public void CancelInvoke(string methodName)

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get; private set; } = "";
 		public static bool isLoadingLevel { get; private set; }
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string lastOpenedURL;
 
 		// Takes effect at the end of the frame: drops the objects not kept with DontDestroyOnLoad, then OnLevelWasLoaded.
 		public static void LoadLevel(string levelName)
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			lastOpenedURL = url;
 		}
 
 		internal static int SetLoaded(string levelName)
@@ -44,7 +42,6 @@ namespace UnityEngine
 			pendingLevel = null;
 			loadedLevelName = "";
 			isLoadingLevel = false;
-			lastOpenedURL = null;
 		}
 	}
 
@@ -95,8 +92,6 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width;
-		public int height;
 	}
 
 	public class Texture2D : Texture
@@ -107,8 +102,6 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -145,42 +138,30 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			name = shader == null ? "" : shader.name;
 		}
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
 		public void Play()
 		{
-			isPlaying = true;
 		}
 
 		public void Stop(bool withChildren)
 		{
-			isPlaying = false;
-			if (withChildren)
-				foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
-					p.isPlaying = false;
 		}
 	}
 
 	// No clips here: Play starts the object's (blank) default animation, which has nothing to run.
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get; private set; }
-
 		public bool Play()
 		{
-			isPlaying = true;
 			return true;
 		}
 	}

@@ -52,9 +52,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
-
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	public static class Physics
@@ -84,8 +81,7 @@ namespace UnityEngine
 						best = t;
 						hit = true;
 						hitInfo.collider = box;
-						hitInfo.distance = t;
-						hitInfo.point = ray.GetPoint(t);
+							hitInfo.point = ray.GetPoint(t);
 					}
 				}
 			}

@@ -59,8 +59,6 @@ namespace UnityEngine
 			File.WriteAllText(path, JsonConvert.SerializeObject(Keys, Formatting.Indented));
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static int GetInt(string key, int defaultValue)

@@ -4,6 +4,5 @@ public enum RewardType
 	Bucks,
 	SpinTokens,
 	GoldBars,
-	Potions,
-	None
+	Potions
 }

@@ -2,6 +2,5 @@
 public class mTornado
 {
 	public float duration;	// seconds
-	public float force;
 	public int spirtCount;	// spirits summoned by Spirit Call, 1 to 3
 }

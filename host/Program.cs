@@ -52,7 +52,7 @@ public static class Program
 	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle of
 	// the screen on the zone's middle) and the collect zone's script; the lab's 10 chip, 10 karma and 3 special
 	// slots; the slot machine's 3 reels and its win title (hidden until a win) with its tweens handing on to each other; the tags of the quest
-	// dialogs that send the player to the shop.
+	// dialogs that send the player to the shop; each screen's references under its screen.
 	public static void SetUpScene ()
 	{
 		GameObject zone = new GameObject ("dropZone");
@@ -83,6 +83,12 @@ public static class Program
 
 		pQuestDialogReferences quest = GameObject.Find ("quest_dialogs_references").GetComponent<pQuestDialogReferences> ();
 		quest.goldBarsDialog.tag = quest.bucksDialog.tag = "bucksDialog";
+
+		pUIReferences screens = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ();
+		GameObject.Find ("UIMainHudReferences").transform.parent = screens.uiMainHud.transform;
+		slot.transform.parent = screens.uiSlotMachine.transform;
+		GameObject.Find ("UIPrizeCabinetReferences").transform.parent = screens.uiPrizeCabinet.transform;
+		GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;
 	}
 
 	static void Trim (List<GameObject> slots, int count)

@@ -49,10 +49,11 @@ public static class Program
 	}
 
 	// What the loaded table scene holds beyond blank objects, for the jobs that need it: the table's tap receiver
-	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle of
-	// the screen on the zone's middle) and the collect zone's script; the lab's 10 chip, 10 karma and 3 special
-	// slots; the slot machine's 3 reels and its win title (hidden until a win) with its tweens handing on to each other; the tags of the quest
-	// dialogs that send the player to the shop; each screen's references under its screen.
+	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle
+	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the lab's 10
+	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
+	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop; each screen's
+	// references under its screen, the menu's under the menu dialog, closed.
 	public static void SetUpScene ()
 	{
 		GameObject zone = new GameObject ("dropZone");
@@ -65,6 +66,7 @@ public static class Program
 		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
 		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
 		cTable.refs.collectZone.AddComponent<eCollectZone> ();
+		cHudDialogs.refs.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();
 
 		pUICoinLabReferences lab = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ().uiCoinLab.transform.Find ("UICoinLabReferences").GetComponent<pUICoinLabReferences> ();
 		Trim (lab.coin_slot_set, 10);
@@ -86,6 +88,8 @@ public static class Program
 
 		pUIReferences screens = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ();
 		GameObject.Find ("UIMainHudReferences").transform.parent = screens.uiMainHud.transform;
+		cHud.dlgRefs.MenuRefs.transform.parent = cHud.dlgRefs.starterPackTimer.transform.parent = cHud.dlgRefs.menuDlgGroup.transform;
+		cHud.dlgRefs.menuDlgGroup.SetActive (false);
 		slot.transform.parent = screens.uiSlotMachine.transform;
 		GameObject.Find ("UIPrizeCabinetReferences").transform.parent = screens.uiPrizeCabinet.transform;
 		GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;

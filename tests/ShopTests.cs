@@ -225,4 +225,22 @@ public class ShopTests
 		Assert.False(cHud.refs.flyingBoxParticles.activeInHierarchy);
 		Assert.False(cHud.refs.flyingBox.GetComponent<BoxCollider>().enabled);
 	}
+
+	// the dialog's buy button and potion video: their answers come up over it, not after it closes
+	[Fact]
+	public void FromTheInstantKarmaDialogAFailedPotionPurchaseAndAMissingVideoShowOverIt()
+	{
+		Start();
+		GameRun.Tap<eKarmaPotionClick>();
+		GameRun.Tap<eBuyPotions>(b => b.amount = 1);
+		Assert.True(Shown(cHudDialogs.refs.errorDialog));
+		Assert.False(Shown(cHudDialogs.refs.waiter));
+		GameRun.Tap<eShopDlgClosed>();
+		Assert.False(Shown(cHudDialogs.refs.errorDialog));
+		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.PlacementName1; v.rewardType = RewardType.Potions; });
+		Assert.True(Shown(cHudDialogs.refs.videoNotAvailableDialog));
+		cHudDialogs.CloseDialog();
+		Assert.False(Shown(cHudDialogs.refs.videoNotAvailableDialog));
+		Assert.True(Shown(cHudDialogs.refs.instantKarmaDialog));
+	}
 }

@@ -76,7 +76,7 @@ public class TableTests
 	{
 		StartTable();
 		cMasterPrefs.Instance.Coins = 0;
-		cNeedMoreCoinsDailog dlg = cHudDialogs.refs.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog>();
+		cNeedMoreCoinsDailog dlg = cHudDialogs.refs.needCoinsDialog.GetComponent<cNeedMoreCoinsDailog>();
 		TapTable(320f, 480f);
 		Assert.Equal(0, cMasterPrefs.Instance.Coins);
 		Assert.True(dlg.gameObject.activeSelf);
@@ -125,18 +125,19 @@ public class TableTests
 	public void CoinsRegenerateOfflineAtTheOfflineRateUpToTheRegenMax()
 	{
 		StartTable();
+		cMasterPrefs.Instance.Coins = 10;
 		int now = cUtils.ConvertFromTimeToUnix(DateTime.Now);
 		Engine.Broadcast("OnApplicationPause", true);
 		PlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 3000);	// away 3000 s: one coin each 300 s
 		Engine.Broadcast("OnApplicationPause", false);
-		Assert.Equal(110, cMasterPrefs.Instance.Coins);
-		Assert.Equal("110", GameRun.Label("coinText"));
+		Assert.Equal(20, cMasterPrefs.Instance.Coins);
+		Assert.Equal("20", GameRun.Label("coinText"));
 
 		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.SetInt("MPK_REGEN_LEAVE_TIME", now - 86400);
 		PlayerPrefs.Save();
 		StartTable(GameRun.prefsDir);
-		Assert.Equal(110 + cData.GetRegenMax(), cMasterPrefs.Instance.Coins);	// a day away gives the regen max
+		Assert.Equal(cData.GetRegenMax(), cMasterPrefs.Instance.Coins);	// a day away fills up to the regen max, no further
 	}
 
 	[Fact]

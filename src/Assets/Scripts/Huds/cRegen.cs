@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The coins that come back by themselves: while playing, one each gSimulation.regenTimer seconds as long as the
 /// player has fewer than the regen max (the HUD counts the seconds down); while away, one each offline regen rate
-/// seconds, at most the regen max (cData, from the coin lab's specials). Each second also gives the tap limiter
+/// seconds, also up to the regen max (cData, from the coin lab's specials). Each second also gives the tap limiter
 /// back its stars (gSimulation.limiterMode of them) that the taps used.
 /// </summary>
 public static class cRegen
@@ -55,7 +55,7 @@ public static class cRegen
 		PlayerPrefs.SetInt(kLeaveTimeKey, 0);
 
 		int away = cUtils.ConvertFromTimeToUnix(DateTime.Now) - leaveTime;
-		int coins = Math.Min(away / cData.GetOfflineRegenRate(), cData.GetRegenMax());
+		int coins = Math.Min(away / cData.GetOfflineRegenRate(), cData.GetRegenMax() - cMasterPrefs.Instance.Coins);
 		if(coins <= 0) {
 			return;
 		}

@@ -223,7 +223,7 @@ public static class cHudDialogs
 	}
 
 	public static void ShowVideoNotAvailableDlg() {
-		Open(refs.videoNotAvailableDialog, false);
+		OpenOver(refs.videoNotAvailableDialog);
 	}
 
 	public static void ShowRewardNotAvailableDlg() {
@@ -253,14 +253,25 @@ public static class cHudDialogs
 	private static void ShowPurchaseDialog(GameObject dlg) {
 		// the purchase is over: the dialog takes the waiter's place
 		DisableWaiter();
-		Open(dlg, false);
+		OpenOver(dlg);
+	}
+
+	// an answer to a button of the open dialog (a purchase, a video) shows as a notice over it
+	private static void OpenOver(GameObject dlg) {
+		if(openDialog == null || openDialog == dlg) {
+			Open(dlg, false);
+			return;
+		}
+		HideNotice();
+		noticeDialog = dlg;
+		NGUITools.SetActive(dlg, true);
 	}
 
 	public static void ClosePurchaseDialog() {
 		DisableWaiter();
 		GameObject[] purchaseDialogs = { refs.networkDialog, refs.errorDialog, refs.googleLoginErrorDialog, refs.enableIOSPaymentsDialog };
 		foreach(GameObject dlg in purchaseDialogs) {
-			if(dlg == openDialog) {
+			if(dlg == openDialog || dlg == noticeDialog) {
 				Close(dlg);
 			}
 		}

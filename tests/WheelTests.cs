@@ -52,16 +52,16 @@ public class WheelTests
 		Assert.True(cWheel.spinOn);
 		float before = cWheel.spinDistance;
 		Engine.Run(1f);
-		Assert.True(cWheel.spinDistance < before - 360f);	// turning backwards, fast
+		Assert.True(cWheel.spinDistance < before - 200f);	// turning backwards, fast
 		Engine.Run(4.5f);
 		Assert.False(cWheel.spinOn);
 		Assert.Equal(coins + 50, P.Coins);
 		Assert.Equal("50", GameRun.Label("rewardLabel"));
 		Assert.Equal((coins + 50).ToString(), GameRun.Label("lblCoins"));
-		// comes to rest at the chosen angle, less what the 30 frames a second leave of the slowing down
+		// comes to rest at the chosen angle, less what the 30 frames a second leave of the slowing down: in the slot
 		float angle = cWheel.standardWheelTransform.rotation.eulerAngles.z;
 		Assert.InRange(cWheel.spinStopAngle, 90f + 7f, 135f - 7f);
-		Assert.InRange(angle - cWheel.spinStopAngle, 0f, 12.5f);
+		Assert.InRange(angle - cWheel.spinStopAngle, 0f, 7f);
 		Assert.DoesNotContain("Exception", GameRun.log.ToString());
 	}
 

@@ -53,7 +53,8 @@ public static class Program
 	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the lab's 10
 	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
 	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop; each screen's
-	// references under its screen, the menu's under the menu dialog, closed.
+	// references under its screen, the menu's under the menu dialog, closed; the dialogs closed, each with its title
+	// label (its text is the scene's art: here the dialog's name), so that screen shows the dialogs that are up.
 	public static void SetUpScene ()
 	{
 		GameObject zone = new GameObject ("dropZone");
@@ -93,6 +94,16 @@ public static class Program
 		slot.transform.parent = screens.uiSlotMachine.transform;
 		GameObject.Find ("UIPrizeCabinetReferences").transform.parent = screens.uiPrizeCabinet.transform;
 		GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;
+
+		foreach (Component dialogs in new Component[] { cHudDialogs.refs, slot, quest, lab, screens.uiGrandWheel.transform.Find ("UIGrandWheelReferences").GetComponent<pUIGrandWheelReferences> (),
+			GameObject.Find ("UIPrizeCabinetReferences").GetComponent<pUIPrizeCabinetReferences> () })
+			foreach (FieldInfo field in dialogs.GetType ().GetFields ())
+				if (field.FieldType == typeof(GameObject) && (field.Name.EndsWith ("Dialog") || field.Name.EndsWith ("Dlg"))) {
+					GameObject dialog = (GameObject)field.GetValue (dialogs), title = new GameObject ("dialog");
+					title.transform.parent = dialog.transform;
+					title.AddComponent<UILabel> ().text = field.Name;
+					dialog.SetActive (dialog.activeSelf && dialogs == cHudDialogs.refs);	// cHudDialogs keeps its open one
+				}
 	}
 
 	static void Trim (List<GameObject> slots, int count)

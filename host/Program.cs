@@ -31,6 +31,8 @@ public static class Program
 				foreach (UILabel label in UnityEngine.Object.FindObjectsOfType (typeof(UILabel)))
 					if (label.text != "")
 						Console.WriteLine (label.name + ": " + label.text);
+				foreach (UIFilledSprite bar in UnityEngine.Object.FindObjectsOfType (typeof(UIFilledSprite)))
+					Console.WriteLine (bar.name + ": " + (int)Math.Round (bar.fillAmount * 100f) + "%");
 				break;
 			case "pause":
 				Engine.Broadcast ("OnApplicationPause", true);

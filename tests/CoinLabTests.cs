@@ -4,11 +4,6 @@ using Xunit;
 
 public class CoinLabTests
 {
-	static void StartWithLab()
-	{
-		GameRun.Start();
-	}
-
 	static void Tap(eLabClick.ButtonType type, int upgradeId = 0, UpgradeType tab = UpgradeType.Chip)
 	{
 		GameRun.Tap<eLabClick>(h => { h.type = type; h.upgradeId = upgradeId; h.tab = tab; });
@@ -41,7 +36,7 @@ public class CoinLabTests
 	[Fact]
 	public void OpenLabShowsEachTabsSlotsWithLevelStarsRecipeAndCost()
 	{
-		StartWithLab();
+		GameRun.Start();
 		cUpgradesData.IncrementUpgradeLevel(UpgradeType.Chip, 2);	// chip 2 at level 2
 		cPrizeData.AddPrize(0, 1, 0);
 		Tap(eLabClick.ButtonType.open);
@@ -79,7 +74,7 @@ public class CoinLabTests
 	[Fact]
 	public void ResearchTakesTheRecipesPrizesAndRunsRefusedWithItsDialogWhenShort()
 	{
-		StartWithLab();
+		GameRun.Start();
 		GivePrizes(UpgradeType.Chip, 1, 0, 1);
 		cUI.SetUI(cUI.UI.coinLab);
 		Tap(eLabClick.ButtonType.tab, 0, UpgradeType.Chip);
@@ -108,7 +103,7 @@ public class CoinLabTests
 	[Fact]
 	public void SpeedUpAndInstantUpgradeSpendBucksRefusedWithTheNeedBucksDialog()
 	{
-		StartWithLab();
+		GameRun.Start();
 		GivePrizes(UpgradeType.Chip, 1, 0);
 		cUI.SetUI(cUI.UI.coinLab);
 		Tap(eLabClick.ButtonType.tab, 0, UpgradeType.Chip);
@@ -136,7 +131,7 @@ public class CoinLabTests
 	[Fact]
 	public void ResearchCompletesOnTickWhenItsTimeIsUpAlsoAcrossARestart()
 	{
-		StartWithLab();
+		GameRun.Start();
 		GivePrizes(UpgradeType.Karma, 1, 0);
 		cUI.SetUI(cUI.UI.coinLab);
 		Tap(eLabClick.ButtonType.research, 1);	// the karma tab
@@ -161,7 +156,7 @@ public class CoinLabTests
 	[Fact]
 	public void OfferNotificationsShowTheirRewardOnTheOpenScreenInTurn()
 	{
-		StartWithLab();
+		GameRun.Start();
 		cUI.SetUI(cUI.UI.coinLab);
 		cData.AddDollars(5);
 		cLabNotification.showOfferNotification(5, RewardType.Bucks);
@@ -194,7 +189,7 @@ public class CoinLabTests
 	[Fact]
 	public void SlotsShowReadyLockedAndMaxedOutTheLastInstantUpgradeMaxesOut()
 	{
-		StartWithLab();
+		GameRun.Start();
 		GivePrizes(UpgradeType.Karma, 1, 0);
 		GivePrizes(UpgradeType.Karma, 5, 0);	// the tornado's slot opens with its quest card
 		SetLevel(UpgradeType.Karma, 2, 9);
@@ -226,7 +221,7 @@ public class CoinLabTests
 	[Fact]
 	public void ResearchTakesTheNextLevelsTimeTheOpenLabCountsItDownAndReloadsWhenDone()
 	{
-		StartWithLab();
+		GameRun.Start();
 		SetLevel(UpgradeType.Special, 4, 3);	// its research to level 4 takes 960 s
 		GivePrizes(UpgradeType.Special, 4, 0);
 		cUI.SetUI(cUI.UI.coinLab);

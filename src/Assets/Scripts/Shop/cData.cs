@@ -146,18 +146,13 @@ public static class cData
 
 	public static void LoginDialogShown()
 	{
-		cMasterPrefs.Instance.LoginDailogShownTime = (float)UnixNow();
+		cMasterPrefs.Instance.LoginDailogShownTime = (float)cNotifications.ConvertToUnixTimestamp(DateTime.UtcNow);
 	}
 
 	// seconds since the login dialog was last shown
 	public static float LoginDialogShownStamp()
 	{
-		return (float)(UnixNow() - cMasterPrefs.Instance.LoginDailogShownTime);
-	}
-
-	static double UnixNow()
-	{
-		return (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+		return (float)(cNotifications.ConvertToUnixTimestamp(DateTime.UtcNow) - cMasterPrefs.Instance.LoginDailogShownTime);
 	}
 	#endregion
 

@@ -48,14 +48,6 @@ public class AnimateFOV : MonoBehaviour
 			return;
 		}
 
-		float step = zoomSpeed * Time.deltaTime;
-		if (Mathf.Abs(targetFOV - cam.fieldOfView) <= step)
-		{
-			cam.fieldOfView = targetFOV;
-		}
-		else
-		{
-			cam.fieldOfView += cam.fieldOfView < targetFOV ? step : -step;
-		}
+		cam.fieldOfView = Mathf.MoveTowards(cam.fieldOfView, targetFOV, zoomSpeed * Time.deltaTime);
 	}
 }

@@ -48,15 +48,7 @@ public class FenceMoveUpDown : MonoBehaviour
 			return;
 		}
 
-		float step = moveSpeed * Time.deltaTime;
-		if (Mathf.Abs(targetY - pos.y) <= step)
-		{
-			pos.y = targetY;
-		}
-		else
-		{
-			pos.y += pos.y < targetY ? step : -step;
-		}
+		pos.y = Mathf.MoveTowards(pos.y, targetY, moveSpeed * Time.deltaTime);
 		transform.localPosition = pos;
 	}
 }

@@ -131,40 +131,48 @@ public static class cUI
 		return Application.loadedLevelName == TableSceneName();
 	}
 
+	// the screen's group in the scene (a quest card comes up over the quest map)
+	private static GameObject Group(UI id) {
+		switch(id) {
+		case UI.mainMenu: return refs.uiMainHud;
+		case UI.shop: return refs.uiShop;
+		case UI.slotMachine: return refs.uiSlotMachine;
+		case UI.grandWheel: return refs.uiGrandWheel;
+		case UI.coinLab: return refs.uiCoinLab;
+		case UI.quest:
+		case UI.questCard: return refs.uiQuest;
+		case UI.prizeCabinet: return refs.uiPrizeCabinet;
+		}
+		return null;
+	}
+
 	private static void OpenScreen(UI id) {
+		NGUITools.SetActive(Group(id), true);
 		switch(id) {
 		case UI.mainMenu:
-			NGUITools.SetActive(refs.uiMainHud, true);
 			cHud.OnOpen();
 			break;
 		case UI.shop:
-			NGUITools.SetActive(refs.uiShop, true);
 			cShop.OnOpen(refs.uiShop);
 			break;
 		case UI.slotMachine:
-			NGUITools.SetActive(refs.uiSlotMachine, true);
 			cSlot.OnOpen();
 			break;
 		case UI.grandWheel:
-			NGUITools.SetActive(refs.uiGrandWheel, true);
 			cWheel.OnOpen(refs.uiGrandWheel);
 			break;
 		case UI.coinLab:
-			NGUITools.SetActive(refs.uiCoinLab, true);
 			cCoinLab.OnOpen(refs.uiCoinLab);
 			break;
 		case UI.questCard:
 			// the card of the current quest island, over the quest map
 			gSimulation.isRedirectedToQuest = true;
-			NGUITools.SetActive(refs.uiQuest, true);
 			cQuest.OnOpen();
 			break;
 		case UI.quest:
-			NGUITools.SetActive(refs.uiQuest, true);
 			cQuest.OnOpen();
 			break;
 		case UI.prizeCabinet:
-			NGUITools.SetActive(refs.uiPrizeCabinet, true);
 			cPrizeCabinet.OnOpen(refs.uiPrizeCabinet);
 			break;
 		}
@@ -172,33 +180,23 @@ public static class cUI
 
 	private static void CloseScreen(UI id) {
 		switch(id) {
-		case UI.mainMenu:
-			NGUITools.SetActive(refs.uiMainHud, false);
-			break;
 		case UI.shop:
 			cShop.OnClose();
-			NGUITools.SetActive(refs.uiShop, false);
 			break;
 		case UI.slotMachine:
 			cSlot.OnClose();
-			NGUITools.SetActive(refs.uiSlotMachine, false);
 			break;
 		case UI.grandWheel:
 			cWheel.OnClose();
-			NGUITools.SetActive(refs.uiGrandWheel, false);
 			break;
 		case UI.coinLab:
 			cCoinLab.OnClose();
-			NGUITools.SetActive(refs.uiCoinLab, false);
 			break;
 		case UI.quest:
 		case UI.questCard:
 			cQuest.OnClose();
-			NGUITools.SetActive(refs.uiQuest, false);
-			break;
-		case UI.prizeCabinet:
-			NGUITools.SetActive(refs.uiPrizeCabinet, false);
 			break;
 		}
+		NGUITools.SetActive(Group(id), false);
 	}
 }

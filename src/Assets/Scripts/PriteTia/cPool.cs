@@ -3,19 +3,17 @@ using System.Collections.Generic;
 /// <summary>
 /// The prize pools that the prize dropper, the wheel and the upcoming prize draw from.
 /// Each table has the prizes 1..10 in three colours: one pool per colour (0 yellow, 1 blue, 2 red).
-/// The needed pools, one per table, hold the prizes the table's quest card in progress still lacks:
-/// its locked prize cells whose prize the player has not enough of.
+/// The needed pool of a table holds the prizes its quest card in progress still lacks: its locked prize cells
+/// whose prize the player has not enough of. It is worked out from the player's prizes each time it is drawn from.
 /// </summary>
 public static class cPool
 {
 	private const int PrizesCount = 10;
 	private const int ColorsCount = 3;
-	private const int TablesCount = 2;
 	private const int CellsPerCard = 12;
 	private const int NoCardInProgress = -1;
 
 	private static List<mPoolPrize>[] colorPools;
-	private static List<mPoolPrize>[] neededPools;
 
 	public static void Initialize()
 	{
@@ -28,16 +26,12 @@ public static class cPool
 				colorPools[color].Add(new mPoolPrize() { id = prizeId, color = color });
 			}
 		}
-		InitializeNeededPools();
 	}
 
+	// after the player's state was replaced (from the server): the needed pools follow it, as they are worked out
+	// from the player's prizes when drawn from
 	public static void InitializeNeededPools()
 	{
-		neededPools = new List<mPoolPrize>[TablesCount];
-		for (int tableId = 0; tableId < TablesCount; tableId++)
-		{
-			neededPools[tableId] = GetNeededPrizes(tableId);
-		}
 	}
 
 	public static bool IsNeededPrizeAvailable()
@@ -85,20 +79,10 @@ public static class cPool
 		return prize;
 	}
 
-	// the current table's needed pool, brought up to date with the prizes the player holds now
+	// the current table's needed pool, from the prizes the player holds now
 	private static List<mPoolPrize> GetNeededPool()
 	{
-		if (neededPools == null)
-		{
-			InitializeNeededPools();
-		}
 		int tableId = cMasterPrefs.Instance.TableId;
-		neededPools[tableId] = GetNeededPrizes(tableId);
-		return neededPools[tableId];
-	}
-
-	private static List<mPoolPrize> GetNeededPrizes(int tableId)
-	{
 		List<mPoolPrize> needed = new List<mPoolPrize>();
 		int cardId = cQuestData.GetCurrentCardInProgressId(tableId);
 		if (cardId == NoCardInProgress)

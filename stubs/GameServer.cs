@@ -1,4 +1,5 @@
 // Stands in for the game's server (user state, device tokens, error reports, receipt check): a small HTTP server on 127.0.0.1.
+// It keeps its users in one file (setting GAME_SERVER_USERS; default GameServerUsers.json in the working folder).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,17 +35,19 @@ public static class GameServer
 	public static List<Dictionary<string, string>> receiptChecks = new List<Dictionary<string, string>>();
 
 	public static string url = null;
+	private static string usersFile;
 
 	private static HttpListener listener;
 	private static Thread thread;
 
-	/// <summary>Starts a new, empty server on 127.0.0.1:port and gives back its base URL.</summary>
+	/// <summary>Starts the server on 127.0.0.1:port with the users kept in its file, and gives back its base URL.</summary>
 	public static string Start(int port)
 	{
 		Stop();
+		usersFile = Environment.GetEnvironmentVariable("GAME_SERVER_USERS") ?? "GameServerUsers.json";
 		lock (sync)
 		{
-			users.Clear();
+			users = File.Exists(usersFile) ? JsonConvert.DeserializeObject<Dictionary<string, User>>(File.ReadAllText(usersFile)) : new Dictionary<string, User>();
 			errorReports.Clear();
 			receiptChecks.Clear();
 		}
@@ -205,6 +208,7 @@ public static class GameServer
 		user.xp = ToInt(form, "xp");
 		user.level = ToInt(form, "level");
 		users[userId] = user;
+		File.WriteAllText(usersFile, JsonConvert.SerializeObject(users));
 		return Reply("", "S1", null);
 	}
 

@@ -25,6 +25,7 @@ public static class GameRun
 			free.Start();
 			int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER_USERS", Path.Combine(Directory.CreateTempSubdirectory("server").FullName, "users.json"));
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServer.Start(port));
 			statics = new List<KeyValuePair<FieldInfo, object>>();
 			foreach (Type t in typeof(AppstateHelper).Assembly.GetTypes().Concat(typeof(GameServer).Assembly.GetTypes()))

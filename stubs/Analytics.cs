@@ -1,4 +1,4 @@
-// Stand-in for the analytics services: GameAnalytics SDK, Swrve (namespace only) and Unity Analytics; they accept and keep events.
+// Stand-in for the analytics services: GameAnalytics SDK, Swrve (namespace only) and Unity Analytics; they accept, keep and log events.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -66,6 +66,7 @@ namespace GameAnalyticsSDK.Wrapper
 		public static void Add(GameAnalyticsSDK.Events.GAEvent evt)
 		{
 			GameAnalyticsSDK.GameAnalytics.events.Add(evt);
+			UnityEngine.Debug.Log("GameAnalytics: " + evt);
 		}
 	}
 }
@@ -108,5 +109,6 @@ public class cUnityAnalytics
 			sep = ", ";
 		}
 		events.Add(sb.ToString());
+		UnityEngine.Debug.Log("Unity Analytics: " + sb);
 	}
 }

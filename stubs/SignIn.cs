@@ -1,4 +1,4 @@
-// Stands in for the sign-in services (Prime31 Facebook, Prime31 Google Play Game Services, Amazon GameCircle): the user is GAME_FB_USER, none set = sign-in fails; a Facebook session stays open on the device until logout; network answers come a frame later.
+// Stands in for the sign-in services (Prime31 Facebook, Prime31 Google Play Game Services, Amazon GameCircle): the user is GAME_FB_USER, none set = sign-in fails; a Facebook session stays open on the device until logout; network answers come a frame later; scores, achievements and what the screens show are logged.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -262,6 +262,7 @@ namespace Prime31
 
 		public static void submitScore(string leaderboardId, long score, string scoreTag)
 		{
+			Debug.Log("Play Games: score " + score + " submitted to " + leaderboardId + (isSignedIn() ? "" : ", refused: not signed in"));
 			if (!isSignedIn())
 			{
 				GPGManager.OnSubmitScoreFailed(leaderboardId, "Not signed in");
@@ -282,6 +283,7 @@ namespace Prime31
 
 		public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
 		{
+			Debug.Log("Play Games: achievement " + achievementId + (isSignedIn() ? " unlocked" : " refused: not signed in"));
 			if (!isSignedIn())
 			{
 				GPGManager.OnUnlockAchievementFailed(achievementId, "Not signed in");
@@ -298,11 +300,13 @@ namespace Prime31
 		public static void showLeaderboard(string leaderboardId)
 		{
 			shownScreen = "leaderboard " + leaderboardId;
+			Debug.Log("Play Games: leaderboard " + leaderboardId + " shown, best score " + (scores.ContainsKey(leaderboardId) ? scores[leaderboardId].ToString() : "none"));
 		}
 
 		public static void showAchievements()
 		{
 			shownScreen = "achievements";
+			Debug.Log("Play Games: achievements shown, unlocked: " + (unlockedAchievements.Count == 0 ? "none" : string.Join(", ", unlockedAchievements)));
 		}
 	}
 }
@@ -347,6 +351,7 @@ public static class AGSLeaderboardsClient
 
 	public static void SubmitScore(string leaderboardId, long score)
 	{
+		Debug.Log("GameCircle: score " + score + " submitted to " + leaderboardId + (AGSClient.IsServiceReady() ? "" : ", refused: service not ready"));
 		if (!AGSClient.IsServiceReady())
 		{
 			if (SubmitScoreFailedEvent != null) SubmitScoreFailedEvent(leaderboardId, "Service not ready");
@@ -363,6 +368,7 @@ public static class AGSLeaderboardsClient
 	public static void ShowLeaderboardsOverlay()
 	{
 		AGSClient.shownOverlay = "leaderboards";
+		Debug.Log("GameCircle: leaderboards shown, best scores: " + (scores.Count == 0 ? "none" : string.Join(", ", scores)));
 	}
 }
 
@@ -376,6 +382,7 @@ public static class AGSAchievementsClient
 
 	public static void UpdateAchievementProgress(string achievementId, float percentComplete)
 	{
+		Debug.Log("GameCircle: achievement " + achievementId + " at " + percentComplete + "%" + (AGSClient.IsServiceReady() ? "" : ", refused: service not ready"));
 		if (!AGSClient.IsServiceReady())
 		{
 			if (UpdateAchievementFailedEvent != null) UpdateAchievementFailedEvent(achievementId, "Service not ready");
@@ -392,5 +399,6 @@ public static class AGSAchievementsClient
 	public static void ShowAchievementsOverlay()
 	{
 		AGSClient.shownOverlay = "achievements";
+		Debug.Log("GameCircle: achievements shown, progress: " + (progress.Count == 0 ? "none" : string.Join(", ", progress)));
 	}
 }

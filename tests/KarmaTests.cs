@@ -111,6 +111,7 @@ public class KarmaTests
 	public void AFullBarFiresTheTablesPowerWhichEndsAfterItsTimeAndLetsTheQueuedDialogOpen(int karmaType)
 	{
 		GameRun.Start();
+		cData.LoginDialogShown();	// the power's achievement does not ask to sign in again
 		if (karmaType > 5)
 			GoToJungle();
 		FillBar(karmaType, gEconomy.generalSettings.maxKarma);

@@ -1,4 +1,4 @@
-// Table play and the HUD: the tap that drops a coin, the dozer, coin regen, xp and levels, the prize bar and the
+// Table play and the HUD: the tap that drops a coin, the dozer, coin regen, xp, levels and the coin score, the prize bar and the
 // upcoming prize, the flying box, fireworks, tutorial steps, the not-enough-currency dialogs, the event reward bank.
 using System;
 using System.Linq;
@@ -156,6 +156,16 @@ public class TableTests
 		Assert.True(cHudDialogs.refs.levelUpDialog.activeSelf);
 		Assert.Equal("2", cHudDialogs.refs.levelUpLevelLbl.text);
 		Assert.DoesNotContain("Exception", GameRun.log.ToString());
+	}
+
+	[Fact]
+	public void ACollectedCoinPastACoinScoreStepUnlocksItsAchievement()
+	{
+		StartTable();
+		cMasterPrefs.Instance.CoinScore = 249;
+		Collect("Coin(Clone)");
+		Assert.Equal(1, cMasterPrefs.Instance.GetAchievement(5));	// 250: unlocked, sent once signed in
+		Assert.Equal(0, cMasterPrefs.Instance.GetAchievement(6));
 	}
 
 	[Fact]

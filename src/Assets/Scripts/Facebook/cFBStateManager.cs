@@ -128,6 +128,7 @@ public class cFBStateManager : MonoBehaviour {
         
         cHudDialogs.CloseFBDlg();
         GetUsersFBInfo();
+        cLeaderboards.ValidateFacebookAchievement();
     }
 
     public static void LoginCallbackFailure(P31Error error)

@@ -282,6 +282,7 @@ public static class cHud
 		AdjustPrizeCoins();
 		refs.StartCoroutine(wait());
 		cAnalyticsInterface.PlayAreaLevelUp();
+		cLeaderboards.ValidateLevelUpAchievement();
 	}
 		
 	static IEnumerator wait(){

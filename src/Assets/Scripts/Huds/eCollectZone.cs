@@ -28,6 +28,8 @@ public class eCollectZone : MonoBehaviour
 		cHud.GlowCoinCounter();
 		cMasterPrefs.Instance.CoinScore++;
 		cHud.UpdateCoinScore();
+		cLeaderboards.ValidateCoinsAchievement();
+		cLeaderboards.ValidateCoinThromeAchievement();
 
 		cMasterPrefs.Instance.XP++;
 		mLevel next;
@@ -48,6 +50,11 @@ public class eCollectZone : MonoBehaviour
 	{
 		bool wasComplete = IsSetComplete(tableId, prizeId);
 		cPrizeData.AddPrize(tableId, prizeId, color);
+		if(tableId == 0) {
+			cMasterPrefs.Instance.TotalPrizesOceanTable++;
+			cLeaderboards.ValidatePrizeAchievement();
+			cLeaderboards.ValidatePrimeNobleAchievement();
+		}
 		if(!wasComplete && IsSetComplete(tableId, prizeId)) {
 			cFireworks.StartFireworks();
 		}

@@ -30,6 +30,7 @@ public class eKarmaClick : MonoBehaviour
 		else if(karmaType == 10)
 			cTable.DoSpirt();
 
+		cLeaderboards.ValidatePowerUpAchievement(karmaType);
 		cHud.ResetKarma();
 	}
 }

@@ -52,7 +52,10 @@ public static class Program
 
 	// What the loaded table scene holds beyond blank objects, for the jobs that need it: the table's tap receiver
 	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle
-	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the lab's 10
+	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the dozer's box
+	// across the zone's lane, its back behind the zone, and the collect zone's trigger box across the lane at the table's
+	// front edge, which the portal widens to the dead zone's scale (read again by the table, as at the scene's load);
+	// the coin and prize prefabs as bodies with a box; the lab's 10
 	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
 	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop; each screen's
 	// references under its screen, the menu's under the menu dialog, closed; the dialogs closed, each with its title
@@ -69,6 +72,20 @@ public static class Program
 		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
 		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
 		cTable.refs.collectZone.AddComponent<eCollectZone> ();
+		cTable.dozer.transform.position = new Vector3 (zone.transform.position.x, 0f, cTable.dozer.transform.position.z);
+		BoxCollider dozer = cTable.dozer.AddComponent<BoxCollider> (), collect = cTable.refs.collectZone.AddComponent<BoxCollider> ();
+		dozer.center = new Vector3 (0f, 0f, -2f);
+		dozer.size = new Vector3 (gSimulation.dropMaxX - gSimulation.dropMinX, 4f, 5f);
+		cTable.refs.collectZone.transform.position = new Vector3 (zone.transform.position.x, 0f, 5f);
+		collect.size = new Vector3 (dozer.size.x, 4f, 1f);
+		collect.isTrigger = true;
+		cTable.refs.deadZone.transform.localScale = new Vector3 (2f, 1f, 3f);
+		cTable.Initialize (cTable.dozer);
+		Body ("Coin");
+		for (int table = 0; table < 2; table++)
+			foreach (int prize in cMasterPrefs.Instance.GetTablePrizes (table).Keys)
+				for (int color = 0; color < 3; color++)
+					Body ("Prize_" + table + "_" + prize + "_" + color);
 		cHudDialogs.refs.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();
 
 		pUICoinLabReferences lab = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ().uiCoinLab.transform.Find ("UICoinLabReferences").GetComponent<pUICoinLabReferences> ();
@@ -106,6 +123,14 @@ public static class Program
 					title.AddComponent<UILabel> ().text = field.Name;
 					dialog.SetActive (dialog.activeSelf && dialogs == cHudDialogs.refs);	// cHudDialogs keeps its open one
 				}
+	}
+
+	// a prefab of the table's items: a body with a box (GetComponent adds what the blank prefab lacks)
+	static void Body (string prefab)
+	{
+		GameObject item = (GameObject)Resources.Load (prefab);
+		item.GetComponent<Rigidbody> ();
+		item.GetComponent<BoxCollider> ();
 	}
 
 	static void Trim (List<GameObject> slots, int count)

@@ -106,6 +106,21 @@ public class TableTests
 	}
 
 	[Fact]
+	public void TheDozerPushesADroppedCoinIntoTheCollectZoneAndItComesBack()
+	{
+		StartTable();
+		TapTable(320f, 480f);
+		GameObject coin = gSimulation.tableItems_Ocean.Last().instance;
+		Engine.Run(10f);
+		Assert.True(coin != null && coin.transform.position.z > -1f);
+		Engine.Run(15f);
+		Assert.Empty(gSimulation.tableItems_Ocean);
+		Assert.Equal(100, cMasterPrefs.Instance.Coins);
+		Assert.Equal("1", GameRun.Label("score"));
+		Assert.DoesNotContain("Exception", GameRun.log.ToString());
+	}
+
+	[Fact]
 	public void CoinsRegenerateOnlineBelowTheMaximum()
 	{
 		StartTable();

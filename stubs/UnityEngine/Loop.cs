@@ -107,7 +107,7 @@ namespace UnityEngine
 			}
 		}
 
-		// One frame: Start, Update, coroutines, invokes, then the destroys and a level load asked for during the frame.
+		// One frame: Start, Update, trigger contacts, coroutines, invokes, then the destroys and a level load asked for during the frame.
 		public static void Frame()
 		{
 			frame++;
@@ -130,6 +130,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live)
 				if (Runs(mb) && mb.started)
 					Call(mb, "Update", null, false);
+			Physics.Triggers();
 
 			foreach (Coroutine c in coroutines.ToArray())
 			{

@@ -231,10 +231,10 @@ namespace UnityEngine
 				}
 		}
 
-		// Forgets every loaded asset, so the next Load gives a fresh one.
+		// Nothing is unloaded: a placeholder stands for its asset's file and would load again the same (a prefab with what
+		// the scene's set-up gave it).
 		public static void UnloadUnusedAssets()
 		{
-			loaded.Clear();
 		}
 
 		internal static void ClearCache()

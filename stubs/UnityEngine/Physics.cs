@@ -1,4 +1,5 @@
-// Stands in for Unity's physics and input: colliders, Rigidbody, Physics.Raycast, Camera rays, Input, Screen, LayerMask.
+// Stands in for Unity's physics and input: colliders, Rigidbody, Physics.Raycast, a pusher's push and trigger contacts,
+// Camera rays, Input, Screen, LayerMask.
 using System;
 using System.Collections.Generic;
 
@@ -7,6 +8,7 @@ namespace UnityEngine
 	public abstract class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -27,6 +29,7 @@ namespace UnityEngine
 
 		public void MovePosition(Vector3 p)
 		{
+			Physics.Push(this, p.z - transform.position.z);
 			transform.position = p;
 		}
 	}
@@ -56,36 +59,85 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// Tests the ray against the enabled box colliders of active objects on the masked layers: each box is axis
-		// aligned, its center and size scaled by the object's lossyScale, placed at the object's position. Nearest hit wins.
+		static HashSet<(Collider, Collider)> inside = new HashSet<(Collider, Collider)>();
+
+		// Tests the ray against the enabled box colliders of active objects on the masked layers. Nearest hit wins.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			bool hit = false;
 			float best = distance;
-			foreach (GameObject g in Engine.gameObjects)
+			foreach (BoxCollider box in Boxes(false))
 			{
-				if ((layerMask & (1 << g.layer)) == 0 || !g.activeInHierarchy)
-					continue;
-				foreach (Component c in g.components)
+				Vector3 mid, half = Half(box, out mid);
+				float t;
+				if ((layerMask & (1 << box.gameObject.layer)) != 0 && Enter(ray, mid, half, out t) && t <= best)
 				{
-					BoxCollider box = c as BoxCollider;
-					if (box == null || !box.enabled || box.destroyed)
-						continue;
-					Vector3 scale = g.transform.lossyScale;
-					Vector3 mid = g.transform.position + Vector3.Scale(box.center, scale);
-					Vector3 size = Vector3.Scale(box.size, scale);
-					float t;
-					if (Enter(ray, mid, new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)) / 2f, out t) && t <= best)
-					{
-						best = t;
-						hit = true;
-						hitInfo.collider = box;
-							hitInfo.point = ray.GetPoint(t);
-					}
+					best = t;
+					hit = true;
+					hitInfo.collider = box;
+					hitInfo.point = ray.GetPoint(t);
 				}
 			}
 			return hit;
+		}
+
+		// The enabled box colliders of active objects; bodies: only those of objects with a Rigidbody, not triggers.
+		static List<BoxCollider> Boxes(bool bodies)
+		{
+			List<BoxCollider> found = new List<BoxCollider>();
+			foreach (GameObject g in Engine.gameObjects)
+				if (g.activeInHierarchy && (!bodies || g.FindComponent(typeof(Rigidbody)) != null))
+					foreach (Component c in g.components)
+						if (c is BoxCollider && ((BoxCollider)c).enabled && !c.destroyed && !(bodies && ((BoxCollider)c).isTrigger))
+							found.Add((BoxCollider)c);
+			return found;
+		}
+
+		// Each box is axis aligned, its center and size scaled by the object's lossyScale, placed at the object's position.
+		static Vector3 Half(BoxCollider box, out Vector3 mid)
+		{
+			Vector3 scale = box.transform.lossyScale;
+			mid = box.transform.position + Vector3.Scale(box.center, scale);
+			Vector3 size = Vector3.Scale(box.size, scale);
+			return new Vector3(Math.Abs(size.x), Math.Abs(size.y), Math.Abs(size.z)) / 2f;
+		}
+
+		// A pusher on a table (no forces, no stacking): a body with a box that moves forward (+z) takes the bodies in its
+		// way, whose boxes meet its own across x and y and reach past its back face (on it, or before it: the bed of items
+		// passes the push on), forward by the same step; moving back, it leaves them where they are.
+		internal static void Push(Rigidbody mover, float step)
+		{
+			BoxCollider box = (BoxCollider)mover.gameObject.FindComponent(typeof(BoxCollider));
+			if (step <= 0f || box == null || !box.enabled)
+				return;
+			Vector3 mid, half = Half(box, out mid);
+			foreach (BoxCollider body in Boxes(true))
+			{
+				Vector3 m, h = Half(body, out m);
+				if (body.gameObject != mover.gameObject && Math.Abs(m.x - mid.x) < h.x + half.x && Math.Abs(m.y - mid.y) < h.y + half.y && m.z + h.z > mid.z - half.z)
+					body.transform.position += new Vector3(0f, 0f, step);
+			}
+		}
+
+		// Each frame: a trigger box sends OnTriggerEnter(the body's collider) to its object once for each body whose box
+		// has come into it (again after it has left).
+		internal static void Triggers()
+		{
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<BoxCollider> bodies = Boxes(true);
+			foreach (BoxCollider trigger in Boxes(false))
+				if (trigger.isTrigger)
+					foreach (BoxCollider body in bodies)
+					{
+						Vector3 a, b, ha = Half(trigger, out a), hb = Half(body, out b);
+						if (Math.Abs(a.x - b.x) < ha.x + hb.x && Math.Abs(a.y - b.y) < ha.y + hb.y && Math.Abs(a.z - b.z) < ha.z + hb.z)
+							now.Add((trigger, body));
+					}
+			foreach ((Collider trigger, Collider body) in now)
+				if (!inside.Contains((trigger, body)))
+					trigger.gameObject.SendMessage("OnTriggerEnter", body, SendMessageOptions.DontRequireReceiver);
+			inside = now;
 		}
 
 		// Slab test; a ray starting inside the box does not hit it (as in Unity).

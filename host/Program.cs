@@ -55,8 +55,9 @@ public static class Program
 	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the lab's 10
 	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
 	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop; each screen's
-	// references under its screen, the menu's under the menu dialog, closed; the dialogs closed, each with its title
-	// label (its text is the scene's art: here the dialog's name), so that screen shows the dialogs that are up.
+	// references under its screen (the quest dialogs too), the menu's under the menu dialog, closed; the dialogs (the
+	// lab's lists too) closed, each with its labels and a title label (its text is the scene's art: here the dialog's
+	// name), so that screen shows the dialogs that are up.
 	public static void SetUpScene ()
 	{
 		GameObject zone = new GameObject ("dropZone");
@@ -69,12 +70,18 @@ public static class Program
 		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
 		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
 		cTable.refs.collectZone.AddComponent<eCollectZone> ();
-		cHudDialogs.refs.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();
+		pHudDialogsReferences hud = cHudDialogs.refs;
+		hud.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();
+		hud.levelUpLevelLbl.transform.parent = hud.levelUpDialog.transform;
+		hud.instantKarmaCountLbl.transform.parent = hud.instantKarmaBuyBtn.transform.parent = hud.instantKarmaDialog.transform;
+		hud.fbErrorTitleLbl.transform.parent = hud.fbErrorMessageLbl.transform.parent = hud.fbErrorDialog.transform;
+		hud.fbRetrieveLevelLbl.transform.parent = hud.fbRetrieveDialog.transform;
 
 		pUICoinLabReferences lab = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ().uiCoinLab.transform.Find ("UICoinLabReferences").GetComponent<pUICoinLabReferences> ();
 		Trim (lab.coin_slot_set, 10);
 		Trim (lab.karma_slot_set, 10);
 		Trim (lab.special_slot_set, 3);
+		lab.infoText.transform.parent = lab.infoDlgBg.transform.parent = lab.infoDialog.transform;
 
 		pSlotMachineReferences slot = GameObject.Find ("UISlotReferences").GetComponent<pSlotMachineReferences> ();
 		for (int i = 3; i < slot.reels.Length; i++)
@@ -95,16 +102,18 @@ public static class Program
 		cHud.dlgRefs.menuDlgGroup.SetActive (false);
 		slot.transform.parent = screens.uiSlotMachine.transform;
 		GameObject.Find ("UIPrizeCabinetReferences").transform.parent = screens.uiPrizeCabinet.transform;
-		GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;
+		quest.transform.parent = GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;
 
-		foreach (Component dialogs in new Component[] { cHudDialogs.refs, slot, quest, lab, screens.uiGrandWheel.transform.Find ("UIGrandWheelReferences").GetComponent<pUIGrandWheelReferences> (),
+		foreach (Component dialogs in new Component[] { hud, slot, quest, lab, screens.uiGrandWheel.transform.Find ("UIGrandWheelReferences").GetComponent<pUIGrandWheelReferences> (),
 			GameObject.Find ("UIPrizeCabinetReferences").GetComponent<pUIPrizeCabinetReferences> () })
 			foreach (FieldInfo field in dialogs.GetType ().GetFields ())
-				if (field.FieldType == typeof(GameObject) && (field.Name.EndsWith ("Dialog") || field.Name.EndsWith ("Dlg"))) {
-					GameObject dialog = (GameObject)field.GetValue (dialogs), title = new GameObject ("dialog");
-					title.transform.parent = dialog.transform;
+				if (field.FieldType == typeof(GameObject) && (field.Name.EndsWith ("Dialog") || field.Name.EndsWith ("Dlg")) || field.Name.EndsWith ("Regular")) {
+					GameObject[] parts = field.GetValue (dialogs) as GameObject[] ?? new GameObject[] { (GameObject)field.GetValue (dialogs) };	// the lab's are lists
+					GameObject title = new GameObject ("dialog");
+					title.transform.parent = parts [0].transform;
 					title.AddComponent<UILabel> ().text = field.Name;
-					dialog.SetActive (dialog.activeSelf && dialogs == cHudDialogs.refs);	// cHudDialogs keeps its open one
+					foreach (GameObject part in parts)
+						part.SetActive (part.activeSelf && dialogs == hud);	// cHudDialogs keeps its open one
 				}
 	}
 

@@ -121,6 +121,20 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheNeedCoinsDialogWaitsBehindTheVideoDialogAndComesUpWhenItsButtonClosesIt()
+	{
+		Start();
+		GameRun.Tap<eWatchVideoClick>(v => v.rewardType = RewardType.Coins);
+		cHudDialogs.ShowNeedCoinsDialog();
+		Assert.False(Shown(cHudDialogs.refs.needCoinsDialog));
+		GameRun.Tap<eHudDialogCloseClick>();
+		Assert.False(Shown(cHudDialogs.refs.videoNotAvailableDialog));
+		Assert.True(Shown(cHudDialogs.refs.needCoinsDialog));
+		GameRun.Tap<eHudDialogCloseClick>();
+		Assert.False(Shown(cHudDialogs.refs.needCoinsDialog));
+	}
+
+	[Fact]
 	public void InAnEventSaleTheShopSellsTheSaleIdsWhichGrantTheSameItems()
 	{
 		Start();

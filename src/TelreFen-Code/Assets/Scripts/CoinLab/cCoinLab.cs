@@ -1279,7 +1279,7 @@ public static class cCoinLab
 		    default: DebugUtility.Debug.Log("Invalid Lab Slot (inc)"); break;
 		}
 			
-		NGUITools.SetActive(refs.infoDialog, true);
+		Activate(refs.infoDialog);
 		TweenAlpha backgroundTween = infoBackground.GetComponent<TweenAlpha>();
 		TweenAlpha textTween = infoText.GetComponent<TweenAlpha>();
 		backgroundTween.from = 0;

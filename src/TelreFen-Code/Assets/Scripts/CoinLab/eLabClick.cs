@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The coin lab's buttons: the HUD's lab button, the tabs, a slot's research, speed up and instant upgrade
-// buttons (the slot's upgradeId), the OK of the lab's dialogs and the back button.
+// buttons (the slot's upgradeId), its info button (upgradeId: the info's index), the OK of the lab's dialogs and the back button.
 public class eLabClick : MonoBehaviour {
 	public ButtonType type;
 	public UpgradeType tab;
@@ -13,6 +13,7 @@ public class eLabClick : MonoBehaviour {
 		research,
 		speedUp,
 		instant,
+		info,
 		dialogOk,
 		back
 	};
@@ -33,6 +34,9 @@ public class eLabClick : MonoBehaviour {
 			break;
 		case ButtonType.instant:
 			cCoinLab.DoInstantUpgrade(upgradeId);
+			break;
+		case ButtonType.info:
+			cCoinLab.ShowInfoDialog(upgradeId);
 			break;
 		case ButtonType.dialogOk:
 			cCoinLab.DialogClosed();

@@ -248,6 +248,7 @@ public class SocialTests : IDisposable
 		string id = SignInAs("Hal Ives");
 		GameRun.Start();
 		GameRun.Tap<eFBConnectClick>();
+		GameRun.Tap<eHudDialogCloseClick>();	// the Facebook achievement's ask to sign in to the hall of fame
 		lock (GameServer.sync)
 			GameServer.users[id].data = "{not json";
 		int reports = GameServer.errorReports.Count;

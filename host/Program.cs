@@ -9,7 +9,7 @@ public static class Program
 {
 	public static void Main (string[] args)
 	{
-		GameServer.Start (new Uri (Environment.GetEnvironmentVariable ("GAME_SERVER_URL") ?? "http://127.0.0.1:8642/").Port);
+		GameServer.Start (new Uri (gConstants.SERVER_URL_USER).Port);
 		new GameObject ("permanentUI").AddComponent<AppstateHelper> ();
 		Engine.Run (1f);
 		string line;
@@ -54,7 +54,8 @@ public static class Program
 	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle
 	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the lab's 10
 	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
-	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop; each screen's
+	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop, the upgrade
+	// dialog's rows of stars (row n holds n + 1) and each quest card's 12 cells (a prefab's); each screen's
 	// references under its screen, the menu's under the menu dialog, closed; the dialogs closed, each with its title
 	// label (its text is the scene's art: here the dialog's name), so that screen shows the dialogs that are up.
 	public static void SetUpScene ()
@@ -88,6 +89,20 @@ public static class Program
 
 		pQuestDialogReferences quest = GameObject.Find ("quest_dialogs_references").GetComponent<pQuestDialogReferences> ();
 		quest.goldBarsDialog.tag = quest.bucksDialog.tag = "bucksDialog";
+		for (int row = 0; row < quest.stars.Length; row++)
+			for (int n = 0; n <= row; n++)
+				new GameObject ("star").AddComponent<UISprite> ().transform.parent = quest.stars [row].transform;
+		foreach (string card in new string[] { "Cannon", "Shield", "Dozer", "tornado", "Pigme", "AngryMonkey", "Fence", "Spirt" }) {
+			Transform cells = ((GameObject)Resources.Load (card)).transform;	// loaded prefabs are kept over a scene load
+			for (int cellId = cells.childCount + 1; cellId <= 12; cellId++) {
+				GameObject cell = new GameObject ("cell_" + cellId);
+				cell.transform.parent = cells;
+				pQuestCellReferences refs = cell.AddComponent<pQuestCellReferences> ();
+				refs.quantity.name = cell.name;
+				refs.icon.transform.parent = refs.quantity.transform.parent = refs.cover.transform;	// the cover hides what it asks
+				cell.AddComponent<eQuestCellClick> ().cellId = cellId;
+			}
+		}
 
 		pUIReferences screens = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ();
 		GameObject.Find ("UIMainHudReferences").transform.parent = screens.uiMainHud.transform;

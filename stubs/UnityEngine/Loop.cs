@@ -195,7 +195,6 @@ namespace UnityEngine
 			Time.time = 0f;
 			Time.deltaTime = 0f;
 			Application.ResetState();
-			Resources.ClearCache();
 			Input.mousePosition = Vector3.zero;
 			PlayerPrefs.Load();
 		}

@@ -1,4 +1,5 @@
-// Stands in for Unity's Application, Debug, Resources, assets (textures, clips, text, materials), effects and device info.
+// Stands in for Unity's Application, Debug, Resources, assets (textures, clips, text, materials), effects, sound
+// sources and the device (info, vibrator): no sound is heard and nothing shakes here.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,6 +108,22 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public float volume = 1f;
+
+		public void PlayOneShot(AudioClip clip)
+		{
+		}
+	}
+
+	public static class Handheld
+	{
+		public static void Vibrate()
+		{
+		}
 	}
 
 	public class TextAsset : Object
@@ -231,15 +248,9 @@ namespace UnityEngine
 				}
 		}
 
-		// Forgets every loaded asset, so the next Load gives a fresh one.
+		// Nothing to free here: a loaded asset stays as a new Load of it would give it again.
 		public static void UnloadUnusedAssets()
 		{
-			loaded.Clear();
-		}
-
-		internal static void ClearCache()
-		{
-			loaded.Clear();
 		}
 	}
 }

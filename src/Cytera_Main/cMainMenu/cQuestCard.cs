@@ -41,27 +41,7 @@ public static class cQuestCard
 		isCellPurchased = false;
 		cardsTableId = gSimulation.currentTier <= cQuestData.cCard_Tornado ? (int)TableType.TT_First : (int)TableType.TT_Jungle;
 
-		if (card.GetComponentsInChildren<eQuestCellClick>(true).Length == 0)
-		{
-			AddCells();
-		}
-
 		RefreshLabels();
-	}
-
-	// the card's 12 cells, for a card loaded without them
-	private static void AddCells()
-	{
-		for (int cellId = 1; cellId <= TotalCellsPerCard; cellId++)
-		{
-			GameObject cellObj = new GameObject("cell_" + cellId);
-			cellObj.transform.parent = card.transform;
-			pQuestCellReferences cellRefs = cellObj.AddComponent<pQuestCellReferences>();
-			cellRefs.quantity.name = "cell_" + cellId;
-			cellRefs.icon.transform.parent = cellRefs.cover.transform;
-			cellRefs.quantity.transform.parent = cellRefs.cover.transform;
-			cellObj.AddComponent<eQuestCellClick>().cellId = cellId;
-		}
 	}
 
 	public static string GetPrizeSpriteName(int tableId, int prizeId, int prizeColor)

@@ -28,18 +28,4 @@ public class pQuestDialogReferences : MonoBehaviour
 	public GameObject lockedIslandIcon;
 	public GameObject jungleLockedDialog;
 	public GameObject jungleUnlockedDialog;
-
-	// the upgrade dialog's rows of stars: row n holds the n + 1 stars of an upgrade's level n + 1
-	void Awake()
-	{
-		for (int i = 0; i < stars.Length; i++)
-		{
-			for (int n = stars[i].GetComponentsInChildren<UISprite>(true).Length; n <= i; n++)
-			{
-				GameObject star = new GameObject("star");
-				star.transform.parent = stars[i].transform;
-				star.AddComponent<UISprite>();
-			}
-		}
-	}
 }

@@ -189,19 +189,19 @@ public static class cData
 
 	public static mTornado GetTornadoInfo()
 	{
-		return gTornadoSettings.tornadoList[UpgradeLevel(UpgradeType.Karma, KARMA_TORNADO)];
+		return gTornadoSettings.tornadoList[cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, KARMA_TORNADO)];
 	}
 
 	public static mTornado GetSpirtInfo()
 	{
-		return gTornadoSettings.tornadoList[UpgradeLevel(UpgradeType.Karma, KARMA_SPIRIT_CALL)];
+		return gTornadoSettings.tornadoList[cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, KARMA_SPIRIT_CALL)];
 	}
 
 	// how far the dozer reaches: one unit for each karma step reached and one for each upgrade level
 	static float MegaDozerPush(int karmaId, float karmaFill)
 	{
 		return gSimulation.dozerMaxPos + KarmaStep(karmaFill) * gSimulation.megaKarmaLevelUnit
-			+ UpgradeLevel(UpgradeType.Karma, karmaId) * gSimulation.megaUpgradeUnit;
+			+ cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, karmaId) * gSimulation.megaUpgradeUnit;
 	}
 
 	static int KarmaStep(float karmaFill)
@@ -216,19 +216,11 @@ public static class cData
 
 	static mUpgradeValues KarmaValues(int karmaId)
 	{
-		return gEconomy.upgradesKarma[karmaId + "_" + UpgradeLevel(UpgradeType.Karma, karmaId)];
+		return gEconomy.upgradesKarma[karmaId + "_" + cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, karmaId)];
 	}
 
 	static mUpgradeValues SpecialValues(int specialId)
 	{
-		return gEconomy.upgradesSpecial[specialId + "_" + UpgradeLevel(UpgradeType.Special, specialId)];
-	}
-
-	static int UpgradeLevel(UpgradeType type, int upgradeId)
-	{
-		mUpgradeState upgrade = cMasterPrefs.Instance.GetUpgrade(type, upgradeId);
-		if (upgrade == null)
-			return 0;
-		return upgrade.upgradelevel;
+		return gEconomy.upgradesSpecial[specialId + "_" + cUpgradesData.GetUpgradeLevel(UpgradeType.Special, specialId)];
 	}
 }

@@ -29,9 +29,7 @@ public static class cUI
 	/// </summary>
 	public static UI redirectOnCloseUI = UI.none;
 
-	/// <summary>
-	/// True while a screen is being brought up.
-	/// </summary>
+	// the coin lab clears it once its screen is up
 	public static bool openingUI = false;
 
 	private static UI senderId = UI.none;
@@ -75,8 +73,6 @@ public static class cUI
 			return;
 		}
 
-		openingUI = true;
-
 		UI previous = activeId;
 		if(!senderGiven) {
 			senderId = previous;
@@ -88,8 +84,6 @@ public static class cUI
 		}
 		activeId = id;
 		OpenScreen(id);
-
-		openingUI = false;
 	}
 
 	/// <summary>
@@ -100,7 +94,6 @@ public static class cUI
 		CloseScreen(activeId);
 		activeId = UI.none;
 		redirectOnCloseUI = UI.none;
-		openingUI = false;
 
 		// the scene's objects go with the old scene
 		uiRefs = null;

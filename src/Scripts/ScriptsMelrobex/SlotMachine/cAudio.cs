@@ -40,12 +40,7 @@ public static class cAudio
 
 	public static pAudioReferences references = null;
 
-	// what was heard last, and how many sounds were played
-	public static Sound lastSound = Sound.coinRegen;
-	public static int soundsPlayed = 0;
-
 	public static bool musicPlaying = false;
-	public static float musicVolume = 1f;
 
 	static bool onQuestScene = false;
 
@@ -58,9 +53,7 @@ public static class cAudio
 		NGUITools.SetActive(references.ReelRolling, false);
 		NGUITools.SetActive(references.tableMusic, false);
 		NGUITools.SetActive(references.questMusic, false);
-		soundsPlayed = 0;
 		musicPlaying = false;
-		musicVolume = 1f;
 		onQuestScene = false;
 	}
 
@@ -69,8 +62,7 @@ public static class cAudio
 		if (!cMasterPrefs.Instance.AfxSoundOn)
 			return;
 
-		lastSound = sound;
-		soundsPlayed++;
+		references.GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load(sound.ToString(), typeof(AudioClip)));
 	}
 
 	public static void UpdateMusic()
@@ -97,6 +89,6 @@ public static class cAudio
 	/// </summary>
 	public static void UpdateMusicVolumeSlotScene(bool isOnSlotScene)
 	{
-		musicVolume = isOnSlotScene ? SLOT_SCENE_MUSIC_VOLUME : 1f;
+		references.tableMusic.GetComponent<AudioSource>().volume = isOnSlotScene ? SLOT_SCENE_MUSIC_VOLUME : 1f;
 	}
 }

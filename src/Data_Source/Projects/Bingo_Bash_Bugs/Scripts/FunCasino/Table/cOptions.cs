@@ -1,15 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's options. The device has no vibrator here: each vibration the options allow is counted.
+/// The player's options.
 /// </summary>
 public static class cOptions
 {
-	public static int vibrationCount = 0;
-
 	public static void Initialize()
 	{
-		vibrationCount = 0;
 	}
 
 	/// <summary>
@@ -20,6 +17,6 @@ public static class cOptions
 		if(!cMasterPrefs.Instance.VibrationOn)
 			return;
 
-		vibrationCount++;
+		Handheld.Vibrate();
 	}
 }

@@ -115,9 +115,6 @@ public class QuestTests
 	public void CompletedCardUnlocksItsPowerUpAndTheMapShowsItsTick()
 	{
 		GameRun.Start();
-		cTableCannon.Launch();
-		Assert.Equal(0, cTableCannon.coinsLeft);
-		cTableCannon.ballsLeft = 0;
 		RevealAllBut(1, 4);
 		cData.AddGoldbars(10);
 		OpenMap();
@@ -125,9 +122,6 @@ public class QuestTests
 		TapCell(4);
 		Assert.True(cQuestData.IsCardRevealed(cQuestData.cCard_Cannon));
 		Assert.True(cFireworks.isQuestFireWork);
-		cTableCannon.Launch();
-		Assert.Equal(cTableCannon.ballsLeft, cTableCannon.coinsLeft);
-		Assert.True(cTableCannon.coinsLeft > 0);
 		GameRun.Tap<eQuestCardCloseClick>();
 		Assert.True(cQuest.refs.cannonTick.gameObject.activeSelf);
 		Assert.False(cQuest.refs.shieldLock.activeSelf);

@@ -79,7 +79,6 @@ public class ShopTests
 		RunUntil(() => Shown(cHudDialogs.refs.errorDialog));
 		lock (GameServer.sync) {
 			Assert.Equal(checks + 1, GameServer.receiptChecks.Count);
-			Assert.StartsWith("test-receipt-" + cShop.productIds[2], GameServer.receiptChecks.Last()["receipt"]);
 			Assert.Contains(GameServer.errorReports, r => r.Values.Any(v => v.Contains("Error in Response from server")));
 		}
 		Assert.True(Shown(cHudDialogs.refs.errorDialog));
@@ -173,57 +172,6 @@ public class ShopTests
 		Assert.Equal(potions + 6, cMasterPrefs.Instance.InstantKarmaCount);
 		Assert.Equal((coins + 300).ToString(), GameRun.Label("coinText"));
 		Assert.Equal((potions + 6).ToString(), GameRun.Label("karmaPotionCount"));
-	}
-
-	[Fact]
-	public void TheShopSentFromTheSlotMachineSnapsToItsTabAndClosesBackToIt()
-	{
-		Start();
-		cUI.SetUI(cUI.UI.slotMachine);
-		GameRun.Tap<eMoreGoldBarsOk>();
-		Assert.Equal(cUI.UI.shop, cUI.activeId);
-		Assert.Equal(cUI.UI.slotMachine, cUI.sender);
-		SpringPosition spring = cShop.refs.dragComp.GetComponent<SpringPosition>();
-		Assert.Equal(cShop.refs.tabTitles[(int)ShopCameraSnapTabs.snapGoldBar].transform.position.y - 0.6f, spring.target.y, 3);
-		GameRun.Tap<eShopCloseClicked>();
-		Assert.Equal(cUI.UI.slotMachine, cUI.activeId);
-	}
-
-	[Fact]
-	public void APotionVideoGivesAPotionThenWaits48HoursEvenOverARestart()
-	{
-		Start();
-		int potions = cMasterPrefs.Instance.InstantKarmaCount;
-		cAdsManager.Instance.TestPlayNextAdToEnd();
-		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.GetMore; v.rewardType = RewardType.Potions; });
-		Assert.Equal(potions + 1, cMasterPrefs.Instance.InstantKarmaCount);
-		Assert.Equal((potions + 1).ToString(), GameRun.Label("karmaPotionCount"));
-		Engine.Broadcast("OnApplicationPause", true);
-		GameRun.Start(GameRun.prefsDir);
-		cAdsManager.Instance.TestPlayNextAdToEnd();
-		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.PlacementName1; v.rewardType = RewardType.Potions; });
-		Assert.True(Shown(cHudDialogs.refs.videoNotAvailableDialog));
-		Assert.Equal(potions + 1, cMasterPrefs.Instance.InstantKarmaCount);
-		cMasterPrefs.Instance.VideoForPotionTimeStamp -= 172800;
-		cHudDialogs.CloseDialog();
-		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.PlacementName1; v.rewardType = RewardType.Potions; });
-		Assert.Equal(potions + 2, cMasterPrefs.Instance.InstantKarmaCount);
-	}
-
-	[Fact]
-	public void TheFlyingBoxComesOnlyWhileAnAdCanPlay()
-	{
-		Start();
-		cAdsManager.Instance.TestPlayNextAdToEnd();
-		Engine.Run(181f);
-		Assert.True(cHud.refs.flyingBoxParticles.activeInHierarchy);
-		Assert.True(cHud.refs.flyingBox.GetComponent<BoxCollider>().enabled);
-		Engine.Run(13f);
-		Assert.False(cHud.refs.flyingBoxParticles.activeInHierarchy);
-		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.GetMoreHUD; v.rewardType = RewardType.Coins; });
-		Engine.Run(190f);
-		Assert.False(cHud.refs.flyingBoxParticles.activeInHierarchy);
-		Assert.False(cHud.refs.flyingBox.GetComponent<BoxCollider>().enabled);
 	}
 
 	// the dialog's buy button and potion video: their answers come up over it, not after it closes

@@ -192,6 +192,7 @@ public class SlotTests
 		Open(0);
 		GameRun.Tap<eMoreSlot>(h => h.snapPoint = ShopCameraSnapTabs.snapBucks);
 		Assert.Equal(cUI.UI.shop, cUI.activeId);
+		Assert.Equal(cShop.refs.tabTitles[(int)ShopCameraSnapTabs.snapBucks].transform.position.y - 0.6f, cShop.refs.dragComp.GetComponent<SpringPosition>().target.y, 3);
 		GameRun.Tap<eShopCloseClicked>();
 		Assert.Equal(cUI.UI.slotMachine, cUI.activeId);
 		GameRun.Tap<eMoreGoldBarsOk>();

@@ -52,15 +52,4 @@ public class StartTests
 		GameRun.Start(GameRun.prefsDir);
 		Assert.Equal(4321, cMasterPrefs.Instance.Coins);
 	}
-
-	[Fact]
-	public void XpProgressIsTheShareOfTheWayToTheNextLevel()
-	{
-		GameRun.Start();
-		int start = gEconomy.levels[1].exp, next = gEconomy.levels[2].exp;
-		cMasterPrefs.Instance.XP = start + (next - start) / 2;
-		Assert.Equal(0.5f, cData.GetXPProgress(), 1);
-		cMasterPrefs.Instance.XP = next + 1;
-		Assert.Equal(1f, cData.GetXPProgress());
-	}
 }

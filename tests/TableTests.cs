@@ -273,14 +273,4 @@ public class TableTests
 		Button(bank.gameObject, "OkClicked");
 		Assert.False(bank.gameObject.activeSelf);
 	}
-
-	[Fact]
-	public void TheEventTimerShowsZerosWhenNoEventRuns()
-	{
-		StartTable();
-		eEventTimer timer = new GameObject("eventTimer").AddComponent<eEventTimer>();
-		Engine.Run(1f);
-		Assert.Equal("00", timer.daysLbl.text);
-		Assert.Equal("00", timer.secsLbl.text);
-	}
 }

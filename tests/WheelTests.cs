@@ -113,7 +113,7 @@ public class WheelTests
 		Spin();
 		Assert.Equal(prizes + 1, cPrizeData.GetAllPrizesCount(P.TableId));
 		Assert.StartsWith("prize_", stars.rewardIcon.spriteName);
-		Assert.NotEqual("", GameRun.Label("rewardLabel"));
+		Assert.NotEmpty(GameRun.Label("rewardLabel"));
 		OnlySlot(8);
 		Spin();
 		Assert.Equal(1, P.Diamonds);

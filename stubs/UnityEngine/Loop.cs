@@ -196,7 +196,6 @@ namespace UnityEngine
 			Time.time = 0f;
 			Time.deltaTime = 0f;
 			Application.ResetState();
-			Resources.ClearCache();
 			Input.mousePosition = Vector3.zero;
 			PlayerPrefs.Load();
 		}

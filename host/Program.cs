@@ -35,7 +35,8 @@ public static class Program
 					Console.WriteLine (bar.name + ": " + (int)Math.Round (bar.fillAmount * 100f) + "%");
 				break;
 			case "pause":
-				Engine.Broadcast ("OnApplicationPause", true);
+			case "resume":
+				Engine.Broadcast ("OnApplicationPause", words [0] == "pause");
 				break;
 			case "quit":
 				Engine.Broadcast ("OnApplicationQuit");

@@ -53,6 +53,26 @@ public class TableTests
 	}
 
 	[Fact]
+	public void WhatLiesOnTheTableComesBackAfterARestartAndATableSwitch()
+	{
+		StartTable();
+		TapTable(320f, 480f);
+		Engine.Broadcast("OnApplicationPause", true);
+		StartTable(GameRun.prefsDir);
+		Assert.Equal("Coin(Clone)", gSimulation.tableItems_Ocean.Single().instance.name);
+		Assert.Equal(-3.15f, gSimulation.tableItems_Ocean.Single().instance.transform.position.z, 3);
+		TapTable(320f, 480f);
+		for (int cell = 0; cell < 24; cell++)
+			cQuestData.UnlockCell(1 + cell / 12, cell % 12);	// the cannon and shield cards open the jungle
+		GameRun.Tap<eQuestClicked>();
+		GameRun.Tap<eQuestIslandClick>(h => h.gameObject.name = "island_jungle_castle");
+		GameRun.Tap<eQuestClicked>();
+		GameRun.Tap<eQuestIslandClick>(h => h.gameObject.name = "island_castle");
+		Assert.Equal("SceneMain", Application.loadedLevelName);
+		Assert.Equal(2, gSimulation.tableItems_Ocean.Count(i => i.instance != null));
+	}
+
+	[Fact]
 	public void TapsOffTheZoneOnAnotherScreenOrPastTheLimiterDropNothing()
 	{
 		StartTable();

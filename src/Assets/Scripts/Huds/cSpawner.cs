@@ -48,6 +48,18 @@ public static class cSpawner
 	}
 
 	/// <summary>
+	/// The table's scene was loaded: what was saved as lying on it is made again from its prefab where it lay.
+	/// </summary>
+	public static void SpawnSavedTableItems()
+	{
+		(cTable.IsJungleTable() ? gSimulation.tableItems_Jungle : gSimulation.tableItems_Ocean).Clear();
+		foreach(mTableItemState item in cTable.IsJungleTable() ? cMasterPrefs.Instance.JungleTableItems : cMasterPrefs.Instance.OceanTableItems) {
+			GameObject prefab = Resources.Load(item.prefabName) as GameObject;
+			RegisterSpawn(prefab, Object.Instantiate(prefab, new Vector3(item.posX, item.posY, item.posZ), Quaternion.Euler(item.rotX, item.rotY, item.rotZ)) as GameObject);
+		}
+	}
+
+	/// <summary>
 	/// Adds an object made from the prefab to the items of the current table.
 	/// </summary>
 	public static void RegisterSpawn(GameObject prefab, GameObject spawned)

@@ -84,6 +84,8 @@ public static class cUI
 		senderGiven = false;
 
 		if(previous != id) {
+			if(previous == UI.mainMenu)
+				cMasterPrefs.Instance.CopyTableItemsToPrefsData();	// the table is left: what lies on it is saved, to come back after a table switch
 			CloseScreen(previous);
 		}
 		activeId = id;

@@ -24,6 +24,7 @@ public class AppstateHelper : MonoBehaviour
 		cHud.Initialize();
 		cMainMenu.Initialize(cHud.dlgRefs);
 		cFireworks.Initialize();
+		cSpawner.SpawnSavedTableItems();
 		cUI.SetUI(cUI.UI.mainMenu);
 		cRegen.OfflineRegen();
 		if (cTutorialData.ShouldShowTutorial(TutorialSteps.tStepTapHere))

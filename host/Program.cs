@@ -10,12 +10,11 @@ public static class Program
 	public static void Main (string[] args)
 	{
 		GameServer.Start (new Uri (gConstants.SERVER_URL_USER).Port);
+		Engine.SceneSetUp = SetUpScene;
 		new GameObject ("permanentUI").AddComponent<AppstateHelper> ();
 		Engine.Run (1f);
 		string line;
 		while ((line = Console.ReadLine ()) != null) {
-			if (UnityEngine.Object.FindObjectOfType (typeof(cInput)) == null)
-				SetUpScene ();
 			string[] words = line.Trim ().Split (new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
@@ -51,11 +50,12 @@ public static class Program
 		GameServer.Stop ();
 	}
 
-	// What the loaded table scene holds beyond blank objects, for the jobs that need it: the table's tap receiver
+	// What the loaded table scene holds beyond blank objects, for the jobs that need it, set up as each table scene is
+	// loaded, before the game's OnLevelWasLoaded (Engine.SceneSetUp): the table's tap receiver
 	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle
 	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the dozer's box
 	// across the zone's lane, its back behind the zone, and the collect zone's trigger box across the lane at the table's
-	// front edge, which the portal widens to the dead zone's scale (read again by the table, as at the scene's load);
+	// front edge, which the portal widens to the dead zone's scale;
 	// the coin and prize prefabs as bodies with a box; the lab's 10
 	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
 	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop, the upgrade
@@ -74,23 +74,23 @@ public static class Program
 		cam.transform.position = zone.transform.position + new Vector3 (0f, 10f, 0f);
 		cam.transform.rotation = Quaternion.Euler (90f, 0f, 0f);
 		new GameObject ("cInput").AddComponent<cInput> ().inputCamera = cam.AddComponent<Camera> ();
-		cTable.refs.collectZone.AddComponent<eCollectZone> ();
-		cTable.dozer.transform.position = new Vector3 (zone.transform.position.x, 0f, cTable.dozer.transform.position.z);
-		BoxCollider dozer = cTable.dozer.AddComponent<BoxCollider> (), collect = cTable.refs.collectZone.AddComponent<BoxCollider> ();
+		pInactiveReferences inactive = GameObject.Find ("InactiveReferences").GetComponent<pInactiveReferences> ();
+		inactive.collectZone.AddComponent<eCollectZone> ();
+		GameObject pusher = GameObject.Find ("dozer");
+		pusher.transform.position = new Vector3 (zone.transform.position.x, 0f, pusher.transform.position.z);
+		BoxCollider dozer = pusher.AddComponent<BoxCollider> (), collect = inactive.collectZone.AddComponent<BoxCollider> ();
 		dozer.center = new Vector3 (0f, 0f, -2f);
 		dozer.size = new Vector3 (gSimulation.dropMaxX - gSimulation.dropMinX, 4f, 5f);
-		cTable.refs.collectZone.transform.position = new Vector3 (zone.transform.position.x, 0f, 5f);
+		inactive.collectZone.transform.position = new Vector3 (zone.transform.position.x, 0f, 5f);
 		collect.size = new Vector3 (dozer.size.x, 4f, 1f);
 		collect.isTrigger = true;
-		cTable.refs.deadZone.transform.localScale = new Vector3 (2f, 1f, 3f);
-		cTable.Initialize (cTable.dozer);
+		inactive.deadZone.transform.localScale = new Vector3 (2f, 1f, 3f);
 		Body ("Coin");
 		for (int table = 0; table < 2; table++)
 			foreach (int prize in cMasterPrefs.Instance.GetTablePrizes (table).Keys)
 				for (int color = 0; color < 3; color++)
 					Body ("Prize_" + table + "_" + prize + "_" + color);
-		pHudDialogsReferences hud = cHudDialogs.refs;
-		hud.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();
+		pHudDialogsReferences hud = GameObject.Find ("UIHudDialogReferences").GetComponent<pHudDialogsReferences> ();
 		hud.levelUpLevelLbl.transform.parent = hud.levelUpDialog.transform;
 		hud.instantKarmaCountLbl.transform.parent = hud.instantKarmaBuyBtn.transform.parent = hud.instantKarmaDialog.transform;
 		hud.fbErrorTitleLbl.transform.parent = hud.fbErrorMessageLbl.transform.parent = hud.fbErrorDialog.transform;
@@ -131,8 +131,9 @@ public static class Program
 
 		pUIReferences screens = GameObject.Find ("UIReferences").GetComponent<pUIReferences> ();
 		GameObject.Find ("UIMainHudReferences").transform.parent = screens.uiMainHud.transform;
-		cHud.dlgRefs.MenuRefs.transform.parent = cHud.dlgRefs.starterPackTimer.transform.parent = cHud.dlgRefs.menuDlgGroup.transform;
-		cHud.dlgRefs.menuDlgGroup.SetActive (false);
+		pUIHudDialogReferences menu = hud.GetComponent<pUIHudDialogReferences> ();
+		menu.MenuRefs.transform.parent = menu.starterPackTimer.transform.parent = menu.menuDlgGroup.transform;
+		menu.menuDlgGroup.SetActive (false);
 		slot.transform.parent = screens.uiSlotMachine.transform;
 		GameObject.Find ("UIPrizeCabinetReferences").transform.parent = screens.uiPrizeCabinet.transform;
 		quest.transform.parent = GameObject.Find ("quest_references").transform.parent = screens.uiQuest.transform;
@@ -146,8 +147,9 @@ public static class Program
 					title.transform.parent = parts [0].transform;
 					title.AddComponent<UILabel> ().text = field.Name;
 					foreach (GameObject part in parts)
-						part.SetActive (part.activeSelf && dialogs == hud);	// cHudDialogs keeps its open one
+						part.SetActive (false);
 				}
+		hud.needCoinsDialog.AddComponent<cNeedMoreCoinsDailog> ();	// on the closed dialog, as the scene holds it
 	}
 
 	// a prefab of the table's items: a body with a box (GetComponent adds what the blank prefab lacks)

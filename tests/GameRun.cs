@@ -42,9 +42,9 @@ public static class GameRun
 		Engine.Reset();
 		if (beforeStart != null)
 			beforeStart();
+		Engine.SceneSetUp = Program.SetUpScene;
 		new GameObject("permanentUI").AddComponent<AppstateHelper>();
 		Engine.Run(1f);
-		Program.SetUpScene();
 	}
 
 	static object Copy(object value)

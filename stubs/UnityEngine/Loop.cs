@@ -77,6 +77,8 @@ namespace UnityEngine
 		public static float frameStep = 1f / 30f;
 		// real seconds a frame waits for a WWW that a coroutine yields on, so a request to the local server completes in step
 		public static float wwwWait = 10f;
+		// the host's part of a level load: what the loaded scene holds, set up before OnLevelWasLoaded
+		public static Action SceneSetUp;
 
 		internal static HashSet<Object> objects = new HashSet<Object>(ReferenceEqualityComparer.Instance);
 		internal static List<GameObject> gameObjects = new List<GameObject>();
@@ -597,6 +599,8 @@ namespace UnityEngine
 				}
 			gameObjects.RemoveAll(g => g.destroyed);
 			int index = Application.SetLoaded(level);
+			if (SceneSetUp != null)
+				SceneSetUp();
 			Broadcast("OnLevelWasLoaded", index, true);
 		}
 	}

@@ -55,9 +55,8 @@ public static class Program
 	// (cInput, its camera straight over the drop zone: layer 10, tag "dropZone", gSimulation's drop area, the middle
 	// of the screen on the zone's middle), the scripts of the collect zone and the need-coins dialog; the dozer's box
 	// across the zone's lane, its back behind the zone, and the collect zone's trigger box across the lane at the table's
-	// front edge, which the portal widens to the dead zone's scale;
-	// the coin and prize prefabs as bodies with a box; the lab's 10
-	// chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
+	// front edge, which the portal widens to the dead zone's scale; the coin and prize prefabs as bodies with a box; the
+	// lab's 10 chip, 10 karma and 3 special slots; the slot machine's 3 reels and its win title (hidden until a win) with its
 	// tweens handing on to each other; the tags of the quest dialogs that send the player to the shop, the upgrade
 	// dialog's rows of stars (row n holds n + 1) and each quest card's 12 cells (a prefab's); each screen's
 	// references under its screen (the quest dialogs too), the menu's under the menu dialog, closed; the dialogs (the

@@ -93,7 +93,7 @@ public class SocialTests : IDisposable
 		GameRun.Start();	// new prefs: another device
 		GameRun.Tap<eMenuClick>();
 		GameRun.Tap<eFBConnectClick>();
-		cHudDialogs.CloseDialog();	// the Facebook achievement's ask to sign in to the hall of fame
+		GameRun.Tap<eHudDialogCloseClick>();	// the Facebook achievement's ask to sign in to the hall of fame
 		Assert.True(Dialogs.fbRetrieveDialog.activeSelf);
 		Assert.Equal("4", GameRun.Label("fbRetrieveLevelLbl"));
 		Assert.True(Menu.saveGameFoundBanner.activeSelf);

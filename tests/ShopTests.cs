@@ -201,8 +201,11 @@ public class ShopTests
 		Assert.False(Shown(cHudDialogs.refs.errorDialog));
 		GameRun.Tap<eWatchVideoClick>(v => { v.placement = AdPlacement.PlacementName1; v.rewardType = RewardType.Potions; });
 		Assert.True(Shown(cHudDialogs.refs.videoNotAvailableDialog));
-		cHudDialogs.CloseDialog();
+		GameRun.Tap<eInstantKarmaSelect>(k => k.karmaType = 5);
 		Assert.False(Shown(cHudDialogs.refs.videoNotAvailableDialog));
+		Assert.True(Shown(cHudDialogs.refs.karmaPowerLockedDialog));
+		cHudDialogs.CloseDialog();
+		Assert.False(Shown(cHudDialogs.refs.karmaPowerLockedDialog));
 		Assert.True(Shown(cHudDialogs.refs.instantKarmaDialog));
 	}
 }

@@ -181,6 +181,7 @@ public static class cHudDialogs
 	/// </summary>
 	public static void ShowKarmaPowerLockedDialog() {
 		if(openDialog == refs.instantKarmaDialog) {
+			HideNotice();
 			noticeDialog = refs.karmaPowerLockedDialog;
 			NGUITools.SetActive(noticeDialog, true);
 		} else {

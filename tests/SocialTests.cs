@@ -286,6 +286,19 @@ public class SocialTests : IDisposable
 	}
 
 	[Fact]
+	public void TheHallOfFameAsksSignInButtonSendsTheAchievementThatWaited()
+	{
+		GameRun.Start();
+		cMasterPrefs.Instance.Level = 12;
+		cLeaderboards.ValidateLevelUpAchievement();
+		Assert.True(Dialogs.hallOfFameLoginDialog.activeSelf);
+		SignInAs("Kay Orr");
+		GameRun.Tap<eHallOfFameLoginClick>(b => b.signIn = true);
+		Assert.False(Dialogs.hallOfFameLoginDialog.activeSelf);
+		Assert.Equal(new[] { cGameServiceGoogle.achievementIds[36] }, PlayGameServices.unlockedAchievements);
+	}
+
+	[Fact]
 	public void AmazonNotSignedInGivesItsDialogAndSignedInTakesScoreAndAchievements()
 	{
 		GameRun.Start(null, () => gSimulation.platform = gSimulation.Platform.Amazon);

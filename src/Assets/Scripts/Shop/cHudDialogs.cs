@@ -181,9 +181,7 @@ public static class cHudDialogs
 	/// </summary>
 	public static void ShowKarmaPowerLockedDialog() {
 		if(openDialog == refs.instantKarmaDialog) {
-			HideNotice();
-			noticeDialog = refs.karmaPowerLockedDialog;
-			NGUITools.SetActive(noticeDialog, true);
+			OpenOver(refs.karmaPowerLockedDialog);
 		} else {
 			Open(refs.karmaPowerLockedDialog, false);
 		}

@@ -33,6 +33,7 @@ public static class EncPlayerPrefs
     public static void SetPrefsEncrypted()
     {
         PlayerPrefs.SetString(kPrefsEncrypted, kPrefsEncrypted);
+        _havePrefsEncrypted = kPrefsEncrypted;
         WriteToDisk();
     }
 
@@ -57,7 +58,7 @@ public static class EncPlayerPrefs
 
     public static int GetInt(string key, int defaultValue)
     {
-        if (HavePrefsEncrypted)
+        if (HavePrefsEncrypted || PlayerPrefs.HasKey(Encrypt(key, kIntKey)))
         {
             string value = PlayerPrefs.GetString(Encrypt(key, kIntKey), Encrypt(defaultValue.ToString(), kIntKey));
             value = Encrypt(value, kIntKey);
@@ -93,7 +94,7 @@ public static class EncPlayerPrefs
 
     public static float GetFloat(string key, float defaultValue)
     {
-        if (HavePrefsEncrypted)
+        if (HavePrefsEncrypted || PlayerPrefs.HasKey(Encrypt(key, kFloatKey)))
         {
             string value = PlayerPrefs.GetString(Encrypt(key, kFloatKey), Encrypt(defaultValue.ToString(), kFloatKey));
             value = Encrypt(value, kFloatKey);
@@ -127,10 +128,16 @@ public static class EncPlayerPrefs
     public static void DeleteKey(string key)
     {
         PlayerPrefs.DeleteKey(key);
+        if (HavePrefsEncrypted)
+        {
+            PlayerPrefs.DeleteKey(Encrypt(key, kIntKey));
+            PlayerPrefs.DeleteKey(Encrypt(key, kFloatKey));
+            PlayerPrefs.DeleteKey(Encrypt(key, kStringKey));
+        }
     }
     public static string GetString(string key, string defaultValue = "")
     {
-        if (HavePrefsEncrypted)
+        if (HavePrefsEncrypted || PlayerPrefs.HasKey(Encrypt(key, kStringKey)))
         {
             string value = PlayerPrefs.GetString(Encrypt(key, kStringKey), Encrypt(defaultValue, kStringKey));
             value = Encrypt(value, kStringKey);

@@ -218,6 +218,17 @@ public class SocialTests : IDisposable
 		GameRun.Tap<eMenuClick>();
 		Assert.Equal(Environment.GetEnvironmentVariable("GAME_FB_USER"), GameRun.Label("fbName"));
 		Assert.False(Menu.saveGameFoundBanner.activeSelf);
+
+		// a save that starts while the retrieve's request is out does not stop the saves after it
+		GameObject connect = new GameObject("eFBConnectClick");
+		connect.AddComponent<eFBConnectClick>();
+		Engine.Frame();
+		cMasterPrefs.Instance.XP += 50;
+		connect.SendMessage("OnClick");
+		Pause();
+		cMasterPrefs.Instance.XP += 80;
+		Pause();
+		Assert.Equal(cMasterPrefs.Instance.XP, ServerUser(id).xp);
 	}
 
 	[Fact]
@@ -263,6 +274,17 @@ public class SocialTests : IDisposable
 			Assert.Equal(((int)gConstants.ErrorCodes.ParseExceptionInServerResponseGetState).ToString(), GameServer.errorReports.Last()["type"]);
 			Assert.Equal(id, GameServer.errorReports.Last()["fb_id"]);
 		}
+
+		// a save from before the diamonds takes them back to none
+		cMasterPrefs.Instance.Diamonds = 9;
+		lock (GameServer.sync) {
+			Newtonsoft.Json.Linq.JObject state = Newtonsoft.Json.Linq.JObject.Parse(cMasterPrefs.Instance.GetStateJsonForServer());
+			state.Remove("MPK_DIAMONDS_COUNT");
+			GameServer.users[id].data = state.ToString();
+		}
+		GameRun.Tap<eFBConnectClick>();
+		Engine.Run(0.5f);
+		Assert.Equal(0, cMasterPrefs.Instance.Diamonds);
 	}
 
 	[Fact]

@@ -31,6 +31,7 @@ public class StartTests
 		Assert.Equal(coins, cMasterPrefs.Instance.Coins);
 		Assert.Equal(bars, cMasterPrefs.Instance.GoldBars);
 		Assert.Equal(coins.ToString(), GameRun.Label("coinText"));
+		Assert.True(cHud.refs.starterPackBtn.activeSelf);	// its week counts from the first start
 	}
 
 	[Fact]

@@ -484,7 +484,7 @@ public class mPlayerExt
         bonusCoins = 30;
         adjustChipsLevel = true;
 
-        cNotifications.NotificationInfo lNotificationInfo = new cNotifications.NotificationInfo();
+        notificationInfo = new cNotifications.NotificationInfo();
 
         coinScore = 0; //default kIntNotFound
         instantKarmaCount = 3;

@@ -506,7 +506,7 @@ public class cMasterPrefs : MonoBehaviour
 				else
 				{
 					EncPlayerPrefs.DeleteKey(MPK_DIAMONDS_COUNT);
-					Diamonds = INT_NOT_INITIALIZED;
+					_diamonds = INT_NOT_INITIALIZED;
 					Debug.Log(Diamonds);					
 				}
 
@@ -667,8 +667,8 @@ public class cMasterPrefs : MonoBehaviour
 			{ MPK_JUNGLE_HUD_PRIZE_VISIBLE,JungleHudPrizeVisible},
 			//new Prefs
 			{MPK_DIAMONDS_COUNT,Diamonds},
-			{MPK_EVENTS_SERVER_KEYS,_eventsServerDates},
-			{ MPK_STARTERPACK_FIRST_TIMESTAMP,_starterPackFirstTimeStampValue},
+			{MPK_EVENTS_SERVER_KEYS,EventsServerDates},
+			{ MPK_STARTERPACK_FIRST_TIMESTAMP,StarterPackFirstTimeStamp},
 			{ MPK_SALE_SERVER_CHECK,_saleServerCheckValue}
 
 		};

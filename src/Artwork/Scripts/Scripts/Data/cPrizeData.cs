@@ -19,6 +19,10 @@ public static class cPrizeData
     public static int GetCountForPrizeWithColor(int tableId, int prizeId, int color)
     {
         mPrizeSet tablePrize = GetPrizeForTable(tableId, prizeId);
+        if (tablePrize == null)
+        {
+            return 0;
+        }
         switch (color)
         {
             case (0):

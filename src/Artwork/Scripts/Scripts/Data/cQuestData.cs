@@ -272,6 +272,7 @@ public static class cQuestData
                     if (questCardCannonState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardCannon;
+                        CalculateCardState(1);
                     }
 
                     return questCardCannonState;
@@ -281,6 +282,7 @@ public static class cQuestData
                     if (questCardShieldState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardShield;
+                        CalculateCardState(2);
                     }
 
                     return questCardShieldState;
@@ -290,6 +292,7 @@ public static class cQuestData
                     if (questCardDozerState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardDozer;
+                        CalculateCardState(3);
                     }
 
                     return questCardDozerState;
@@ -299,6 +302,7 @@ public static class cQuestData
                     if (questCardTornadoState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardTornado;
+                        CalculateCardState(4);
                     }
                     return questCardTornadoState;
                 }
@@ -307,6 +311,7 @@ public static class cQuestData
                     if (questCardPigmyState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardPigmy;
+                        CalculateCardState(5);
                     }
                     return questCardPigmyState;
                 }
@@ -315,6 +320,7 @@ public static class cQuestData
                     if (questCardAngryMonkeyState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardAngryMonkey;
+                        CalculateCardState(6);
                     }
                     return questCardAngryMonkeyState;
                 }
@@ -323,6 +329,7 @@ public static class cQuestData
                     if (questCardFenceState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardFence;
+                        CalculateCardState(7);
                     }
                     return questCardFenceState;
                 }
@@ -331,6 +338,7 @@ public static class cQuestData
                     if (questCardSpiritState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardSpirit;
+                        CalculateCardState(8);
                     }
 
                     return questCardSpiritState;

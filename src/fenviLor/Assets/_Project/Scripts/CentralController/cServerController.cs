@@ -13,11 +13,11 @@ public class cServerController : Singleton<cServerController>
 {
   #region Constants
 
-  private const float TIME_OUT_GET_XP = 10000f;
-  private const float TIME_OUT_GET_STATE = 20000f;
-  private const float TIME_OUT_SET_STATE = 10000f;
-  private const float TIME_OUT_SET_IADATA = 10000f;
-  private const float TIME_OUT_ERROR_LOG = 10000f;
+  private const float TIME_OUT_GET_XP = 10f;
+  private const float TIME_OUT_GET_STATE = 20f;
+  private const float TIME_OUT_SET_STATE = 10f;
+  private const float TIME_OUT_SET_IADATA = 10f;
+  private const float TIME_OUT_ERROR_LOG = 10f;
 
   #endregion
 
@@ -26,6 +26,7 @@ public class cServerController : Singleton<cServerController>
   private bool isSetServerStateInProgress;
   private bool isSetDeviceTokenInProgress;
   private WWW currentRequest;
+  private WWW timedOutRequest;
   private float startTime;
   private float timeOutTime;
   private float startTimeErroLog;
@@ -54,12 +55,12 @@ public class cServerController : Singleton<cServerController>
     currentRequest = www;
     yield return www;
 
-    if (currentRequest == null)
+    if (www == timedOutRequest)
     {
       yield break;
     }
 
-    currentRequest = null;
+    if (currentRequest == www) currentRequest = null;
 
     if (www.error == null)
     {
@@ -92,12 +93,12 @@ public class cServerController : Singleton<cServerController>
     currentRequest = www;
     yield return www;
 
-    if (currentRequest == null)
+    if (www == timedOutRequest)
     {
       yield break;
     }
 
-    currentRequest = null;
+    if (currentRequest == www) currentRequest = null;
 
     if (www.error == null)
     {
@@ -144,12 +145,13 @@ public class cServerController : Singleton<cServerController>
     currentRequest = www;
     yield return www;
 
-    if (currentRequest == null)
+    if (www == timedOutRequest)
     {
+      isSetServerStateInProgress = false;
       yield break;
     }
 
-    currentRequest = null;
+    if (currentRequest == www) currentRequest = null;
     isSetServerStateInProgress = false;
     if (www.error == null)
     {
@@ -213,6 +215,7 @@ public class cServerController : Singleton<cServerController>
     if (currentRequest != null && !currentRequest.isDone && Time.time - startTime > timeOutTime)
     {
       Debug.LogError("Time Out:" + currentRequest.url);
+      timedOutRequest = currentRequest;
       currentRequest = null;
     }
   }
@@ -496,12 +499,13 @@ public class cServerController : Singleton<cServerController>
       currentRequest = www;
       yield return www;
 
-      if (currentRequest == null)
+      if (www == timedOutRequest)
       {
+          isSetDeviceTokenInProgress = false;
           yield break;
       }
 
-      currentRequest = null;
+      if (currentRequest == www) currentRequest = null;
       isSetDeviceTokenInProgress = false;
       if (www.error == null)
       {

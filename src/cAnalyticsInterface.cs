@@ -65,7 +65,7 @@ public static class cAnalyticsInterface
 
     public static void BankOpen()
     {
-        cAnalytics.LogGADesignEvent("Bank_Open",cUI.sender.ToString());
+        cAnalytics.LogGADesignEvent(Bank_Open,cUI.sender.ToString());
     }
 
     public static void BankIAPTry(string producId)
@@ -80,7 +80,7 @@ public static class cAnalyticsInterface
  
     public static void BankIAPSuccess(string producId, float price, int quantity)
     {
-        cAnalytics.LogGABusinessEvent(Bank_IAP_Success, producId, (int) (price * 100) ,"USD");
+        cAnalytics.LogGABusinessEvent(Bank_IAP_Success, producId, (int) Math.Round(price * 100) ,"USD");
         cAnalytics.LogGADesignEvent("Bank:IAP:Success:Sender",cUI.redirectOnCloseUI.ToString());
     }
 
@@ -184,12 +184,12 @@ public static class cAnalyticsInterface
 
     public static void QuestCellPurchaseTry(int cellId)
     {
-        cAnalytics.LogGADesignEvent("QQuest:Cell:Purchase:Try", cellId.ToString(), cMasterPrefs.Instance.Level);
+        cAnalytics.LogGADesignEvent("Quest:Cell:Purchase:Try", cellId.ToString(), cMasterPrefs.Instance.Level);
     }
 
     public static void PUUpgrade(string chipId, int chipLevel)
     {
-        cAnalytics.LogGADesignEvent("PU:Upgrade", chipId.ToString(), cMasterPrefs.Instance.Level);
+        cAnalytics.LogGADesignEvent("PU:Upgrade", chipId.ToString(), chipLevel);
         
     }
 

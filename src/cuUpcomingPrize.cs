@@ -188,6 +188,7 @@ public class cuUpcomingPrize : MonoBehaviour
 		else
 		{
 			int balanceNeeded = cost - cMasterPrefs.Instance.Dollars;
+			shopTabToOpen = ShopCameraSnapTabs.snapBucks;
 			notEnoughCurrencyDlg.Show(cHudNotEnoughCurrencyDialog.DialogType.bucks);
 		}
 	}
@@ -230,6 +231,7 @@ public class cuUpcomingPrize : MonoBehaviour
 		else
 		{
 			int balanceNeeded = price - cMasterPrefs.Instance.GoldBars;
+			shopTabToOpen = ShopCameraSnapTabs.snapGoldBar;
 			notEnoughCurrencyDlg.Show(cHudNotEnoughCurrencyDialog.DialogType.goldBars);
 		}
 		

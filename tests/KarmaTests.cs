@@ -263,6 +263,7 @@ public class KarmaTests
 		OpenInstantKarma();
 		AdsOnInstantKarmaDlg offer = cHudDialogs.refs.instantKarmaDialog.GetComponent<AdsOnInstantKarmaDlg>();
 		Assert.True(offer.ad_Btn.activeSelf);
+		float fullHeight = offer.background.transform.localScale.y;
 		cHudDialogs.CloseDialog();
 
 		cAdsManager.Instance.TestPlayNextAdToEnd();
@@ -278,5 +279,12 @@ public class KarmaTests
 		GameRun.Tap<eWatchVideoClick>(h => { h.placement = AdPlacement.PlacementName1; h.rewardType = RewardType.Potions; });
 		Assert.Equal(1, cMasterPrefs.Instance.InstantKarmaCount);
 		Assert.True(cHudDialogs.refs.videoNotAvailableDialog.activeSelf);
+
+		// once the 48 hours are over, the dialog offers the video again
+		cHudDialogs.CloseDialog();
+		cMasterPrefs.Instance.VideoForPotionTimeStamp -= 172800;
+		OpenInstantKarma();
+		Assert.True(offer.ad_Btn.activeSelf);
+		Assert.Equal(fullHeight, offer.background.transform.localScale.y);
 	}
 }

@@ -75,7 +75,7 @@ public class SlotMachineWInAnimation : MonoBehaviour
 		yield return new WaitForSeconds(0.4f);
 		winSprite.GetComponent<TweenRotation>().Play(false);
 		winSprite.GetComponent<TweenRotation>().enabled = false;
-		winSprite.transform.localRotation = new Quaternion(0,0,0,0);
+		winSprite.transform.localRotation = Quaternion.identity;
 		winSprite.GetComponent<TweenAlpha>().Play(true);
 		StartCoroutine("UpdatePosition");
 	}
@@ -97,6 +97,6 @@ public class SlotMachineWInAnimation : MonoBehaviour
 		NGUITools.SetActive(Prizelight, false);
 		NGUITools.SetActive(prizeLabel, false);
 		winSprite.transform.localPosition = new Vector3(0,80,0);
-		winSprite.transform.localRotation = new Quaternion(0,0,0,0);
+		winSprite.transform.localRotation = Quaternion.identity;
 	}
 }

@@ -72,10 +72,10 @@ public class cFBStateManager : MonoBehaviour {
             fbEmail = string.IsNullOrEmpty(usersData.email) ?"unknown": usersData.email;
             fbId = usersData.id;
             
-			DldUsersDP();
             string prevFbId = cMasterPrefs.Instance.UserFbId;
             if(string.IsNullOrEmpty(cMasterPrefs.Instance.UserFbId) || cMasterPrefs.Instance.UserFbId.Equals(fbId))
             {
+				DldUsersDP();
                 cMasterPrefs.Instance.UserFbId = fbId;
                 Singleton<cServerController>.Instance.GetServerXp(fbId);
             }

@@ -66,6 +66,8 @@ public class cGameServiceAmazon : MonoBehaviour {
     
     public void Initialize()
     {
+        AGSClient.ServiceReadyEvent -= serviceReadyHandler;
+        AGSClient.ServiceNotReadyEvent -= serviceNotReadyHandler;
         AGSClient.ServiceReadyEvent += serviceReadyHandler;
         AGSClient.ServiceNotReadyEvent += serviceNotReadyHandler;
         ClientInit();
@@ -88,9 +90,13 @@ public class cGameServiceAmazon : MonoBehaviour {
 
     private void serviceReadyHandler()
     {
+        AGSLeaderboardsClient.SubmitScoreSucceededEvent -= submitScoreSucceeded;
+        AGSLeaderboardsClient.SubmitScoreFailedEvent -= submitScoreFailed;
         AGSLeaderboardsClient.SubmitScoreSucceededEvent += submitScoreSucceeded;
         AGSLeaderboardsClient.SubmitScoreFailedEvent += submitScoreFailed;
 
+        AGSAchievementsClient.UpdateAchievementFailedEvent -= updateAchievementsFailed;
+        AGSAchievementsClient.UpdateAchievementSucceededEvent -= updateAchievementsSucceeded;
         AGSAchievementsClient.UpdateAchievementFailedEvent += updateAchievementsFailed;
         AGSAchievementsClient.UpdateAchievementSucceededEvent += updateAchievementsSucceeded;
 		

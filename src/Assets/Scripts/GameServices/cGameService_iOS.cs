@@ -8,7 +8,7 @@ public class cGameServiceIOS : MonoBehaviour {
     public static string[] achievementIds = new string[]
     {
         "coinThrone",
-        "prizeNoble ",
+        "prizeNoble",
         "reignOfFire",
         "coinTraveller",
         "coinHero",
@@ -48,7 +48,7 @@ public class cGameServiceIOS : MonoBehaviour {
         "TheWolf",
         "TheBoss",
         "Coinmaster",
-        "CasinoLord ",
+        "CasinoLord",
         "Supporter",
         "Thumbsup"
         

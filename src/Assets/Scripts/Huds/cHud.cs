@@ -360,6 +360,7 @@ public static class cHud
 		}
 
 		int karmaType = cTableCurrentKarmas.GetKarmaTypeForCurrentTable();
+		refs.typeName.gameObject.SetActive(true);
 		if(karmaType == 1) {
 			refs.type_img.spriteName = "shield";
 			refs.typeName.text = "COIN SHIELD";
@@ -742,7 +743,7 @@ public static class cHud
 			return;
 		}
 
-		NGUITools.SetActive(refs.karmaPotionBtnCount, true);
+		NGUITools.SetActive(refs.karmaPotionBtnCount, cMasterPrefs.Instance.InstantKarmaCount != 0);
 		refs.karmaPotionBtnCount.GetComponent<UILabel>().text = cMasterPrefs.Instance.InstantKarmaCount.ToString();
 		refs.karmaPotionCount.text = cMasterPrefs.Instance.InstantKarmaCount.ToString();
 	}

@@ -119,7 +119,7 @@ public static class cLeaderboards
 			return;
 		}
 
-		for (int i = 0; i < 44; i++) {
+		for (int i = 0; i < 44 && !submitAchievementInProgress; i++) {
 			if (IsUnLocked (i)) {
 				SubmitAchievement (i);
 			}
@@ -172,7 +172,7 @@ public static class cLeaderboards
 
 	public static void CheckForSingleAchievement (int achievementId)
 	{
-		if (IsUnLocked (achievementId)) {
+		if (IsUnLocked (achievementId) && !submitAchievementInProgress && Application.internetReachability != NetworkReachability.NotReachable) {
 			SubmitAchievement (achievementId);
 		}
 	}

@@ -99,7 +99,7 @@ public static class cMainMenu
 		MenuRefs.shopSaleStrip.SetActive (isWeekend);			
 		
 		MenuRefs.spinStrip.SetActive (true);
-		if (cMasterPrefs.Instance.SpinTokens >= 0) {
+		if (cMasterPrefs.Instance.SpinTokens > 0) {
 			MenuRefs.spinTokenNotification.SetActive (true);	
 			MenuRefs.spinTokenLabel.text = cMasterPrefs.Instance.SpinTokens.ToString ();	
 		} else

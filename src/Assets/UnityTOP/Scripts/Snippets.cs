@@ -11,7 +11,7 @@ void ListLoadedTextures(){
 	    
 	    output += n.ToString() + ". " + textureObjects[n].name + "\n";  
 	    
-	    if ( n == 500 ) {
+	    if ( n > 0 && n % 500 == 0 ) {
 	        DebugUtility.Debug.Log(output);
 	        output = string.Empty;
 	    }

@@ -894,16 +894,16 @@ public class cMasterPrefs : MonoBehaviour
         SendErrorLog(gConstants.ErrorCodes.ErrorPrizeInvalidTableId, log, true);
         return null;
     }
-    void SetPrizesDictForTable(int tableId, Dictionary<int, mPrizeSet> serializedDict)
+    void SetPrizesDictForTable(int tableId, Dictionary<int, mPrizeSet> deserializedDict)
     {
         if (tableId == 0)
         {
-            _oceanTablePrizes = serializedDict;
+            _oceanTablePrizes = deserializedDict;
             return;
         }
         if (tableId == 1)
         {
-            _jungleTablePrizes = serializedDict;
+            _jungleTablePrizes = deserializedDict;
             return;
         }
         string log = "Invalid tableId passed on SetPrizesDict tableId=" + tableId;
@@ -2251,10 +2251,10 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_adNetworkProritiesSaved == null)
             {
-                var dictJson = EncPlayerPrefs.GetString(MPK_ADNETWORK_PRIORITIES_SAVED, STRING_NOT_SAVED);
-                if (dictJson != STRING_NOT_SAVED)
+                var json = EncPlayerPrefs.GetString(MPK_ADNETWORK_PRIORITIES_SAVED, STRING_NOT_SAVED);
+                if (json != STRING_NOT_SAVED)
                 {
-                    _adNetworkProritiesSaved = JsonConvert.DeserializeObject<IList<int>>(dictJson);                    
+                    _adNetworkProritiesSaved = JsonConvert.DeserializeObject<IList<int>>(json);                    
                 }
             }
             return _adNetworkProritiesSaved;
@@ -2334,9 +2334,9 @@ public class cMasterPrefs : MonoBehaviour
 	#endregion
 
 	#region temp fix
-	int[] DeserialiseToIntArray(string jsonTypes)
+	int[] DeserialiseToIntArray(string json)
 	{
-		var deserialised = fastJSON.JSON.Instance.Parse(jsonTypes) as List<object>;
+		var deserialised = fastJSON.JSON.Instance.Parse(json) as List<object>;
 		var objectArray = deserialised.ToArray();
 		int[] result = new int[objectArray.Length];
 		for(int i=0;i<objectArray.Length;i++)
@@ -2345,9 +2345,9 @@ public class cMasterPrefs : MonoBehaviour
 		}
 		return result;
 	}
-	float[] DeserialiseToFloatArray(string jsonTypes)
+	float[] DeserialiseToFloatArray(string json)
 	{
-		var deserialised = fastJSON.JSON.Instance.Parse(jsonTypes) as List<object>;
+		var deserialised = fastJSON.JSON.Instance.Parse(json) as List<object>;
 		var objectArray = deserialised.ToArray();
 		float[] result = new float[objectArray.Length];
 		for (int i = 0; i<objectArray.Length; i++)

@@ -128,7 +128,7 @@ public class mPlayerExt
     public bool adjustChipsLevel = true;
 	public bool getPoolList = true;
 
-    public double freeSpinWaitTimer = 0L;
+    public double freeSpinWaitTimer = 0d;
     public int lastSpawnedPrizeId = 1; //to randomly choosed new prize all the time..for vodoo...
     public DateTime timeToAwardSpin = System.DateTime.Now;
 
@@ -196,7 +196,7 @@ public class mPlayerExt
                 lPrevLevelXp = gEconomy.levels[gPlayer.data.level].exp;
                 lNextLevelXp = gEconomy.levels[gPlayer.data.level + 1].exp;
                 float lXpLeft = lNextLevelXp - lPrevLevelXp;
-                gPlayer.data.xp = (int)((lXpLeft * (float)lFinalValueToSet) + lPrevLevelXp);
+                gPlayer.data.xp = (int)((lXpLeft * lFinalValueToSet) + lPrevLevelXp);
             }
 
         }
@@ -392,20 +392,17 @@ public class mPlayerExt
     // Load Prefs Data Rountine
     private int LoadInt(string key, int kIntNotFound)
     {
-        int lValue = PlayerPrefs.GetInt(key, kIntNotFound);
-        return lValue;
+        return PlayerPrefs.GetInt(key, kIntNotFound);
     }
 
     private string LoadString(string key, string kStringNotFound)
     {
-        string lValue = PlayerPrefs.GetString(key, kStringNotFound);
-        return lValue;
+        return PlayerPrefs.GetString(key, kStringNotFound);
     }
 
     private float LoadFloat(string key, float kFloatNotFound)
     {
-        float lValue = PlayerPrefs.GetFloat(key, kFloatNotFound);
-        return lValue;
+        return PlayerPrefs.GetFloat(key, kFloatNotFound);
     }
 
     private double LoadDouble(string key, double kDoubleNotFound)

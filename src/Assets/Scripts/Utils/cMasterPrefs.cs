@@ -673,9 +673,7 @@ public class cMasterPrefs : MonoBehaviour
 
 		};
 
-        var state = JsonConvert.SerializeObject(dict);
-
-		return state;
+		return JsonConvert.SerializeObject(dict);
     }
     #endregion
 

@@ -423,7 +423,7 @@ public static class cQuestData
                     }
                 case CellType.Prize:
                     {
-                        if (cPrizeData.HasEnoughPrize((int)cMasterPrefs.Instance.TableId, aCell.prizeId, aCell.prizeColor, aCell.quantity))
+                        if (cPrizeData.HasEnoughPrize(cMasterPrefs.Instance.TableId, aCell.prizeId, aCell.prizeColor, aCell.quantity))
                         {
                             readyToUnlockCells++;
                         }

@@ -174,9 +174,9 @@ public class cServerController : Singleton<cServerController>
         wwwform.AddField("type", (int)errorCode);
         wwwform.AddField("data", data);
         wwwform.AddField("platform", gSimulation.platform.ToString());
-        wwwform.AddField("os", SystemInfo.operatingSystem.ToString());
+        wwwform.AddField("os", SystemInfo.operatingSystem);
         wwwform.AddField("version", gSimulation.releaseVersion);
-        wwwform.AddField("device", SystemInfo.deviceModel.ToString());
+        wwwform.AddField("device", SystemInfo.deviceModel);
         wwwform.AddField("fb_id", cMasterPrefs.Instance.UserFbId);
       startTimeErroLog = Time.time;
       string url = gConstants.SERVER_URL_ERRORS;

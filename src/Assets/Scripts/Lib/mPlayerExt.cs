@@ -279,8 +279,8 @@ public class mPlayerExt
         levelPowerupMonkeyDrum = LoadInt(kLevelPowerupMonkeyDrum, 1);
         levelPowerupAngryMonkey = LoadInt(kLevelPowerupAngryMonkey, 1);
 
-        float lastWeek = (float)(cNotifications.ConvertToUnixTimestamp(DateTime.UtcNow) - 90000d);
-        loginDailogShownTime = LoadFloat(kLoginDlgShown, lastWeek);
+        float lOverADayAgo = (float)(cNotifications.ConvertToUnixTimestamp(DateTime.UtcNow) - 90000d);
+        loginDailogShownTime = LoadFloat(kLoginDlgShown, lOverADayAgo);
         loginDailogCanceled = LoadInt(kLoginDlgCanceled, kIntNotFound);
 		userId = LoadString(kUserId, string.Empty);
 
@@ -299,7 +299,7 @@ public class mPlayerExt
 
         if (!isUpdatedToJungleTable)
         {
-            getPreviouslyStoredPrizes();
+            CopyPreviouslyStoredPrizes();
 
             InitializeQuestCard();
             lActiveList_XmlData = LoadString(kQuestCardsState, string.Empty);
@@ -452,7 +452,7 @@ public class mPlayerExt
         gPlayer.storedPrizes.LoadPrizeData();
     }
 
-    private mStoredPrizes getPreviouslyStoredPrizes()
+    private mStoredPrizes CopyPreviouslyStoredPrizes()
     {
         DebugUtility.Debug.Log("*********** Get Previously Stored Prizes");
         mStoredPrizes lStoredPrize = new mStoredPrizes();

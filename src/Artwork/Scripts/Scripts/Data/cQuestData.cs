@@ -479,9 +479,9 @@ public static class cQuestData
         return readyToUnlockCells;
     }
 
-    private static int GetCalculatedStateFromCardData(int cardState)
+    private static int GetCalculatedStateFromCardData(int cardData)
     {
-        int unlockedCellsCount = GetNumberOfSetBits(cardState);
+        int unlockedCellsCount = GetNumberOfSetBits(cardData);
 
         if (unlockedCellsCount == TotalCellsPerCard)
         {
@@ -511,14 +511,14 @@ public static class cQuestData
 
     #region Bit Operations
 
-    private static int GetIntWithBitSet(int cardTier, int cellId)
+    private static int GetIntWithBitSet(int cardData, int cellId)
     {
-        return cardTier = cardTier | 1 << cellId;
+        return cardData | 1 << cellId;
     }
 
-    private static bool IsBitSet(int cardTier, int cellId)
+    private static bool IsBitSet(int cardData, int cellId)
     {
-        return !((cardTier & (1 << cellId)) == 0);
+        return !((cardData & (1 << cellId)) == 0);
     }
 
     private static int GetNumberOfSetBits(int number)

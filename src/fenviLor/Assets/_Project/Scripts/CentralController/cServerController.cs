@@ -16,7 +16,7 @@ public class cServerController : Singleton<cServerController>
   private const float TIME_OUT_GET_XP = 10f;
   private const float TIME_OUT_GET_STATE = 20f;
   private const float TIME_OUT_SET_STATE = 10f;
-  private const float TIME_OUT_SET_IADATA = 10f;
+  private const float TIME_OUT_SET_DEVICE_TOKEN = 10f;
   private const float TIME_OUT_ERROR_LOG = 10f;
 
   #endregion
@@ -489,7 +489,7 @@ public class cServerController : Singleton<cServerController>
           WWW www = new WWW(url, wwwform);
           Debug.Log("WWW :: "+ www.ToString());
           startTime = Time.time;
-          timeOutTime = TIME_OUT_SET_IADATA;
+          timeOutTime = TIME_OUT_SET_DEVICE_TOKEN;
           StartCoroutine(SetDeviceToken(www, deviceToken));
       }
   }

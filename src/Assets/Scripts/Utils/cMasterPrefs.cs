@@ -553,14 +553,14 @@ public class cMasterPrefs : MonoBehaviour
     /// </summary>
     static void CalculateCardsLockStates()
     {
-        cQuestData.CalculateCardState(1);
-        cQuestData.CalculateCardState(2);
-        cQuestData.CalculateCardState(3);
-        cQuestData.CalculateCardState(4);
-        cQuestData.CalculateCardState(5);
-        cQuestData.CalculateCardState(6);
-        cQuestData.CalculateCardState(7);
-        cQuestData.CalculateCardState(8);
+        cQuestData.CalculateCardState(cQuestData.cCard_Cannon);
+        cQuestData.CalculateCardState(cQuestData.cCard_Shield);
+        cQuestData.CalculateCardState(cQuestData.cCard_MegaDozer);
+        cQuestData.CalculateCardState(cQuestData.cCard_Tornado);
+        cQuestData.CalculateCardState(cQuestData.cCard_Pigme);
+        cQuestData.CalculateCardState(cQuestData.cCard_Monkey);
+        cQuestData.CalculateCardState(cQuestData.cCard_Fence);
+        cQuestData.CalculateCardState(cQuestData.cCard_Spirt);
     }
 
     /// <summary>
@@ -1026,8 +1026,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if(_questCardCannon == INT_NOT_INITIALIZED)
             {
-                _questCardCannon = GetSavedCardState(1, MPK_QUEST_CARD_STATE_CANNON);
-                cQuestData.CalculateCardState(1);
+                _questCardCannon = GetSavedCardState(cQuestData.cCard_Cannon, MPK_QUEST_CARD_STATE_CANNON);
+                cQuestData.CalculateCardState(cQuestData.cCard_Cannon);
             }
             return _questCardCannon;
         }
@@ -1044,8 +1044,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if(_questCardShield == INT_NOT_INITIALIZED)
             {
-                _questCardShield = GetSavedCardState(2, MPK_QUEST_CARD_STATE_SHIELD);
-                cQuestData.CalculateCardState(2);
+                _questCardShield = GetSavedCardState(cQuestData.cCard_Shield, MPK_QUEST_CARD_STATE_SHIELD);
+                cQuestData.CalculateCardState(cQuestData.cCard_Shield);
             }
             return _questCardShield;
         }
@@ -1062,8 +1062,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardDozer == INT_NOT_INITIALIZED)
             {
-                _questCardDozer = GetSavedCardState(3, MPK_QUEST_CARD_STATE_DOZER);
-                cQuestData.CalculateCardState(3);
+                _questCardDozer = GetSavedCardState(cQuestData.cCard_MegaDozer, MPK_QUEST_CARD_STATE_DOZER);
+                cQuestData.CalculateCardState(cQuestData.cCard_MegaDozer);
             }
             return _questCardDozer;
         }
@@ -1080,8 +1080,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardTornado == INT_NOT_INITIALIZED)
             {
-                _questCardTornado = GetSavedCardState(4, MPK_QUEST_CARD_STATE_TORNADO);
-                cQuestData.CalculateCardState(4);
+                _questCardTornado = GetSavedCardState(cQuestData.cCard_Tornado, MPK_QUEST_CARD_STATE_TORNADO);
+                cQuestData.CalculateCardState(cQuestData.cCard_Tornado);
             }
             return _questCardTornado;
         }
@@ -1098,8 +1098,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardPigmy == INT_NOT_INITIALIZED)
             {
-                _questCardPigmy = GetSavedCardState(5, MPK_QUEST_CARD_STATE_PIGMY);
-                cQuestData.CalculateCardState(5);
+                _questCardPigmy = GetSavedCardState(cQuestData.cCard_Pigme, MPK_QUEST_CARD_STATE_PIGMY);
+                cQuestData.CalculateCardState(cQuestData.cCard_Pigme);
             }
             return _questCardPigmy;
         }
@@ -1116,8 +1116,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardAngryMonkey == INT_NOT_INITIALIZED)
             {
-                _questCardAngryMonkey = GetSavedCardState(6, MPK_QUEST_CARD_STATE_ANGRY_MONKEY);
-                cQuestData.CalculateCardState(6);
+                _questCardAngryMonkey = GetSavedCardState(cQuestData.cCard_Monkey, MPK_QUEST_CARD_STATE_ANGRY_MONKEY);
+                cQuestData.CalculateCardState(cQuestData.cCard_Monkey);
             }
             return _questCardAngryMonkey;
         }
@@ -1134,8 +1134,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardFence == INT_NOT_INITIALIZED)
             {
-                _questCardFence = GetSavedCardState(7, MPK_QUEST_CARD_STATE_FENCE);
-                cQuestData.CalculateCardState(7);
+                _questCardFence = GetSavedCardState(cQuestData.cCard_Fence, MPK_QUEST_CARD_STATE_FENCE);
+                cQuestData.CalculateCardState(cQuestData.cCard_Fence);
             }
             return _questCardFence;
         }
@@ -1152,8 +1152,8 @@ public class cMasterPrefs : MonoBehaviour
         get {
             if (_questCardSpirit == INT_NOT_INITIALIZED)
             {
-                _questCardSpirit = GetSavedCardState(8, MPK_QUEST_CARD_STATE_SPIRIT);
-                cQuestData.CalculateCardState(8);
+                _questCardSpirit = GetSavedCardState(cQuestData.cCard_Spirt, MPK_QUEST_CARD_STATE_SPIRIT);
+                cQuestData.CalculateCardState(cQuestData.cCard_Spirt);
             }
             return _questCardSpirit;
         }

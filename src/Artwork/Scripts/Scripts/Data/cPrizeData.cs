@@ -105,7 +105,7 @@ public static class cPrizeData
             }
             else
             {
-                bool jungleIsReady = cQuestData.IsCardRevealed(2);
+                bool jungleIsReady = cQuestData.IsCardRevealed(cQuestData.cCard_Shield);
 
                 if (jungleIsReady)
                 {

@@ -34,58 +34,58 @@ public static class cQuestData
 
         switch (tierId)
         {
-            case (1):
+            case (cCard_Cannon):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(1), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Cannon), cellId);
                     cMasterPrefs.Instance.QuestCardCannon = modifiedCardData;
                     break;
                 }
 
-            case (2):
+            case (cCard_Shield):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(2), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Shield), cellId);
                     cMasterPrefs.Instance.QuestCardShield = modifiedCardData;
                     break;
                 }
 
-            case (3):
+            case (cCard_MegaDozer):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(3), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_MegaDozer), cellId);
                     cMasterPrefs.Instance.QuestCardDozer = modifiedCardData;
                     break;
                 }
 
-            case (4):
+            case (cCard_Tornado):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(4), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Tornado), cellId);
                     cMasterPrefs.Instance.QuestCardTornado = modifiedCardData;
                     break;
                 }
 
-            case (5):
+            case (cCard_Pigme):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(5), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Pigme), cellId);
                     cMasterPrefs.Instance.QuestCardPigmy = modifiedCardData;
                     break;
                 }
 
-            case (6):
+            case (cCard_Monkey):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(6), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Monkey), cellId);
                     cMasterPrefs.Instance.QuestCardAngryMonkey = modifiedCardData;
                     break;
                 }
 
-            case (7):
+            case (cCard_Fence):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(7), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Fence), cellId);
                     cMasterPrefs.Instance.QuestCardFence = modifiedCardData;
                     break;
                 }
 
-            case (8):
+            case (cCard_Spirt):
                 {
-                    modifiedCardData = GetIntWithBitSet(GetReqTierData(8), cellId);
+                    modifiedCardData = GetIntWithBitSet(GetReqTierData(cCard_Spirt), cellId);
                     cMasterPrefs.Instance.QuestCardSpirit = modifiedCardData;
                     break;
                 }
@@ -100,21 +100,21 @@ public static class cQuestData
     {
         switch (tierId)
         {
-            case (1):
+            case (cCard_Cannon):
                 return cMasterPrefs.Instance.QuestCardCannon;
-            case (2):
+            case (cCard_Shield):
                 return cMasterPrefs.Instance.QuestCardShield;
-            case (3):
+            case (cCard_MegaDozer):
                 return cMasterPrefs.Instance.QuestCardDozer;
-            case (4):
+            case (cCard_Tornado):
                 return cMasterPrefs.Instance.QuestCardTornado;
-            case (5):
+            case (cCard_Pigme):
                 return cMasterPrefs.Instance.QuestCardPigmy;
-            case (6):
+            case (cCard_Monkey):
                 return cMasterPrefs.Instance.QuestCardAngryMonkey;
-            case (7):
+            case (cCard_Fence):
                 return cMasterPrefs.Instance.QuestCardFence;
-            case (8):
+            case (cCard_Spirt):
                 return cMasterPrefs.Instance.QuestCardSpirit;
             default:
                 Debug.LogError("Error! tierId is invalid." + tierId);
@@ -126,7 +126,7 @@ public static class cQuestData
     {
         switch (tierId)
         {
-            case (1):
+            case (cCard_Cannon):
                 {
                     questCardCannonState = CardStateInProgress;//This is because the first Quest Card is always at this state.
 
@@ -134,78 +134,78 @@ public static class cQuestData
 
                     break;
                 }
-            case (2):
+            case (cCard_Shield):
                 {
                     questCardShieldState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(1))
+                    if (IsCardRevealed(cCard_Cannon))
                     {
                         questCardShieldState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardShield);
                     }
                     break;
                 }
-            case (3):
+            case (cCard_MegaDozer):
                 {
                     questCardDozerState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(2))
+                    if (IsCardRevealed(cCard_Shield))
                     {
                         questCardDozerState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardDozer);
                     }
                     break;
                 }
-            case (4):
+            case (cCard_Tornado):
                 {
                     questCardTornadoState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(3))
+                    if (IsCardRevealed(cCard_MegaDozer))
                     {
                         questCardTornadoState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardTornado);
                     }
                     break;
                 }
-            case (5):
+            case (cCard_Pigme):
                 {
                     questCardPigmyState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(2))
+                    if (IsCardRevealed(cCard_Shield))
                     {
                         questCardPigmyState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardPigmy);
                     }
                     break;
                 }
-            case (6):
+            case (cCard_Monkey):
                 {
                     questCardAngryMonkeyState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(5))
+                    if (IsCardRevealed(cCard_Pigme))
                     {
                         questCardAngryMonkeyState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardAngryMonkey);
                     }
                     break;
                 }
-            case (7):
+            case (cCard_Fence):
                 {
                     questCardFenceState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(6))
+                    if (IsCardRevealed(cCard_Monkey))
                     {
                         questCardFenceState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardFence);
                     }
                     break;
                 }
-            case (8):
+            case (cCard_Spirt):
                 {
                     questCardSpiritState = CardStateLocked;//This is because the second Quest Card is always at this state when first card is not revealed.
 
                     //recalculate only if needed.
-                    if (IsCardRevealed(7))
+                    if (IsCardRevealed(cCard_Fence))
                     {
                         questCardSpiritState = GetCalculatedStateFromCardData(cMasterPrefs.Instance.QuestCardSpirit);
                     }
@@ -224,8 +224,8 @@ public static class cQuestData
                 CalculateCardState(nextTierId);
             }
 
-            if (tierId == 2)
-                CalculateCardState(5);
+            if (tierId == cCard_Shield)
+                CalculateCardState(cCard_Pigme);
         }
     }
 
@@ -267,78 +267,78 @@ public static class cQuestData
 
         switch (tierId)
         {
-            case (1):
+            case (cCard_Cannon):
                 {
                     if (questCardCannonState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardCannon;
-                        CalculateCardState(1);
+                        CalculateCardState(cCard_Cannon);
                     }
 
                     return questCardCannonState;
                 }
-            case (2):
+            case (cCard_Shield):
                 {
                     if (questCardShieldState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardShield;
-                        CalculateCardState(2);
+                        CalculateCardState(cCard_Shield);
                     }
 
                     return questCardShieldState;
                 }
-            case (3):
+            case (cCard_MegaDozer):
                 {
                     if (questCardDozerState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardDozer;
-                        CalculateCardState(3);
+                        CalculateCardState(cCard_MegaDozer);
                     }
 
                     return questCardDozerState;
                 }
-            case (4):
+            case (cCard_Tornado):
                 {
                     if (questCardTornadoState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardTornado;
-                        CalculateCardState(4);
+                        CalculateCardState(cCard_Tornado);
                     }
                     return questCardTornadoState;
                 }
-            case (5):
+            case (cCard_Pigme):
                 {
                     if (questCardPigmyState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardPigmy;
-                        CalculateCardState(5);
+                        CalculateCardState(cCard_Pigme);
                     }
                     return questCardPigmyState;
                 }
-            case (6):
+            case (cCard_Monkey):
                 {
                     if (questCardAngryMonkeyState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardAngryMonkey;
-                        CalculateCardState(6);
+                        CalculateCardState(cCard_Monkey);
                     }
                     return questCardAngryMonkeyState;
                 }
-            case (7):
+            case (cCard_Fence):
                 {
                     if (questCardFenceState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardFence;
-                        CalculateCardState(7);
+                        CalculateCardState(cCard_Fence);
                     }
                     return questCardFenceState;
                 }
-            case (8):
+            case (cCard_Spirt):
                 {
                     if (questCardSpiritState == CardDataNotLoaded)
                     {
                         savedData = cMasterPrefs.Instance.QuestCardSpirit;
-                        CalculateCardState(8);
+                        CalculateCardState(cCard_Spirt);
                     }
 
                     return questCardSpiritState;
@@ -358,13 +358,13 @@ public static class cQuestData
 
         if (tableId == (int)TableType.TT_First)
         {
-            initialId = 1;
-            finalId = 4;
+            initialId = cCard_Cannon;
+            finalId = cCard_Tornado;
         }
         else if (tableId == (int)TableType.TT_Jungle)
         {
-            initialId = 5;
-            finalId = 8;
+            initialId = cCard_Pigme;
+            finalId = cCard_Spirt;
         }
 
         for (int i = initialId; i <= finalId; i++)

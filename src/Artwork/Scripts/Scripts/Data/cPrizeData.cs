@@ -90,7 +90,7 @@ public static class cPrizeData
     {
         try
         {
-            if (tableId == 0)
+            if (tableId == (int)TableType.TT_First)
             {
                 int questId = cQuestData.GetCurrentCardInProgressId((int)TableType.TT_First);
 

@@ -10,10 +10,10 @@ public static class cMasterPrefsConverter
 
         switch (tableId)
         {
-            case (0):
+            case (int)TableType.TT_First:
                 oldItemsToConvert = gPlayer.data.tableItems;
                 break;
-            case (1):
+            case (int)TableType.TT_Jungle:
                 oldItemsToConvert = gPlayer.dataExt.tableItems_Jungle;
                 break;
             default:

@@ -1578,7 +1578,7 @@ public class cMasterPrefs : MonoBehaviour
                     value = gPlayer.data.xp;
                     break;
                 case MPK_DIAMONDS_COUNT:
-                    value = INT_NON_TOTURIAL_SHOWN;
+                    value = 0;
                     break;
                 default:
                     Debug.LogError("Error! Given key is not handled in GetMPlayerPrimitiveSavedValue() yet.");

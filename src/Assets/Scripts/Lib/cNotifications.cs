@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-// Local notifications. There is no device here: the notifications scheduled are the plain record
-// cMasterPrefs.Instance.NotificationInfo, as the device's scheduler would hold them.
+// Local notifications, kept in cMasterPrefs.Instance.NotificationInfo.
 public static class cNotifications
 {
 	// The old (pre cMasterPrefs) record of the scheduled notifications, kept as XML in PlayerPrefs:

@@ -686,7 +686,7 @@ public class cMasterPrefs : MonoBehaviour
                 var items = EncPlayerPrefs.GetString(MPK_OCEAN_TABLE_ITEMS, STRING_NOT_SAVED);
                 if (items == STRING_NOT_SAVED)
                 {
-                    //create sample items and save them
+                    // not saved yet: convert the old prefs' items and save them
                     _oceanTableItems = cMasterPrefsConverter.GetConvertedTableItems(0);
                     SaveOceanTableItems(_oceanTableItems);
                 }
@@ -707,7 +707,7 @@ public class cMasterPrefs : MonoBehaviour
                 var items = EncPlayerPrefs.GetString(MPK_JUNGLE_TABLE_ITEMS, STRING_NOT_SAVED);
                 if (items == STRING_NOT_SAVED)
                 {
-                    //create sample items and save them
+                    // not saved yet: convert the old prefs' items and save them
                     _jungleTableItems = cMasterPrefsConverter.GetConvertedTableItems(1);
                     SaveJungleTableItems(_jungleTableItems);
                 }
@@ -2147,7 +2147,7 @@ public class cMasterPrefs : MonoBehaviour
     }    
 	#endregion
 
-	#region Method Refatoring
+	#region Other prefs
 	public List<MSIAPDetail> NonAwardedIAPS
     {
         get {
@@ -2331,7 +2331,7 @@ public class cMasterPrefs : MonoBehaviour
 
 	#endregion
 
-	#region temp fix
+	#region Json array helpers
 	int[] DeserialiseToIntArray(string json)
 	{
 		var deserialised = fastJSON.JSON.Instance.Parse(json) as List<object>;

@@ -264,9 +264,9 @@ public static class cHud
 	}
 	
 	public static void GlowCoinCounter() {
-		TweenAlpha tw =  counter_Glow.GetComponent<TweenAlpha>();
-		tw.Reset();
-		tw.enabled = true;
+		TweenAlpha tween =  counter_Glow.GetComponent<TweenAlpha>();
+		tween.Reset();
+		tween.enabled = true;
 	}
 	
 	public static void SetCounterText(int number) {
@@ -280,12 +280,12 @@ public static class cHud
 	public static void LevelUp(string text) {
 		levelText.text = cMasterPrefs.Instance.Level.ToString();
 		AdjustPrizeCoins();
-		refs.StartCoroutine(wait());
+		refs.StartCoroutine(ShowLevelUpDialogLater());
 		cAnalyticsInterface.PlayAreaLevelUp();
 		cLeaderboards.ValidateLevelUpAchievement();
 	}
 		
-	static IEnumerator wait(){
+	static IEnumerator ShowLevelUpDialogLater(){
 		yield return new WaitForSeconds(1.5f);	
 		cHudDialogs.ShowLevelUpDialog(cMasterPrefs.Instance.Level);
 		if(cTutorialData.ShouldShowTutorial(TutorialSteps.tStepUpcomingPrizeChange)) {
@@ -428,16 +428,16 @@ public static class cHud
 			if(cTableCurrentKarmas.GetKarmaTypeForTable(0) != 5 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Tornado)) { //tornado
 				possibleKarmas.Add(5);
 			}
-			int randomIdx = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];
+			int drawnKarma = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];
 			
 			int nextKarma = cTableCurrentKarmas.GetKarmaTypeForTable(0); 
-			if(randomIdx == 1) {
+			if(drawnKarma == 1) {
 				nextKarma = 1;
-			} else if(randomIdx == 4) {
+			} else if(drawnKarma == 4) {
 				nextKarma = 4;
-			} else if(randomIdx == 2) {
+			} else if(drawnKarma == 2) {
 				nextKarma = 2;
-			} else if(randomIdx == 3) {
+			} else if(drawnKarma == 3) {
 				nextKarma = 3;
 			} else {
 				nextKarma = 5;
@@ -460,16 +460,16 @@ public static class cHud
 			if(cTableCurrentKarmas.GetKarmaTypeForTable(1) != 10 &&  cQuestData.IsCardRevealed(cQuestData.cCard_Spirt)) { //spirit_call_active
 				possibleKarmas.Add(10);
 			}
-			int randomIdx = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];
+			int drawnKarma = possibleKarmas[UnityEngine.Random.Range(0, possibleKarmas.Count)];
 			
 			int nextKarma = 10; 
-			if(randomIdx == 6) {
+			if(drawnKarma == 6) {
 				nextKarma = 6;
-			} else if(randomIdx == 8) {
+			} else if(drawnKarma == 8) {
 				nextKarma = 8;
-			} else if(randomIdx == 7) {
+			} else if(drawnKarma == 7) {
 				nextKarma = 7;
-			} else if(randomIdx == 9) {
+			} else if(drawnKarma == 9) {
 				nextKarma = 9;
 			} else {
 				nextKarma = 10;
@@ -493,14 +493,14 @@ public static class cHud
 		
 		
 				
-		float val = Mathf.Min(100, cTableCurrentKarmas.GetKarmaFillForCurrentTable());				
-		float fillFactor = ((float)val / 100f) * 0.9f;
+		float karmaFill = Mathf.Min(100, cTableCurrentKarmas.GetKarmaFillForCurrentTable());				
+		float fillFactor = ((float)karmaFill / 100f) * 0.9f;
 		NGUITools.SetActiveSelf(refs.karmaFill3BG, false);
-		if(val < gEconomy.generalSettings.minKarma) {
+		if(karmaFill < gEconomy.generalSettings.minKarma) {
 			karmaFill0.fillAmount = fillFactor;			
-		} else if(val < gEconomy.generalSettings.midKarma) {
+		} else if(karmaFill < gEconomy.generalSettings.midKarma) {
 			karmaFill1.fillAmount = fillFactor;
-		} else if(val < gEconomy.generalSettings.maxKarma) {
+		} else if(karmaFill < gEconomy.generalSettings.maxKarma) {
 			karmaFill2.fillAmount = fillFactor;
 		} else {
 			NGUITools.SetActiveSelf(refs.karmaFill3BG, true);
@@ -508,7 +508,7 @@ public static class cHud
 		}
 		
 		int karmaType = cTableCurrentKarmas.GetKarmaTypeForCurrentTable();
-		if(val >= gEconomy.generalSettings.minKarma) {
+		if(karmaFill >= gEconomy.generalSettings.minKarma) {
 			EnableKarmaBtn();
 			if(karmaType == 1) {			
 				cTableCannon.DisableAllFlares();
@@ -567,17 +567,17 @@ public static class cHud
 		bool shine = false;
 		int shineStep = 0;
 
-		if(val >= gEconomy.generalSettings.maxKarma && !karmaShine3) {			
+		if(karmaFill >= gEconomy.generalSettings.maxKarma && !karmaShine3) {			
 			shine = true;			
 			karmaShine3 = true;
 			shineStep = 3;
 			cAudio.PlaySound(cAudio.Sound.karmaUp);
 			refs.karmaNeon.SetActive(true);
-		} else if(val >= gEconomy.generalSettings.midKarma && !karmaShine2) {			
+		} else if(karmaFill >= gEconomy.generalSettings.midKarma && !karmaShine2) {			
 			shine = true;
 			karmaShine2 = true;
 			shineStep = 2;
-		} else if(val >= gEconomy.generalSettings.minKarma && !karmaShine1) {
+		} else if(karmaFill >= gEconomy.generalSettings.minKarma && !karmaShine1) {
 			shine = true;
 			karmaShine1 = true;
 			shineStep = 1;
@@ -589,7 +589,7 @@ public static class cHud
 				cTableCannon.UpdateFlares(shineStep);
 			}
 		}	
-		if(cTable.IsJungleTable() && val >= gEconomy.generalSettings.minKarma && cTableCurrentKarmas.GetKarmaTypeForTable(1) == 9) {
+		if(cTable.IsJungleTable() && karmaFill >= gEconomy.generalSettings.minKarma && cTableCurrentKarmas.GetKarmaTypeForTable(1) == 9) {
 			PigmeUmbrella.ActivatePigmeUmbrella();
 		}
 		
@@ -623,8 +623,8 @@ public static class cHud
 		int coinsToCollect = gEconomy.levels[cMasterPrefs.Instance.Level].PrizeDropRate;
 		cMasterPrefs.Instance.PrizeDropperCoins = amount * coinsToCollect / 100;
 		
-		float fVal = 1.0f / coinsToCollect * cMasterPrefs.Instance.PrizeDropperCoins;
-		refs.prizeDropperFill.fillAmount = fVal;
+		float prizeFill = 1.0f / coinsToCollect * cMasterPrefs.Instance.PrizeDropperCoins;
+		refs.prizeDropperFill.fillAmount = prizeFill;
 	}
 	
 	public static void UpdatePrizeDropperBar() {
@@ -634,10 +634,10 @@ public static class cHud
 			cPlayerPrefs.IsDefaultUser = false;
 		}
 		
-		float fVal = 1.0f / coinsToCollect * cMasterPrefs.Instance.PrizeDropperCoins;
-		refs.prizeDropperFill.fillAmount = fVal;
+		float prizeFill = 1.0f / coinsToCollect * cMasterPrefs.Instance.PrizeDropperCoins;
+		refs.prizeDropperFill.fillAmount = prizeFill;
 		
-		NGUITools.SetActive(refs.prizeBarGlow, fVal >= 0.8f);
+		NGUITools.SetActive(refs.prizeBarGlow, prizeFill >= 0.8f);
 		
 		if(cMasterPrefs.Instance.GetHudPrizeVisible(cMasterPrefs.Instance.TableId)) {
 			ShowNextPrizeOnFillBar2D();
@@ -645,7 +645,7 @@ public static class cHud
 			HideNextPrizeOnFillBar2D();
 		}
 		
-		if(fVal >= 1.0f) {
+		if(prizeFill >= 1.0f) {
 			cData.ResetPrizeDroperCoins();
 			HideNextPrizeOnFillBar2D();
 			cMasterPrefs.Instance.SetHudPrizeVisible(cMasterPrefs.Instance.TableId, false);
@@ -786,12 +786,12 @@ public static class cHud
 		NGUITools.SetActive(refs.flyingBox, true);
 		NGUITools.SetActive(refs.flyingBoxParticles, true);
 		refs.flyingBox.GetComponent<BoxCollider>().enabled = true;
-		TweenAlpha tw =  refs.flyingBox.GetComponent<TweenAlpha>();
-		tw.Reset();
-		tw.from = 0.0f;
-		tw.to = 1.0f;
-		tw.duration = 1.0f;
-		tw.Play(true);
+		TweenAlpha tween =  refs.flyingBox.GetComponent<TweenAlpha>();
+		tween.Reset();
+		tween.from = 0.0f;
+		tween.to = 1.0f;
+		tween.duration = 1.0f;
+		tween.Play(true);
 
 		isFlyingBoxVisible = true;
 	}
@@ -799,12 +799,12 @@ public static class cHud
 	public static void HideFlyingBox() {		
 		if(isFlyingBoxVisible) {
 			NGUITools.SetActive(refs.flyingBoxParticles, false);
-			TweenAlpha tw =  refs.flyingBox.GetComponent<TweenAlpha>();
-			tw.Reset();
-			tw.from = 1.0f;
-			tw.to = 0.0f;
-			tw.duration = 1.0f;
-			tw.Play(true);
+			TweenAlpha tween =  refs.flyingBox.GetComponent<TweenAlpha>();
+			tween.Reset();
+			tween.from = 1.0f;
+			tween.to = 0.0f;
+			tween.duration = 1.0f;
+			tween.Play(true);
 			refs.flyingBox.GetComponent<BoxCollider>().enabled = false;
 		}
 		isFlyingBoxVisible = false;

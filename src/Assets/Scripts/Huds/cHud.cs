@@ -257,7 +257,7 @@ public static class cHud
 			refs.promoBtnHud.SetActive(revealed);
 			refs.eventSaleBtn.SetActive(false);
 			refs.eventPrizeBtn.SetActive(false);
-			bool weekendSale = !revealed && cUtils.IsWeekend && cSaleSettings.isWeekendSale == 1;
+			bool weekendSale = !revealed && cUtils.IsWeekend && cSaleSettings.isWeekendSale == SALE_STATE_ON;
 			refs.weekendSaleBtn.SetActive(weekendSale);
 		}
 
@@ -321,7 +321,7 @@ public static class cHud
 	}
 	
 	public static void UpdateLimiterIcons(int limiterCount) {	
-		for(int i = 0; i < 5; i++) {
+		for(int i = 0; i < limiters.Length; i++) {
 			if(i <= limiterCount-1) {
 				NGUITools.SetActive(limiters[i], true);
 			} else {
@@ -494,7 +494,7 @@ public static class cHud
 		
 				
 		float karmaFill = Mathf.Min(100, cTableCurrentKarmas.GetKarmaFillForCurrentTable());				
-		float fillFactor = ((float)karmaFill / 100f) * 0.9f;
+		float fillFactor = (karmaFill / 100f) * 0.9f;
 		NGUITools.SetActiveSelf(refs.karmaFill3BG, false);
 		if(karmaFill < gEconomy.generalSettings.minKarma) {
 			karmaFill0.fillAmount = fillFactor;			

@@ -134,7 +134,7 @@ public static class cLeaderboards
 				DebugUtility.Debug.Log ("google signed in and trying to unlock achievement " + id);
 				UnlockAchievement (id);
 			} else {
-				if (!cData.IsLoginDialogCanceled () && cData.LoginDialogShownStamp () > 43200f) {
+				if (!cData.IsLoginDialogCanceled () && cData.SecondsSinceLoginDialogShown () > 43200f) {
 					DebugUtility.Debug.Log ("achievement completed but user not signed in.......");
 					
 					cData.LoginDialogShown ();
@@ -150,7 +150,7 @@ public static class cLeaderboards
 				DebugUtility.Debug.Log ("IOS signed in and trying to unlock achievement " + id);
 				UnlockAchievement (id);
 			} else {
-				if (!cData.IsLoginDialogCanceled () && cData.LoginDialogShownStamp () > 43200f) {
+				if (!cData.IsLoginDialogCanceled () && cData.SecondsSinceLoginDialogShown () > 43200f) {
 					DebugUtility.Debug.Log ("achievement completed but user not signed in.......");
 					
 					cData.LoginDialogShown ();

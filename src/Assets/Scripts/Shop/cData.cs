@@ -150,7 +150,7 @@ public static class cData
 	}
 
 	// seconds since the login dialog was last shown
-	public static float LoginDialogShownStamp()
+	public static float SecondsSinceLoginDialogShown()
 	{
 		return (float)(cNotifications.ConvertToUnixTimestamp(DateTime.UtcNow) - cMasterPrefs.Instance.LoginDailogShownTime);
 	}

@@ -142,8 +142,8 @@ public static class cShop {
         }
     }
 
-    public static void SetCameraSnap(ShopCameraSnapTabs snap_) {
-        shopCameraSnap = snap_;
+    public static void SetCameraSnap(ShopCameraSnapTabs snap) {
+        shopCameraSnap = snap;
     }
 
     public static void SnapCameraToTab() {
@@ -158,7 +158,7 @@ public static class cShop {
         }
         // Get the camera's default target position
 
-        Vector3 tt = refs.dragComp.gameObject.transform.position;
+        Vector3 panelPos = refs.dragComp.gameObject.transform.position;
 
         // Get the center that the scroll view should be snapping to, then compute how far away
         // it is from the camera's target back by how much the bottom means extends below the
@@ -167,10 +167,10 @@ public static class cShop {
         float targetY = refs.tabTitles[tabIndex].transform.position.y + camOffset;
 
         // Set the new camera target and snap to it
-        Vector3 newCamCenter = new Vector3(tt.x, targetY, tt.z);
-        SpringPosition springies = SpringPosition.Begin(refs.dragComp.gameObject, newCamCenter, 2f);
-        springies.ignoreTimeScale = true;
-        springies.worldSpace = true;
+        Vector3 newCamCenter = new Vector3(panelPos.x, targetY, panelPos.z);
+        SpringPosition spring = SpringPosition.Begin(refs.dragComp.gameObject, newCamCenter, 2f);
+        spring.ignoreTimeScale = true;
+        spring.worldSpace = true;
 
         // Clear the snap flag
         shopCameraSnap = ShopCameraSnapTabs.none;

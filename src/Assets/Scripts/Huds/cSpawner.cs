@@ -20,8 +20,7 @@ public static class cSpawner
 		if(cMasterPrefs.Instance.Coins <= 0) {
 			return;
 		}
-		int coins = cData.AddCoins(-1);
-		cHud.SetCoinText(coins.ToString());
+		cHud.SetCoinText(cData.AddCoins(-1).ToString());
 		gSimulation.limiterCount--;
 		cHud.UpdateLimiterIcons(gSimulation.limiterCount);
 		cTutorialData.MarkTutorialStepComplete(TutorialSteps.tStepTapHere);

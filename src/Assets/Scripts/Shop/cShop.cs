@@ -573,8 +573,7 @@ public static class cShop {
     /// <param name="cellsGroup">Cells group.</param>
     private static void UpdatePricesOfCellsGroup(GameObject[] cellsGroup, bool shouldShow) {
         foreach(GameObject cell in cellsGroup) {
-            float saleValue = WEEKEND_SALE_FACTOR; //20%
-            cell.GetComponent<pShopTabRef>().UpdateCell(saleValue, shouldShow);
+            cell.GetComponent<pShopTabRef>().UpdateCell(WEEKEND_SALE_FACTOR, shouldShow);
         }
     }
 

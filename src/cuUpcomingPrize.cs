@@ -90,8 +90,8 @@ public class cuUpcomingPrize : MonoBehaviour
 
 	void PrizeChangeAnimCB()
 	{
-        mNextPrize prize = cNextBarPrize.GetNextPrize();
-        bool isQuestPrize = cPrizeData.IsImportantPrize(cMasterPrefs.Instance.TableId, prize.prizeId, prize.prizeColor);
+        mNextPrize nextPrize = cNextBarPrize.GetNextPrize();
+        bool isQuestPrize = cPrizeData.IsImportantPrize(cMasterPrefs.Instance.TableId, nextPrize.prizeId, nextPrize.prizeColor);
 		if (isQuestPrize)
 		{
 			topQuestPrizeWidParent.SetActive(true);
@@ -148,8 +148,8 @@ public class cuUpcomingPrize : MonoBehaviour
 	void UpdateUI()
 	{
 		
-        mNextPrize prize = cNextBarPrize.GetNextPrize();
-        string spriteName = cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, prize.prizeId, prize.prizeColor);
+        mNextPrize nextPrize = cNextBarPrize.GetNextPrize();
+        string spriteName = cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, nextPrize.prizeId, nextPrize.prizeColor);
         nextQuestPrizeBottom.GetComponent<UISprite>().spriteName = spriteName;
         nextQuestPrizeBottom.gameObject.transform.localScale = new Vector3(231.7f, 233.7f, 1f);
 	}
@@ -167,8 +167,8 @@ public class cuUpcomingPrize : MonoBehaviour
 
 	string GetNextPrizeSprite()
 	{
-        mNextPrize prize =   cNextBarPrize.GetNextPrize();
-        return cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, prize.prizeId, prize.prizeColor);
+        mNextPrize nextPrize =   cNextBarPrize.GetNextPrize();
+        return cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, nextPrize.prizeId, nextPrize.prizeColor);
 	}
 
 	bool CanUserBuy(int price)

@@ -34,11 +34,11 @@ public class cUpcomingPrizeAnim : MonoBehaviour {
 	
 	void ChangeToRandom(){
 		if(currentRun <totalRuns){
-			int table_id=Random.Range(1, 11);
+			int prizeId=Random.Range(1, 11);
 			
-			int reward_id=Random.Range(0, 3);
+			int prizeColor=Random.Range(0, 3);
 			
-			string spName=cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, table_id, reward_id);
+			string spName=cQuestCard.GetPrizeSpriteName(cMasterPrefs.Instance.TableId, prizeId, prizeColor);
 
 			spriteObj.spriteName=spName;
 			

@@ -29,7 +29,7 @@ public class eCollectZone : MonoBehaviour
 		cMasterPrefs.Instance.CoinScore++;
 		cHud.UpdateCoinScore();
 		cLeaderboards.ValidateCoinsAchievement();
-		cLeaderboards.ValidateCoinThromeAchievement();
+		cLeaderboards.ValidateCoinThroneAchievement();
 
 		cMasterPrefs.Instance.XP++;
 		mLevel next;
@@ -53,7 +53,7 @@ public class eCollectZone : MonoBehaviour
 		if(tableId == 0) {
 			cMasterPrefs.Instance.TotalPrizesOceanTable++;
 			cLeaderboards.ValidatePrizeAchievement();
-			cLeaderboards.ValidatePrimeNobleAchievement();
+			cLeaderboards.ValidatePrizeNobleAchievement();
 		}
 		if(!wasComplete && IsSetComplete(tableId, prizeId)) {
 			cFireworks.StartFireworks();

@@ -94,10 +94,10 @@ public static class cLeaderboards
 
 	public static void Tick ()
 	{
-		float timeElapsed = Time.time;
+		float now = Time.time;
 
-		if (timeElapsed - tickStamp > gSimulation.leaderboardTick) {
-			tickStamp = timeElapsed;
+		if (now - tickStamp > gSimulation.leaderboardTick) {
+			tickStamp = now;
 			ProcessLeaderboard ();
 		}
 	}
@@ -426,14 +426,14 @@ public static class cLeaderboards
 		}
 	}
 
-	public static void ValidateCoinThromeAchievement ()
+	public static void ValidateCoinThroneAchievement ()
 	{
 		if (IsLocked (0) && cMasterPrefs.Instance.CoinScore >= 10000) {
 			MarkUnlockedAndSubmit (0);
 		}
 	}
 
-	public static void ValidatePrimeNobleAchievement ()
+	public static void ValidatePrizeNobleAchievement ()
 	{
 		if (IsLocked (1)) {
 			mPrizeSet prizeSet = cPrizeData.GetPrizeForTable (0, 10);

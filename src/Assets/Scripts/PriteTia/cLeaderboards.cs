@@ -231,7 +231,7 @@ public static class cLeaderboards
 
 	public static void ValidateQuestCellsAchievement ()
 	{
-		int cellCount = cQuestData.GetUnlockedCellsCount (1);
+		int cellCount = cQuestData.GetUnlockedCellsCount (cQuestData.cCard_Cannon);
 		if (cellCount >= 1 && IsNotProcessed (18)) {
 			MarkUnlockedAndSubmit (18);
 		}
@@ -261,10 +261,10 @@ public static class cLeaderboards
 		if (cardsCount >= 16 && IsNotProcessed (25)) {
 			MarkUnlockedAndSubmit (25);
 		}
-		if (IsNotProcessed (3) && cQuestData.IsCardRevealed (1)) {
+		if (IsNotProcessed (3) && cQuestData.IsCardRevealed (cQuestData.cCard_Cannon)) {
 			MarkUnlockedAndSubmit (3);
 		}
-		if (IsNotProcessed (4) && cQuestData.IsCardRevealed (4)) {
+		if (IsNotProcessed (4) && cQuestData.IsCardRevealed (cQuestData.cCard_Tornado)) {
 			MarkUnlockedAndSubmit (4);
 		}
 	}

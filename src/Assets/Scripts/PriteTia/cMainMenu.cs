@@ -187,7 +187,7 @@ public static class cMainMenu
 			MenuRefs.linkWithFbBanner.SetActive (true);
 		} else if (cMasterPrefs.Instance.Coins < 10) {
 			MenuRefs.defaultBannerCoins.SetActive (true);
-		} else if (cQuestData.IsCardRevealed (8)) {
+		} else if (cQuestData.IsCardRevealed (cQuestData.cCard_Spirt)) {
 			MenuRefs.egyptPromo.SetActive (true);
 		} else {
 			float randNum = UnityEngine.Random.Range (0, 2.0f);
@@ -207,21 +207,21 @@ public static class cMainMenu
 			name = cMasterPrefs.Instance.TableId == 0 ? "Coin Tornado" : "Spirit Call";
 			return name;
 		}
-		if (cardInProgressId == 1) {
+		if (cardInProgressId == cQuestData.cCard_Cannon) {
 			name = "Super Coin Cannon";
-		} else if (cardInProgressId == 2) {
+		} else if (cardInProgressId == cQuestData.cCard_Shield) {
 			name = "Super Coin Shield";
-		} else if (cardInProgressId == 3) {
+		} else if (cardInProgressId == cQuestData.cCard_MegaDozer) {
 			name = "Super Mega Dozer";
-		} else if (cardInProgressId == 4) {
+		} else if (cardInProgressId == cQuestData.cCard_Tornado) {
 			name = "Coin Tornado";
-		} else if (cardInProgressId == 5) {
+		} else if (cardInProgressId == cQuestData.cCard_Pigme) {
 			name = "Pigmy Ambush";
-		} else if (cardInProgressId == 6) {
+		} else if (cardInProgressId == cQuestData.cCard_Monkey) {
 			name = "Jungle Dozer";
-		} else if (cardInProgressId == 7) {
+		} else if (cardInProgressId == cQuestData.cCard_Fence) {
 			name = "Jungle Fence";
-		} else if (cardInProgressId == 8) {
+		} else if (cardInProgressId == cQuestData.cCard_Spirt) {
 			name = "Spirit Call";
 		}
 		return name;

@@ -189,29 +189,29 @@ public static class cAnalyticsInterface
 
     public static void PUUpgrade(string chipId, int chipLevel)
     {
-        cAnalytics.LogGADesignEvent("PU:Upgrade", chipId.ToString(), chipLevel);
+        cAnalytics.LogGADesignEvent("PU:Upgrade", chipId, chipLevel);
         
     }
 
     #region FACT_BUCKSCONUMSUME
     public static void BucksConsTry(string chipId, int price)
     {
-        cAnalytics.LogGADesignEvent("BucksCons:Try", chipId.ToString(), price);
+        cAnalytics.LogGADesignEvent("BucksCons:Try", chipId, price);
     }
 
     public static void BucksConsSuccess(string chipId, int price)
     {
-        cAnalytics.LogGADesignEvent("BucksCons:Success", chipId.ToString(), price);
+        cAnalytics.LogGADesignEvent("BucksCons:Success", chipId, price);
     }
 
     public static void BucksConsSpeedTry(string chipId, int price)
     {
-        cAnalytics.LogGADesignEvent("BucksCons:Speed:Try", chipId.ToString(), price);
+        cAnalytics.LogGADesignEvent("BucksCons:Speed:Try", chipId, price);
     }
 
     public static void BucksConsSpeedSuccess(string chipId, int price)
     {
-        cAnalytics.LogGADesignEvent("BucksCons:Speed:Success", chipId.ToString(), price);
+        cAnalytics.LogGADesignEvent("BucksCons:Speed:Success", chipId, price);
     }
     #endregion
 
@@ -224,7 +224,7 @@ public static class cAnalyticsInterface
     {
         string evt = deltaAmount > 0 ? Soft_Currency_Earned : Soft_Currency_Consumed;
         deltaAmount = Mathf.Abs(deltaAmount);
-        cAnalytics.LogGADesignEvent(evt.ToString()+":"+currenctyType.ToString(), deltaAmount);
+        cAnalytics.LogGADesignEvent(evt+":"+currenctyType.ToString(), deltaAmount);
     }
 
     public static void PlayAreaNextPrizeOpen()

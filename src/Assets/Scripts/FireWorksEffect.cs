@@ -18,7 +18,7 @@ public static class cFireworks
 
     public static void Initialize()
     {
-        refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>() as pFireworksReferences;
+        refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
 
         explosions[0] = refs.purpleFireworks;
         explosions[1] = refs.redFireworks;
@@ -79,7 +79,7 @@ public static class cFireworks
                     -1.5f
                     );
 
-                    GameObject temp = Object.Instantiate(explosions[Random.Range(0, explosions.Length)], v3Pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    Object.Instantiate(explosions[Random.Range(0, explosions.Length)], v3Pos, Quaternion.Euler(0, 0, 0));
 
                 }
                 else if (isSlotFireWork)
@@ -90,7 +90,7 @@ public static class cFireworks
                         -1.5f
                         );
 
-                    GameObject temp = Object.Instantiate(explosions[Random.Range(0, explosions.Length)], v3Pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                    Object.Instantiate(explosions[Random.Range(0, explosions.Length)], v3Pos, Quaternion.Euler(0, 0, 0));
 
                 }
                 else

@@ -6,7 +6,7 @@ public static class cLoadingView
 
 	public static void Init ()
 	{
-		refs = GameObject.Find ("permanentUI").GetComponent <AppstateHelper>() as AppstateHelper;
+		refs = GameObject.Find ("permanentUI").GetComponent <AppstateHelper>();
 	}
 
 	public static void Show ()

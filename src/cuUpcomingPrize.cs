@@ -40,9 +40,7 @@ public class cuUpcomingPrize : MonoBehaviour
 
 		prize.transform.localPosition = new Vector3(-149, 65, 0);
 
-		bool IsNeededPrizeAvailable = cPool.IsNeededPrizeAvailable();
-
-		if (IsNeededPrizeAvailable)
+		if (cPool.IsNeededPrizeAvailable())
 		{
 			int price = GetPrice();
 
@@ -181,13 +179,12 @@ public class cuUpcomingPrize : MonoBehaviour
 		int cost = 3;
 		if (cMasterPrefs.Instance.Dollars >= cost)
 		{
-			cMasterPrefs.Instance.Dollars -= 3;
+			cMasterPrefs.Instance.Dollars -= cost;
 			cNextBarPrize.ChangeNextToRandomOnBuy();				
 			UpdateTopUIWidgets(true);
 		}
 		else
 		{
-			int balanceNeeded = cost - cMasterPrefs.Instance.Dollars;
 			shopTabToOpen = ShopCameraSnapTabs.snapBucks;
 			notEnoughCurrencyDlg.Show(cHudNotEnoughCurrencyDialog.DialogType.bucks);
 		}
@@ -198,14 +195,11 @@ public class cuUpcomingPrize : MonoBehaviour
 		int price = GetPrice();
 		if (CanUserBuy(price))
 		{
-			bool IsNeededPrizeAvailable = cPool.IsNeededPrizeAvailable();
-			
-			if(IsNeededPrizeAvailable)
+			if(cPool.IsNeededPrizeAvailable())
 			{
 				cNextBarPrize.ChangeNextToNeeded();
 				cHud.ShowNextPrizeOnFillBar2D();
-				int userGoldBars = cMasterPrefs.Instance.GoldBars;
-				cMasterPrefs.Instance.GoldBars = userGoldBars - price;
+				cMasterPrefs.Instance.GoldBars -= price;
 
 				NGUITools.SetActive(QuestIcon, false);
 				NGUITools.SetActive(Arrow, false);
@@ -230,7 +224,6 @@ public class cuUpcomingPrize : MonoBehaviour
 		}
 		else
 		{
-			int balanceNeeded = price - cMasterPrefs.Instance.GoldBars;
 			shopTabToOpen = ShopCameraSnapTabs.snapGoldBar;
 			notEnoughCurrencyDlg.Show(cHudNotEnoughCurrencyDialog.DialogType.goldBars);
 		}

@@ -30,11 +30,7 @@ public class cFBStateManager : MonoBehaviour {
 
     public static bool IsUserLoggedIn()
     {
-		bool flag  = false;
-			
-		flag = FacebookAndroid.isSessionValid();
-			
-		return flag;
+		return FacebookAndroid.isSessionValid();
     }
 
 	
@@ -72,7 +68,6 @@ public class cFBStateManager : MonoBehaviour {
             fbEmail = string.IsNullOrEmpty(usersData.email) ?"unknown": usersData.email;
             fbId = usersData.id;
             
-            string prevFbId = cMasterPrefs.Instance.UserFbId;
             if(string.IsNullOrEmpty(cMasterPrefs.Instance.UserFbId) || cMasterPrefs.Instance.UserFbId.Equals(fbId))
             {
 				DldUsersDP();

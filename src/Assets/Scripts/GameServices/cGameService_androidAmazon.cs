@@ -189,12 +189,7 @@ public class cGameServiceAmazon : MonoBehaviour {
     public bool IsSignedIn()
     {
 		
-    	bool flag = false;
-
-    	flag = AGSClient.IsServiceReady();	
-
-        
-        return flag;
+        return AGSClient.IsServiceReady();
     }
 
     public void CheckInit()

@@ -199,12 +199,7 @@ public class cGameServiceGoogle : MonoBehaviour {
     public bool IsSignedIn()
     {
 		
-    	bool flag= false;
-
-    	flag = PlayGameServices.isSignedIn ();
-    	
-        
-        return flag;
+        return PlayGameServices.isSignedIn ();
     }
     
     public void LogOut()

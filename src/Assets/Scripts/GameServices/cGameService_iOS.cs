@@ -135,9 +135,7 @@ public class cGameServiceIOS : MonoBehaviour {
     public bool IsSignedIn()
     {
 		
-    	bool flag = false;
-
-        return flag;
+        return false;
     }
     
     public void ResetAchievements()

@@ -85,7 +85,6 @@ public static class cMainMenu
 		MenuRefs.goldbars.text = cMasterPrefs.Instance.GoldBars.ToString ();
 		MenuRefs.potions.text = cMasterPrefs.Instance.InstantKarmaCount.ToString ();	
 		MenuRefs.maxRegen.text = cData.GetRegenMax ().ToString ();
-		MenuRefs.maxRegen.text = cData.GetRegenMax ().ToString ();
 		float currentLevelXpValue = gEconomy.levels [cMasterPrefs.Instance.Level].exp;
 		if (cMasterPrefs.Instance.Level < 999) {
 			float nextLevelXpValue = gEconomy.levels [cMasterPrefs.Instance.Level + 1].exp;

@@ -1,4 +1,4 @@
-// Stand-in for the analytics services: GameAnalytics SDK, Swrve (namespace only) and Unity Analytics; they accept, keep and log events.
+// Stand-in for the analytics services: GameAnalytics SDK and Unity Analytics; they accept, keep and log events.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -68,14 +68,6 @@ namespace GameAnalyticsSDK.Wrapper
 			GameAnalyticsSDK.GameAnalytics.events.Add(evt);
 			UnityEngine.Debug.Log("GameAnalytics: " + evt);
 		}
-	}
-}
-
-namespace SwrveUnity.Messaging
-{
-	// Swrve in-app message; the game imports this namespace but uses nothing from it.
-	public class SwrveMessage
-	{
 	}
 }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Prime31;
 using DebugUtility;
-using SwrveUnity.Messaging;
 using Debug = DebugUtility.Debug;
 
 public class cGameServiceAmazon : MonoBehaviour {

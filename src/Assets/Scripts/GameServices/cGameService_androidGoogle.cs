@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Prime31;
 using DebugUtility;
-using SwrveUnity.Messaging;
 using Debug = DebugUtility.Debug;
 
 public class cGameServiceGoogle : MonoBehaviour {

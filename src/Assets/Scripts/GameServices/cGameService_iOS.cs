@@ -1,5 +1,4 @@
 using UnityEngine;
-using SwrveUnity.Messaging;
 
 public class cGameServiceIOS : MonoBehaviour {
     

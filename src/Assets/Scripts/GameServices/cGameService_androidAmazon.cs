@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 using DebugUtility;
 using Debug = DebugUtility.Debug;
 

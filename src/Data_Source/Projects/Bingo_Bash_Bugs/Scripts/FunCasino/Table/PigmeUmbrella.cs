@@ -49,8 +49,8 @@ public class PigmeUmbrella : MonoBehaviour
 	{
 		if(umbrellaRemaining <= 0)
 		{
-			string tableid = PIGME_KARMA_TYPE + "_" + cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, PIGME_KARMA_TYPE);
-			umbrellaRemaining = (int)gEconomy.upgradesKarma[tableid].value1;
+			string karmaKey = PIGME_KARMA_TYPE + "_" + cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, PIGME_KARMA_TYPE);
+			umbrellaRemaining = (int)gEconomy.upgradesKarma[karmaKey].value1;
 		}
 		NGUITools.SetActiveSelf(Instance().pigmies, true);
 		throwing = true;

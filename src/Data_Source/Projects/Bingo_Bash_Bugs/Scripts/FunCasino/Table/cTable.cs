@@ -502,8 +502,8 @@ public static class cTable
 		else if(IsJungleTable())
 		{
 			pigmyAmbush = true;
-			string tableid = 9 + "_" + level;
-			PigmeUmbrella.umbrellaRemaining = (int)gEconomy.upgradesKarma[tableid].value1;
+			string karmaKey = 9 + "_" + level;
+			PigmeUmbrella.umbrellaRemaining = (int)gEconomy.upgradesKarma[karmaKey].value1;
 			pigmyAmbush = true;
 			PigmeUmbrella.launchPigmeUmbrella();
 		}
@@ -553,14 +553,14 @@ public static class cTable
 		if(IsOceanTable())
 		{
 			quakeStamp = Time.time;
-		    string tableid = 2 + "_" + level;
+		    string karmaKey = 2 + "_" + level;
 		    
 		    if (isShieldRumble)
 		    {
-		        tableid = 2 + "_" + 2.0f;
+		        karmaKey = 2 + "_" + 2.0f;
 		        isShieldRumble = false;
 		    }
-			quakeDuration = gEconomy.upgradesKarma[tableid].value3;
+			quakeDuration = gEconomy.upgradesKarma[karmaKey].value3;
 			quakeOn = true;
 			quakePulseStamp = 0;
 			if(cMasterPrefs.Instance.AfxSoundOn)
@@ -574,15 +574,15 @@ public static class cTable
 			JungleTreeDoor.OpenDoor();
 			monkeyDrumQuake = true;
 			MonkeyDrum.LaunchMonkeyDrum();
-		    string tableid = 7 + "_" + level;
+		    string karmaKey = 7 + "_" + level;
 
 		    if (isShieldRumble)
 		    {
-		        tableid = 7 + "_" + 2.0f;
+		        karmaKey = 7 + "_" + 2.0f;
 		        isShieldRumble = false;
 		    }
    
-			quakeDuration = gEconomy.upgradesKarma[tableid].value3;
+			quakeDuration = gEconomy.upgradesKarma[karmaKey].value3;
 		    
 		}
 			

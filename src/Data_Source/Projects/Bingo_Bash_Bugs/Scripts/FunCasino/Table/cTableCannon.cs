@@ -58,8 +58,8 @@ public static class cTableCannon
 
 	public static void DoEventLaunch(int level)
 	{
-		string tableid = 4 + "_" + level;
-		ballsLeft = (int)gEconomy.upgradesKarma[tableid].value3;
+		string karmaKey = 4 + "_" + level;
+		ballsLeft = (int)gEconomy.upgradesKarma[karmaKey].value3;
 		if(cQuestData.IsCardRevealed(cQuestData.cCard_Cannon))
 		{
 			coinsLeft = ballsLeft;

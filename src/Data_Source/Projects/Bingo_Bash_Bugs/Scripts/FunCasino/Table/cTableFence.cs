@@ -45,9 +45,9 @@ public class cTableFence : MonoBehaviour {
         Initialize();
         refs = GameObject.Find("InactiveReferences").GetComponent<pInactiveReferences>();
 
-        var tableid = 6 + "_" + level;
+        var karmaKey = 6 + "_" + level;
 
-        float value = gEconomy.upgradesKarma[tableid].value3;
+        float value = gEconomy.upgradesKarma[karmaKey].value3;
             
         duration = value;
         launchStamp = Time.time;

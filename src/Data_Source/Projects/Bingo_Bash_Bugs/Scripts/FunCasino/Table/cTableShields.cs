@@ -44,8 +44,8 @@ public class cTableShields : MonoBehaviour
 
 	public static void LaunchEventShields(int level)
 	{
-		string tableid = SHIELD_KARMA_TYPE + "_" + level;
-		duration = gEconomy.upgradesKarma[tableid].value3;
+		string karmaKey = SHIELD_KARMA_TYPE + "_" + level;
+		duration = gEconomy.upgradesKarma[karmaKey].value3;
 		launchStamp = Time.time;
 		shieldOn = true;
 		NGUITools.SetActiveSelf(Instance().shields, true);

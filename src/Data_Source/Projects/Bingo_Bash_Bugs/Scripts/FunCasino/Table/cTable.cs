@@ -172,32 +172,32 @@ public static class cTable
 		public static void DoTornado()
 		{
 		    DebugUtility.Debug.Log("DoToronodo");
-			GameObject pfx_tornado1 = UnityEngine.Object.Instantiate(refs.tornado) as GameObject;
-			GameObject pfx_tornado2	= pfx_tornado1.transform.FindChild("pfx_tornado").gameObject;		
-			eTornado stornado = pfx_tornado2.GetComponent<eTornado>();
+			GameObject tornadoFx = UnityEngine.Object.Instantiate(refs.tornado) as GameObject;
+			GameObject tornadoChild	= tornadoFx.transform.FindChild("pfx_tornado").gameObject;		
+			eTornado tornado = tornadoChild.GetComponent<eTornado>();
 		    mTornado tornadoInfo = cData.GetTornadoInfo();
-			stornado.initializeTornado(tornadoInfo);
+			tornado.initializeTornado(tornadoInfo);
 		}
 		public static void DoSpirt()
 		{
 			spiritCall = true;
 		    mTornado spirtInfo = cData.GetSpirtInfo();
-		    GameObject pfx_spirtcall2;
+		    GameObject spiritChild;
 		    if (spirtInfo.spirtCount == 1)
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel1) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel1) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }else if (spirtInfo.spirtCount == 2)
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel2) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel2) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }else
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel3) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel3) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }
-		    eSpirtCall sSpirtcall = pfx_spirtcall2.GetComponent<eSpirtCall>();
-		    sSpirtcall.initializeTornado(spirtInfo);
+		    eSpirtCall spirit = spiritChild.GetComponent<eSpirtCall>();
+		    spirit.initializeTornado(spirtInfo);
 		}
 
 		public static void DoFence()
@@ -325,14 +325,14 @@ public static class cTable
 		public static void TickDozer()
 		{
 			Vector3 pos = dozer.rigidbody.position;
-			float ullage = gSimulation.dozerMaxPos;
+			float pushLimit = gSimulation.dozerMaxPos;
 			if(megaDozerOn)
 			{
-				ullage = megaDozerMax;
+				pushLimit = megaDozerMax;
 				dozerForward = true;
 			}
 			
-			if(dozerForward == true && pos.z >= ullage)
+			if(dozerForward == true && pos.z >= pushLimit)
 			{
 				dozerForward = false;
 				if(megaDozerOn)
@@ -597,22 +597,22 @@ public static class cTable
 			//Spirt Call Launch
 			spiritCall = true;
 		    mTornado spirtInfo = gTornadoSettings.tornadoList[5];
-		    GameObject pfx_spirtcall2;
+		    GameObject spiritChild;
 		    if (spirtInfo.spirtCount == 1)
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel1) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel1) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }else if (spirtInfo.spirtCount == 2)
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel2) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel2) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }else
 		    {
-		        GameObject pfx_spirtcall3 = UnityEngine.Object.Instantiate(refs.spirtLevel3) as GameObject;
-		        pfx_spirtcall2	= pfx_spirtcall3.transform.FindChild("pfx_tornado").gameObject;
+		        GameObject spiritFx = UnityEngine.Object.Instantiate(refs.spirtLevel3) as GameObject;
+		        spiritChild	= spiritFx.transform.FindChild("pfx_tornado").gameObject;
 		    }
-		    eSpirtCall sSpirtcall = pfx_spirtcall2.GetComponent<eSpirtCall>();
-		    sSpirtcall.initializeTornado(spirtInfo);
+		    eSpirtCall spirit = spiritChild.GetComponent<eSpirtCall>();
+		    spirit.initializeTornado(spirtInfo);
 		}
 
 	}

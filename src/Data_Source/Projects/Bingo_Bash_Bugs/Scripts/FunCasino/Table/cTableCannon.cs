@@ -84,17 +84,17 @@ public static class cTableCannon
 		}
 
 		Vector3 source = Vector3.zero;
-		Vector3 force = Vector3.zero;
+		Vector3 velocity = Vector3.zero;
 		GameObject missile = null;
-		Vector3 max = Vector3.zero;
+		Vector3 aim = Vector3.zero;
 		if(shootLeft == true)
 		{
 			source = refs.cannonLeftSource.transform.position;
 			shootLeft = false;
-			max = refs.cannonLeftMax.transform.position;
-			max.x = UnityEngine.Random.Range(refs.cannonMid.transform.position.x, max.x);
+			aim = refs.cannonLeftMax.transform.position;
+			aim.x = UnityEngine.Random.Range(refs.cannonMid.transform.position.x, aim.x);
 			missile = UnityEngine.Object.Instantiate(refs.cannonMissile, source, Quaternion.Euler(0,0,0)) as GameObject;
-			force = (max - source).normalized * 25;
+			velocity = (aim - source).normalized * 25;
 			refs.cannonLeftMesh.transform.localPosition = leftRecoilPos;
 			leftRecoilStamp = Time.time;
 			leftRecoiled = true;
@@ -103,15 +103,15 @@ public static class cTableCannon
 		{
 			source = refs.cannonRightSource.transform.position ;
 			shootLeft = true;
-			max = refs.cannonRightMax.transform.position;
-			max.x = UnityEngine.Random.Range(max.x, refs.cannonMid.transform.position.x);
+			aim = refs.cannonRightMax.transform.position;
+			aim.x = UnityEngine.Random.Range(aim.x, refs.cannonMid.transform.position.x);
 			missile = UnityEngine.Object.Instantiate(refs.cannonMissile, source, Quaternion.Euler(0,0,0)) as GameObject;
-			force = (max - source).normalized * 25;
+			velocity = (aim - source).normalized * 25;
 			refs.cannonRightMesh.transform.localPosition = rightRecoilPos;
 			rightRecoilStamp = Time.time;
 			rightRecoiled = true;
 		}				
-		missile.rigidbody.velocity = force;
+		missile.rigidbody.velocity = velocity;
         cAudio.PlaySound(cAudio.Sound.cannonShot);
         cOptions.Vibrate();
 	}
@@ -127,19 +127,19 @@ public static class cTableCannon
 		}
 
 		Vector3 source = Vector3.zero;
-		Vector3 force 	= Vector3.zero;
+		Vector3 velocity 	= Vector3.zero;
 		GameObject coin = null;
-		Vector3 max 	= Vector3.zero;
+		Vector3 aim 	= Vector3.zero;
 		
 		if(shootLeft == true)
 		{
 			source = refs.cannonLeftSource.transform.position;
 			shootLeft = false;
-			max = refs.cannonLeftMax.transform.position;
-			max.x = UnityEngine.Random.Range(refs.cannonMid.transform.position.x, max.x);
+			aim = refs.cannonLeftMax.transform.position;
+			aim.x = UnityEngine.Random.Range(refs.cannonMid.transform.position.x, aim.x);
 			
 			coin = UnityEngine.Object.Instantiate(refs.coinSmall, source, Quaternion.Euler(0,0,0)) as GameObject;
-			force = (max - source).normalized * coinFireVelocityFactor;
+			velocity = (aim - source).normalized * coinFireVelocityFactor;
 			refs.cannonLeftMesh.transform.localPosition = leftRecoilPos;
 			leftRecoilStamp = Time.time;
 			leftRecoiled = true;
@@ -148,16 +148,16 @@ public static class cTableCannon
 		{
 			source = refs.cannonRightSource.transform.position ;
 			shootLeft = true;
-			max = refs.cannonRightMax.transform.position;
-			max.x = UnityEngine.Random.Range(max.x, refs.cannonMid.transform.position.x);
+			aim = refs.cannonRightMax.transform.position;
+			aim.x = UnityEngine.Random.Range(aim.x, refs.cannonMid.transform.position.x);
 			coin = UnityEngine.Object.Instantiate(refs.coinSmall, source, Quaternion.Euler(0,0,0)) as GameObject;
-			force = (max - source).normalized * coinFireVelocityFactor;
+			velocity = (aim - source).normalized * coinFireVelocityFactor;
 			refs.cannonRightMesh.transform.localPosition = rightRecoilPos;
 			rightRecoilStamp = Time.time;
 			rightRecoiled = true;
 			UnityEngine.Object.Instantiate(refs.cannonCoinFireEffect,new Vector3(-4.53f, 1.75f, -1f),Quaternion.Euler(70,0,0));
 		}				
-		coin.rigidbody.velocity = force;		
+		coin.rigidbody.velocity = velocity;		
         cAudio.PlaySound(cAudio.Sound.CannonCoinShoot);
         cOptions.Vibrate();
 	}

@@ -6,8 +6,8 @@ public class cTableFence : MonoBehaviour {
     static float duration;
     static float stopStamp;
     static float stopDuration = 5.0f;
-    static bool stopIt;
-    static bool deactive;
+    static bool fenceLowering;
+    static bool fenceUp;
     void Start()
     {
         refs = GameObject.Find("InactiveReferences").GetComponent<pInactiveReferences>();
@@ -17,25 +17,25 @@ public class cTableFence : MonoBehaviour {
    {
        launchStamp = 0;
        stopStamp = 0;
-       stopIt = false;
-       deactive = false;
+       fenceLowering = false;
+       fenceUp = false;
    }
      public static void Tick()
     {
-        if (deactive && Time.time - launchStamp > duration)
+        if (fenceUp && Time.time - launchStamp > duration)
         {
             DeactivateFenceShields();
             launchStamp = 0;
-            deactive = false;
+            fenceUp = false;
         }
-        if (stopIt && Time.time - stopStamp > stopDuration)
+        if (fenceLowering && Time.time - stopStamp > stopDuration)
         {
             if(refs == null)
                 refs = GameObject.Find("InactiveReferences").GetComponent<pInactiveReferences>();
             if(refs != null && refs.fence != null)
                 refs.fence.SetActive(false);
             cTable.jungleFence = false;
-            stopIt = false;
+            fenceLowering = false;
             cTable.OpenQuedDlgs();
         }
     }
@@ -53,7 +53,7 @@ public class cTableFence : MonoBehaviour {
         launchStamp = Time.time;
         refs.fence.SetActive(true);
         refs.fence.GetComponent<FenceMoveUpDown>().StartMoveUp();
-        deactive = true;
+        fenceUp = true;
     }
     public static void LaunchFenceShield()
     {
@@ -63,7 +63,7 @@ public class cTableFence : MonoBehaviour {
         launchStamp = Time.time;
         refs.fence.SetActive(true);
         refs.fence.GetComponent<FenceMoveUpDown>().StartMoveUp();
-        deactive = true;
+        fenceUp = true;
     }
 
     public static void DeactivateFenceShields()
@@ -73,7 +73,7 @@ public class cTableFence : MonoBehaviour {
         if (refs.fence != null)
         {
              refs.fence.GetComponent<FenceMoveUpDown>().Reset();
-             stopIt = true;
+             fenceLowering = true;
              stopStamp = Time.time;
         }
     }

@@ -271,8 +271,7 @@ public static class cTable
 			if(cometImpact == true)
 			{
 				float elapsedTime = Time.time - cometStamp;
-				float amplitude1 = amplitude;
-				float newPos = amplitude1 * Mathf.Cos(freq * elapsedTime * 2 * Mathf.PI) /
+				float newPos = amplitude * Mathf.Cos(freq * elapsedTime * 2 * Mathf.PI) /
 					Mathf.Exp(decay * elapsedTime);
 				
 				quakePlate.MovePosition(plateOriginalPos + new Vector3(0,newPos, newPos));
@@ -419,7 +418,7 @@ public static class cTable
 		public static void PlayPortalFireWork(Vector3 pos)
 		{
 			cAudio.PlaySound(cAudio.Sound.portalSpark);
-			UnityEngine.Object.Instantiate(refs.portalCoinFirWork, new Vector3(pos.x, pos.y, pos.z), Quaternion.identity);
+			UnityEngine.Object.Instantiate(refs.portalCoinFirWork, pos, Quaternion.identity);
 		}
 
 		public static bool isCannonActive()
@@ -531,8 +530,7 @@ public static class cTable
 				ActivatePortal(500);
 			}
 			cAudio.PlaySound(cAudio.Sound.megaDozer);			
-			float maxDist   = gSimulation.dozerMaxPos + 3*gSimulation.megaKarmaLevelUnit + level * gSimulation.megaUpgradeUnit;
-			megaDozerMax	= maxDist;
+			megaDozerMax	= gSimulation.dozerMaxPos + 3*gSimulation.megaKarmaLevelUnit + level * gSimulation.megaUpgradeUnit;
 			NGUITools.SetActiveSelf(refs.dozerGlow, true);
 			NGUITools.SetActiveSelf(refs.dozerGlow1, true);	
 			NGUITools.SetActiveSelf(refs.dozerGlow2, true);					
@@ -542,8 +540,7 @@ public static class cTable
 			megaDozerOn = true;
 			megaDozerGlowOn = true;		
 			cAudio.PlaySound(cAudio.Sound.megaDozer);			
-			float maxDist = gSimulation.dozerMaxPos + 3*gSimulation.megaKarmaLevelUnit + 3 * gSimulation.megaUpgradeUnit;
-			megaDozerMax = maxDist;
+			megaDozerMax = gSimulation.dozerMaxPos + 3*gSimulation.megaKarmaLevelUnit + 3 * gSimulation.megaUpgradeUnit;
 		}
 	}
 

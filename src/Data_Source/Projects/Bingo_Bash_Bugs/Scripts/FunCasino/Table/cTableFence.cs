@@ -47,9 +47,7 @@ public class cTableFence : MonoBehaviour {
 
         var karmaKey = 6 + "_" + level;
 
-        float value = gEconomy.upgradesKarma[karmaKey].value3;
-            
-        duration = value;
+        duration = gEconomy.upgradesKarma[karmaKey].value3;
         launchStamp = Time.time;
         refs.fence.SetActive(true);
         refs.fence.GetComponent<FenceMoveUpDown>().StartMoveUp();

@@ -20,9 +20,9 @@ public class eDialogPrizeClick : MonoBehaviour {
 
 	public void OnClick() {
 		if (type == PrizeType.CoinScore) {//score		
-			pQuestDialogReferences referenceBlocker = GameObject.Find("quest_dialogs_references").GetComponent<pQuestDialogReferences>();
-			NGUITools.SetActive(referenceBlocker.CoinDialog, false);
-			NGUITools.SetActive(referenceBlocker.blocker, false);
+			pQuestDialogReferences dlgRefs = GameObject.Find("quest_dialogs_references").GetComponent<pQuestDialogReferences>();
+			NGUITools.SetActive(dlgRefs.CoinDialog, false);
+			NGUITools.SetActive(dlgRefs.blocker, false);
 			
 			cAnalyticsInterface.QuestCellPurchaseTry(cQuestCard.cellRevealedId);
 			

@@ -221,14 +221,14 @@ public class eQuestCellClick : MonoBehaviour
 			dlgRefs.count.text = (cell.quantity - cUpgradesData.GetUpgradeLevel(UpgradeType.Special, cell.prizeId)).ToString();
 		}
 		starsParent = dlgRefs.stars[cell.quantity -1];
-		UISprite[] spr = starsParent.GetComponentsInChildren<UISprite>(true);
-		int allreadyUnlocked = cUpgradesData.GetUpgradeLevel(curentUpgradeType, cell.prizeId);
-		for (int i = 0; i < spr.Length; i++){
-			spr[i].spriteName = "star";
+		UISprite[] starSprites = starsParent.GetComponentsInChildren<UISprite>(true);
+		int unlockedLevel = cUpgradesData.GetUpgradeLevel(curentUpgradeType, cell.prizeId);
+		for (int i = 0; i < starSprites.Length; i++){
+			starSprites[i].spriteName = "star";
 		}
 		
-		for (int i = allreadyUnlocked - 1; i < (cell.quantity-1 ); i++){
-			spr[i+1].spriteName = "silver_star_big";
+		for (int i = unlockedLevel - 1; i < (cell.quantity-1 ); i++){
+			starSprites[i+1].spriteName = "silver_star_big";
 			
 		}
 		dlgRefs.upgradeNowClickScript.SetUpgradesSnapInfo(curentUpgradeType, cell.prizeId -1);

@@ -23,7 +23,7 @@ public class ePrizeCabinateScroll : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1);
 
-			horizontalScroll.transform.localPosition = new Vector3(0, 0, 0);
+			horizontalScroll.transform.localPosition = new Vector3(finalLeftPos, 0, 0);
 			horizontalScrollBgs.transform.localPosition = new Vector3(0, 0, 0);
 			UpdateButton(leftButton, false);
 			UpdateButton(rightButton, true);
@@ -33,7 +33,7 @@ public class ePrizeCabinateScroll : MonoBehaviour
 		{
 			RenderSettings.ambientLight = new Color(0.6f, 0.6f, 0.6f, 1f);
 
-			horizontalScroll.transform.localPosition = new Vector3(-730, 0, 0);
+			horizontalScroll.transform.localPosition = new Vector3(finalRightPos, 0, 0);
 			horizontalScrollBgs.transform.localPosition = new Vector3(-720, 0, 0);
 			UpdateButton(rightButton, false);
 			UpdateButton(leftButton, true);
@@ -77,7 +77,7 @@ public class ePrizeCabinateScroll : MonoBehaviour
 		horizontalScrollBgTween.eventReceiver = null;
 		horizontalScrollBgTween.callWhenFinished = string.Empty;
 
-		horizontalScrollTween.to = new Vector3(0, horizontalScroll.transform.localPosition.y, horizontalScroll.transform.localPosition.z);
+		horizontalScrollTween.to = new Vector3(finalLeftPos, horizontalScroll.transform.localPosition.y, horizontalScroll.transform.localPosition.z);
 		horizontalScrollBgTween.to = new Vector3(77.63671f, horizontalScrollBgs.transform.localPosition.y, horizontalScrollBgs.transform.localPosition.z);
 
 		horizontalScrollBgTween.Reset();
@@ -98,7 +98,7 @@ public class ePrizeCabinateScroll : MonoBehaviour
 		horizontalScrollBgTween.eventReceiver = null;
 		horizontalScrollBgTween.callWhenFinished = string.Empty;
 
-		horizontalScrollTween.to = new Vector3(-730, horizontalScroll.transform.localPosition.y, horizontalScroll.transform.localPosition.z);
+		horizontalScrollTween.to = new Vector3(finalRightPos, horizontalScroll.transform.localPosition.y, horizontalScroll.transform.localPosition.z);
 		horizontalScrollBgTween.to = new Vector3(-720, horizontalScrollBgs.transform.localPosition.y, horizontalScrollBgs.transform.localPosition.z);
 
 		horizontalScrollBgTween.Reset();

@@ -32,62 +32,62 @@ public class eQuestIslandClick : MonoBehaviour
 		switch (this.gameObject.name)
 		{
 			case "island_castle":
-				OpenMainMenu(0);
+				OpenMainMenu((int)TableType.TT_First);
 				break;
 			case "island_cannon":
 				gSimulation.currentQuestIsland = 4;
-				gSimulation.currentTier = 1;
+				gSimulation.currentTier = cQuestData.cCard_Cannon;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Cannon");
 				break;
 			case "island_shield":
-				if (cQuestData.IsCardRevealed(1) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Cannon) == false)
 				{
 					cQuest.showISlandLockedIcons(); // force lock by Islands
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 				}
 
 				gSimulation.currentQuestIsland = 1;
-				gSimulation.currentTier = 2;
+				gSimulation.currentTier = cQuestData.cCard_Shield;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Shield");
 				break;
 			case "island_dozer":
-				if (cQuestData.IsCardRevealed(2) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Shield) == false)
 				{
 					cQuest.showISlandLockedIcons(); // force lock by Islands
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 				}
 				gSimulation.currentQuestIsland = 3;
-				gSimulation.currentTier = 3;
+				gSimulation.currentTier = cQuestData.cCard_MegaDozer;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Dozer");
 				break;
 			case "island_tornado":
-				if (cQuestData.IsCardRevealed(3) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_MegaDozer) == false)
 				{
 					cQuest.showISlandLockedIcons(); // force lock by Islands
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 				}
 				gSimulation.currentQuestIsland = 5;
-				gSimulation.currentTier = 4;
+				gSimulation.currentTier = cQuestData.cCard_Tornado;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Tornado");
 				break;
 			case "island_pigme":
-				if (cQuestData.IsCardRevealed(2) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Shield) == false)
 				{
 					cQuest.showJungleCastleLockDialog(); // force lock by Islands
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					return;
 				}
 				gSimulation.currentQuestIsland = 9;
-				gSimulation.currentTier = 5;
+				gSimulation.currentTier = cQuestData.cCard_Pigme;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Pigme");
 				break;
 			case "island_angry_monkey":
-				if (cQuestData.IsCardRevealed(5) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Pigme) == false)
 				{
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					if (IsJungleTableUnlocked())
@@ -101,12 +101,12 @@ public class eQuestIslandClick : MonoBehaviour
 					}
 				}
 				gSimulation.currentQuestIsland = 8;
-				gSimulation.currentTier = 6;
+				gSimulation.currentTier = cQuestData.cCard_Monkey;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("AngryMonkey");
 				break;
 			case "island_fence":
-				if (cQuestData.IsCardRevealed(6) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Monkey) == false)
 				{
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					if (IsJungleTableUnlocked())
@@ -120,12 +120,12 @@ public class eQuestIslandClick : MonoBehaviour
 					}
 				}
 				gSimulation.currentQuestIsland = 6;
-				gSimulation.currentTier = 7;
+				gSimulation.currentTier = cQuestData.cCard_Fence;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Fence");
 				break;
 			case "island_spirit":
-				if (cQuestData.IsCardRevealed(7) == false)
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Fence) == false)
 				{
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					if (IsJungleTableUnlocked())
@@ -139,14 +139,14 @@ public class eQuestIslandClick : MonoBehaviour
 					}
 				}
 				gSimulation.currentQuestIsland = 10;
-				gSimulation.currentTier = 8;
+				gSimulation.currentTier = cQuestData.cCard_Spirt;
 				gSimulation.previousTier = gSimulation.currentTier;
 				LoadCard("Spirt");
 				break;
 			case "island_jungle_castle":
-				if (cQuestData.IsCardRevealed(1) && cQuestData.IsCardRevealed(2))
+				if (cQuestData.IsCardRevealed(cQuestData.cCard_Cannon) && cQuestData.IsCardRevealed(cQuestData.cCard_Shield))
 				{
-					OpenMainMenu(1);
+					OpenMainMenu((int)TableType.TT_Jungle);
 				}
 				else
 				{
@@ -185,6 +185,6 @@ public class eQuestIslandClick : MonoBehaviour
 
 	private bool IsJungleTableUnlocked()
 	{
-		return cQuestData.IsCardRevealed(1) && cQuestData.IsCardRevealed(2);
+		return cQuestData.IsCardRevealed(cQuestData.cCard_Cannon) && cQuestData.IsCardRevealed(cQuestData.cCard_Shield);
 	}
 }

@@ -10,8 +10,7 @@ public static class cPrizeCabinet
 {
 	private const int ColorsPerPrize = 3;
 
-	// what a prize sells for (the game's code gives no sale values, mPrizeValues only their fields: these are
-	// this project's): coins per prize id of each colour (yellow, blue, red), bucks of each colour;
+	// what a prize sells for: coins per prize id of each colour (yellow, blue, red), bucks of each colour;
 	// the jungle table's prizes are worth twice as much
 	private static readonly int[] coinsPerPrizeId = new int[] { 5, 10, 20 };
 	private static readonly int[] bucksForColor = new int[] { 1, 2, 3 };

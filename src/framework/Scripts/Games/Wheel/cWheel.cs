@@ -150,13 +150,13 @@ public static class cWheel
 		
 		float rnd = UnityEngine.Random.value * 100f;
 		winningSlot = new mWheelSlot();
-		float test = 0;
+		float cumulative = 0;
 		for(int i=1; i<=wheelSlots.Count; i++)
 		{
 			mWheelSlot slot = wheelSlots[i];
-			test += slot.probability;
+			cumulative += slot.probability;
 			
-			if(rnd <= test)
+			if(rnd <= cumulative)
 			{
 				winningSlot = slot;
 				break;
@@ -228,113 +228,113 @@ public static class cWheel
 				
 				cPrizeData.AddPrize(cMasterPrefs.Instance.TableId,winningPrize.id,winningPrize.color);
 
-				string prizeNamePrefix = string.Empty;
-				string join = string.Empty;
+				string spriteName = string.Empty;
+				string prizeText = string.Empty;
 
 				if(cMasterPrefs.Instance.TableId == 0)
 				{
-					prizeNamePrefix = "prize_";
-					join = GettOceanPrizeText(winningPrize.id);
+					spriteName = "prize_";
+					prizeText = GetOceanPrizeText(winningPrize.id);
 				}
 				else
 				{
-					prizeNamePrefix = "prize_jungle_";
-					join = GetJunglePrizeText(winningPrize.id);
+					spriteName = "prize_jungle_";
+					prizeText = GetJunglePrizeText(winningPrize.id);
 				}
 
-				prizeNamePrefix = prizeNamePrefix + winningPrize.id + "_" + winningPrize.color;
+				spriteName = spriteName + winningPrize.id + "_" + winningPrize.color;
 
-				refs.starAnimator.PlayTrailAnim(join, eStarsTrailWheel.PrizeType.Prize, prizeNamePrefix);
+				refs.starAnimator.PlayTrailAnim(prizeText, eStarsTrailWheel.PrizeType.Prize, spriteName);
 			}
 			break;
 		}
 	}
 
-	private static string GettOceanPrizeText(int prizeId)
+	private static string GetOceanPrizeText(int prizeId)
 	{
-		string prefabName = string.Empty;
+		string prizeText = string.Empty;
 		
 		if(prizeId == 1)
-			prefabName += "A Candy";
+			prizeText += "A Candy";
 			
 		if(prizeId == 2)
-			prefabName += "A Puppy";
+			prizeText += "A Puppy";
 		else
 		if(prizeId == 3)
-			prefabName += "A Boom Box";			
+			prizeText += "A Boom Box";			
 		else
 		if(prizeId == 4)
-			prefabName += "A Box of Chocolates";	
+			prizeText += "A Box of Chocolates";	
 		else
 		if(prizeId == 5)
-			prefabName += "A Penguin";				
+			prizeText += "A Penguin";				
 		else
 		if(prizeId == 6)
-			prefabName += "A Clock";				
+			prizeText += "A Clock";				
 		else
 		if(prizeId == 7)
-			prefabName += "A Panda";				
+			prizeText += "A Panda";				
 		else
 		if(prizeId == 8)
-			prefabName += "A Car";				
+			prizeText += "A Car";				
 		else
 		if(prizeId == 9)
-			prefabName += "A Monkey";				
+			prizeText += "A Monkey";				
 		else
 		if(prizeId == 10)
-			prefabName += "A Jester";		
+			prizeText += "A Jester";		
 
-		return prefabName;		
+		return prizeText;		
 	}
 
 	private static string GetJunglePrizeText(int prizeId)
 	{
-		string prefabName = string.Empty;
+		string prizeText = string.Empty;
 		
 		switch(prizeId)
 		{
 			case 1:
-				prefabName += "A Coconut";
+				prizeText += "A Coconut";
 			break;	
 		
 			case 2:
-				prefabName += "Bongos";
+				prizeText += "Bongos";
 			break;	
 		
 			case 3:
-				prefabName += "A Mask";			
+				prizeText += "A Mask";			
 			break;	
 		
 			case 4:
-				prefabName += "A Boar";				
+				prizeText += "A Boar";				
 			break;	
 		
 			case 5:
-				prefabName += "Fruits";				
+				prizeText += "Fruits";				
 			break;	
 		
 			case 6:
-				prefabName += "A Squirrel";				
+				prizeText += "A Squirrel";				
 			break;	
 		
 			case 7:
-				prefabName += "A Parrot";				
+				prizeText += "A Parrot";				
 			break;	
 		
 			case 8:
-				prefabName += "A Zebra";				
+				prizeText += "A Zebra";				
 			break;	
 		
 			case 9:
-				prefabName += "A Lion";				
+				prizeText += "A Lion";				
 			break;	
 		
 			case 10:
-				prefabName += "A Warrior";		
+				prizeText += "A Warrior";		
 			break;	
 		}
 				
-		return prefabName;		
+		return prizeText;		
 	}
 	
 	public static void MoreTokensDialogClosed()

@@ -106,8 +106,7 @@ public static class cWheel
 			return;
 		}
 		
-		float curTime = Time.time;
-		float elapsed = curTime - spinStartTime;
+		float elapsed = Time.time - spinStartTime;
 		
 		float speed = 0;
 		if(elapsed < spinDecelTime)
@@ -169,9 +168,8 @@ public static class cWheel
 
 		float avoidAngle = 7f;
 
-		float winningPosition = winningSlot.startAngle + avoidAngle +
+		spinStopAngle = winningSlot.startAngle + avoidAngle +
 			(UnityEngine.Random.value * (winningSlot.endAngle - avoidAngle - (winningSlot.startAngle + avoidAngle)));
-		spinStopAngle = winningPosition;
 
 		StartSpin();
 	}
@@ -197,7 +195,7 @@ public static class cWheel
 			case 1:
 			{
 				refs.starAnimator.PlayTrailAnim(winningSlot.quantity.ToString(), eStarsTrailWheel.PrizeType.Coins,string.Empty);
-				int profit = cData.AddCoins(winningSlot.quantity);
+				cData.AddCoins(winningSlot.quantity);
 			}
 			break;
 		

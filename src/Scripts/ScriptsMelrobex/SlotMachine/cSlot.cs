@@ -191,9 +191,9 @@ public static class cSlot
 
     public static void GiveSpinReward()
     {
-        string prize = prizeSlot1.GetComponent<UISprite>().spriteName;
-        string _prizeSlot2 = prizeSlot2.GetComponent<UISprite>().spriteName;
-        string _prizeSlot3 = prizeSlot3.GetComponent<UISprite>().spriteName;
+        string symbol1 = prizeSlot1.GetComponent<UISprite>().spriteName;
+        string symbol2 = prizeSlot2.GetComponent<UISprite>().spriteName;
+        string symbol3 = prizeSlot3.GetComponent<UISprite>().spriteName;
         UpdateVideoButtonState();
 
         slotRefs.tvButtonCollider.enabled = true;
@@ -206,14 +206,14 @@ public static class cSlot
         bool isWin = false;
         string simulationPrize = string.Empty;
 
-        if ((prize == _prizeSlot2) && (prize == _prizeSlot3))
+        if ((symbol1 == symbol2) && (symbol1 == symbol3))
         {
-            DebugUtility.Debug.Log(prize);
-            if (prize == kTagLemon)
+            DebugUtility.Debug.Log(symbol1);
+            if (symbol1 == kTagLemon)
             {
                 return;
             }
-            else if (prize == kTagCherry)
+            else if (symbol1 == kTagCherry)
             {
                 isWin = true;
                 slotRefs.WinPrizeLabel.text = (50 * betFactor).ToString() + "\nParty Bucks";
@@ -221,7 +221,7 @@ public static class cSlot
                 currentPrizeType = cSlot.PrizeType.bucks;
                 simulationPrize = "50 Party Bucks";
             }
-            else if (prize == kTagGrapes)
+            else if (symbol1 == kTagGrapes)
             {
                 isWin = true;
                 slotRefs.WinPrizeLabel.text = (2000 * betFactor).ToString() + "\nCoins";
@@ -229,7 +229,7 @@ public static class cSlot
                 currentPrizeType = cSlot.PrizeType.Coins;
                 simulationPrize = "2000 Coins";
             }
-            else if (prize == kTagBell)
+            else if (symbol1 == kTagBell)
             {
                 isWin = true;
                 slotRefs.WinPrizeLabel.text = (5 * betFactor).ToString() + "\nKarma potions";
@@ -237,7 +237,7 @@ public static class cSlot
                 currentPrizeType = cSlot.PrizeType.potions;
                 simulationPrize = "5 Karma Potion";
             }
-            else if (prize == kTagWatermelon)
+            else if (symbol1 == kTagWatermelon)
             {
                 isWin = true;
                 cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -249,7 +249,7 @@ public static class cSlot
                 currentPrizeType = cSlot.PrizeType.diamonds;
                 simulationPrize = "5 Diamonds";
             }
-            else if (prize == kTagBar)
+            else if (symbol1 == kTagBar)
             {
                 isWin = true;
                 slotRefs.WinPrizeLabel.text = (500 * betFactor).ToString() + "\nParty Bucks";
@@ -257,7 +257,7 @@ public static class cSlot
                 currentPrizeType = cSlot.PrizeType.bucks;
                 simulationPrize = "500 Party Bucks";
             }
-            else if (prize == kTagSeven)
+            else if (symbol1 == kTagSeven)
             {
                 isWin = true;
                 slotRefs.WinPrizeLabel.text = (10000 * betFactor).ToString() + "\nCoins";
@@ -273,7 +273,7 @@ public static class cSlot
             NGUITools.SetActive(slotRefs.winningSlotAnimation_2, true);
             NGUITools.SetActive(slotRefs.winningSlotAnimation_3, true);
         }
-        else if (prize == _prizeSlot2 && prize == kTagCherry)
+        else if (symbol1 == symbol2 && symbol1 == kTagCherry)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -285,7 +285,7 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.diamonds;
             simulationPrize = "1 Diamond";
         }
-        else if (prize == _prizeSlot2 && prize == kTagGrapes)
+        else if (symbol1 == symbol2 && symbol1 == kTagGrapes)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -296,7 +296,7 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.spinTokens;
             simulationPrize = "3 Spin Tokens";
         }
-        else if (prize == _prizeSlot3 && prize == kTagCherry)
+        else if (symbol1 == symbol3 && symbol1 == kTagCherry)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -308,7 +308,7 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.diamonds;
             simulationPrize = "1 Diamonds";
         }
-        else if (prize == kTagGrapes && _prizeSlot3 == kTagGrapes)
+        else if (symbol1 == kTagGrapes && symbol3 == kTagGrapes)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -319,7 +319,7 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.spinTokens;
             simulationPrize = "3 Spin Tokens";
         }
-        else if (_prizeSlot2 == _prizeSlot3 && _prizeSlot3 == kTagCherry)
+        else if (symbol2 == symbol3 && symbol3 == kTagCherry)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -331,7 +331,7 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.diamonds;
             simulationPrize = "1 Diamond";
         }
-        else if (_prizeSlot2 == kTagGrapes && _prizeSlot3 == kTagGrapes)
+        else if (symbol2 == kTagGrapes && symbol3 == kTagGrapes)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
@@ -343,23 +343,23 @@ public static class cSlot
             currentPrizeType = cSlot.PrizeType.spinTokens;
             simulationPrize = "3 Spin Token";
         }
-        else if (prize == kTagCherry || _prizeSlot2 == kTagCherry || _prizeSlot3 == kTagCherry)
+        else if (symbol1 == kTagCherry || symbol2 == kTagCherry || symbol3 == kTagCherry)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
-            if (prize == kTagGrapes || _prizeSlot2 == kTagGrapes || _prizeSlot3 == kTagGrapes)
+            if (symbol1 == kTagGrapes || symbol2 == kTagGrapes || symbol3 == kTagGrapes)
             {
                 slotRefs.WinPrizeLabel.text = (25 * betFactor).ToString() + "\nCoins";
                 UpdateWinningStates(25 * betFactor, PrizeType.Coins);
-                if (prize == kTagCherry || prize == kTagGrapes)
+                if (symbol1 == kTagCherry || symbol1 == kTagGrapes)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_1, true);
                 }
-                if (_prizeSlot2 == kTagCherry || _prizeSlot2 == kTagGrapes)
+                if (symbol2 == kTagCherry || symbol2 == kTagGrapes)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_2, true);
                 }
-                if (_prizeSlot3 == kTagCherry || _prizeSlot3 == kTagGrapes)
+                if (symbol3 == kTagCherry || symbol3 == kTagGrapes)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_3, true);
                 }
@@ -368,37 +368,37 @@ public static class cSlot
             {
                 slotRefs.WinPrizeLabel.text = (15 * betFactor).ToString() + "\nCoins";
                 UpdateWinningStates(15 * betFactor, PrizeType.Coins);
-                if (prize == kTagCherry)
+                if (symbol1 == kTagCherry)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_1, true);
                 }
-                else if (_prizeSlot2 == kTagCherry)
+                else if (symbol2 == kTagCherry)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_2, true);
                 }
-                else if (_prizeSlot3 == kTagCherry)
+                else if (symbol3 == kTagCherry)
                 {
                     NGUITools.SetActive(slotRefs.winningSlotAnimation_3, true);
                 }
             }
             cSlot.currentPrizeType = cSlot.PrizeType.Coins;
         }
-        else if (prize == kTagGrapes || _prizeSlot2 == kTagGrapes || _prizeSlot3 == kTagGrapes)
+        else if (symbol1 == kTagGrapes || symbol2 == kTagGrapes || symbol3 == kTagGrapes)
         {
             isWin = true;
             cAudio.PlaySound(cAudio.Sound.slotWinHigh);
 
             slotRefs.WinPrizeLabel.text = (15 * betFactor).ToString() + "\nCoins";
             UpdateWinningStates(15 * betFactor, PrizeType.Coins);
-            if (prize == kTagGrapes)
+            if (symbol1 == kTagGrapes)
             {
                 NGUITools.SetActive(slotRefs.winningSlotAnimation_1, true);
             }
-            else if (_prizeSlot2 == kTagGrapes)
+            else if (symbol2 == kTagGrapes)
             {
                 NGUITools.SetActive(slotRefs.winningSlotAnimation_2, true);
             }
-            else if (_prizeSlot3 == kTagGrapes)
+            else if (symbol3 == kTagGrapes)
             {
                 NGUITools.SetActive(slotRefs.winningSlotAnimation_3, true);
             }

@@ -11,7 +11,7 @@ public class eAnimateBoxes : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-			if (Time.time - startTime >= (float)0.2f) {
+			if (Time.time - startTime >= 0.2f) {
 				startTime = Time.time;
 				NGUITools.SetActive(parent, !parent.activeSelf);
 			}

@@ -53,8 +53,7 @@ public static class cSlot
         reelsList.Add(reelItems_2);
         reelsList.Add(reelItems_3);
 
-        GameObject refGameObj = GameObject.Find("UISlotReferences");
-        slotRefs = refGameObj.GetComponent<pSlotMachineReferences>();
+        slotRefs = GameObject.Find("UISlotReferences").GetComponent<pSlotMachineReferences>();
 
         betGoldFactorIndex = 1;
         betBucksFactorIndex = 1;

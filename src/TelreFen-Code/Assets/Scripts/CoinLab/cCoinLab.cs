@@ -51,16 +51,16 @@ public static class cCoinLab
 	/// This method is called when the player clicks on an upgrade specific visual cue.  For example, the header texts of Coins, Karma and Specials, for some
 	/// reason will let you visit other tabs.  This is not important, but these methods help chart out a course for that.
 	/// </summary>
-	/// <param name='tab_'>
+	/// <param name='tab'>
 	/// The tab the player would want to visit. 
 	/// </param>
 	/// <param name='id'>
 	/// The upgrade type (or slot index). 
 	/// </param>
-	public static void SetTabToOpen(UpgradeType tab_, int id)
+	public static void SetTabToOpen(UpgradeType tab, int id)
 	{
 		isNormalNavigation = false;
-		currentTab = tab_;
+		currentTab = tab;
 		
 		if (currentTab != UpgradeType.Special)
 		{
@@ -520,7 +520,7 @@ public static class cCoinLab
 	/// </param>
 	private static void UpdateResearchBar(pSlotReferences slotRefs, TimeSpan elapsedTime, float researchPeriod, double timeLeft)
 	{
-		TimeSpan timeSpanned = TimeSpan.FromSeconds(timeLeft);
+		TimeSpan timeLeftSpan = TimeSpan.FromSeconds(timeLeft);
 		
 		// same could be calculated from TimeFromSeconds too.
 		double fillBarValue = (double)elapsedTime.TotalSeconds / (double)researchPeriod;
@@ -529,9 +529,9 @@ public static class cCoinLab
 		slotRefs.fillBar.GetComponent< UIFilledSprite >().fillAmount = Mathf.Min(1f, (float)fillBarValue);
 		
 		// Update the timer
-		string timeString = string.Format("{0,2:D2}", timeSpanned.Hours);
-		timeString += ":" + string.Format("{0,2:D2}", timeSpanned.Minutes);
-		timeString += ":" + string.Format("{0,2:D2}", timeSpanned.Seconds);
+		string timeString = string.Format("{0,2:D2}", timeLeftSpan.Hours);
+		timeString += ":" + string.Format("{0,2:D2}", timeLeftSpan.Minutes);
+		timeString += ":" + string.Format("{0,2:D2}", timeLeftSpan.Seconds);
 		slotRefs.lblTime.text = timeString;
 	}
 
@@ -891,18 +891,18 @@ public static class cCoinLab
 	/// necessary bits needs to be checked such as the player has the items, then the items
 	/// are removed from the backpack. And at the end the state of the cell needs to be updated.
 	/// </summary>
-	/// <param name='upgradedId'>
+	/// <param name='upgradeId'>
 	/// ID of the research to be made.
 	/// </param>
-	public static void StartResearch( int upgradedId )
+	public static void StartResearch( int upgradeId )
 	{
-		int upgradeLevel = cUpgradesData.GetUpgradeLevel(currentTab, upgradedId);
-		mRecipe recipeInfo = cData.GetRecipeForUpgrade(currentTab, upgradedId, upgradeLevel);
+		int upgradeLevel = cUpgradesData.GetUpgradeLevel(currentTab, upgradeId);
+		mRecipe recipeInfo = cData.GetRecipeForUpgrade(currentTab, upgradeId, upgradeLevel);
 		
 		// investigate the recipe and decide the table ID and tableFlag to be modified to Karma/Sepcial for Karma and Specials Lab
 		bool isJungleRecipe = false;
 		int tableId = 0;
-		if (currentTab == UpgradeType.Karma && upgradedId > 5)
+		if (currentTab == UpgradeType.Karma && upgradeId > 5)
 		{
 			tableId = 1;
 			isJungleRecipe = true;
@@ -920,10 +920,10 @@ public static class cCoinLab
 			// Consume these prizes
 			cPrizeData.ConsumePrizeWithRecipe(tableId, recipeInfo);
 			
-			int indexForSlotVisible = upgradedId - 1;
+			int indexForSlotVisible = upgradeId - 1;
 			
 			// Update upgrade level.
-			cUpgradesData.StartUpgradeResearch(currentTab, upgradedId);
+			cUpgradesData.StartUpgradeResearch(currentTab, upgradeId);
 			if (currentTab == UpgradeType.Chip) // Coins
 			{
 				NGUITools.SetActive(refs.coin_slot_set[indexForSlotVisible].GetComponent<pSlotReferences>().bgNeon, false);
@@ -944,7 +944,7 @@ public static class cCoinLab
 			
 			// force reload the slots, to remove the bg if it is on.
 			TickSlots();			
-			cLabNotification.ShowNotification(currentTab, upgradedId, upgradeLevel + 1, true, false, false, 1, 1);
+			cLabNotification.ShowNotification(currentTab, upgradeId, upgradeLevel + 1, true, false, false, 1, 1);
 		}
 	}
 	

@@ -196,18 +196,18 @@ public static class cCoinLab
 			{
 				if (rowId == 1)
 				{
-					if ( cQuestData.IsCardRevealed( 2 ) )
+					if ( cQuestData.IsCardRevealed( cQuestData.cCard_Shield ) )
 						slotRefs.lblName.text = "Super Shield";
 				
 				}
 				else if (rowId == 3)
 				{
-					if ( cQuestData.IsCardRevealed( 3 ) )
+					if ( cQuestData.IsCardRevealed( cQuestData.cCard_MegaDozer ) )
 						slotRefs.lblName.text = "Super Dozer";
 				}
 				else if (rowId == 4)
 				{
-					if ( cQuestData.IsCardRevealed( 1 ) )
+					if ( cQuestData.IsCardRevealed( cQuestData.cCard_Cannon ) )
 						slotRefs.lblName.text = "Super Cannon";
 				}
 			}
@@ -232,7 +232,7 @@ public static class cCoinLab
 			int prize2InBin = cPrizeData.GetCountForPrizeWithColor(karmaTableId, recipeInfo.prize2, 1);
 			int prize3InBin = cPrizeData.GetCountForPrizeWithColor(karmaTableId, recipeInfo.prize3, 2);
 			int slotState = cUpgradesData.GetUpgradeState(type, rowId);
-			if (prize1InBin >= recipeInfo.prize1Count || upgradeLevel == 10 || slotState == 1) // 1 means the slot is in progress for a research
+			if (prize1InBin >= recipeInfo.prize1Count || upgradeLevel == 10 || slotState == (int)SlotState.inProgress) // 1 means the slot is in progress for a research
 			{
 				NGUITools.SetActive(slotRefs.checks[ 0 ], true);
 				NGUITools.SetActive(slotRefs.lblCount1.gameObject, false);
@@ -243,7 +243,7 @@ public static class cCoinLab
 				NGUITools.SetActive(slotRefs.lblCount1.gameObject, true);
 			}
 			
-			if (prize2InBin >= recipeInfo.prize2Count || upgradeLevel == 10 || slotState == 1)
+			if (prize2InBin >= recipeInfo.prize2Count || upgradeLevel == 10 || slotState == (int)SlotState.inProgress)
 			{
 				NGUITools.SetActive(slotRefs.checks[ 1 ], true);
 				NGUITools.SetActive(slotRefs.lblCount2.gameObject, false);
@@ -254,7 +254,7 @@ public static class cCoinLab
 				NGUITools.SetActive(slotRefs.lblCount2.gameObject, true);
 			}
 			
-			if (prize3InBin >= recipeInfo.prize3Count || upgradeLevel == 10 || slotState == 1)
+			if (prize3InBin >= recipeInfo.prize3Count || upgradeLevel == 10 || slotState == (int)SlotState.inProgress)
 			{
 				NGUITools.SetActive(slotRefs.checks[ 2 ], true);
 				NGUITools.SetActive(slotRefs.lblCount3.gameObject, false);
@@ -269,14 +269,14 @@ public static class cCoinLab
 			{
 				NGUITools.SetActive(slotRefs.maxedOut, true);
 			}
-			else if (slotState == 0) // idle 
+			else if (slotState == (int)SlotState.none) // idle 
 			{
 				NGUITools.SetActive(slotRefs.btnResearch, true);
 				NGUITools.SetActive(slotRefs.btnInstant, true);
 				NGUITools.SetActive(slotRefs.lblInstantCost.gameObject, true);
 				slotRefs.lblInstantCost.text = gEconomy.researchSpeedups[upgradeLevel + 1].instantCost.ToString();
 			}
-			else if (slotState == 1) // Research in progress.
+			else if (slotState == (int)SlotState.inProgress) // Research in progress.
 			{
 				NGUITools.SetActive(slotRefs.fillBar, true);
 				NGUITools.SetActive(slotRefs.fillBarCover, true);
@@ -403,7 +403,7 @@ public static class cCoinLab
 			mUpgradeState upgradeInfo = cUpgradesData.GetUpgrade(currentTab, i);
 			
 			int level = upgradeInfo.upgradelevel;
-			if (upgradeInfo.slotState == 1) // In Progress
+			if (upgradeInfo.slotState == (int)SlotState.inProgress) // In Progress
 			{
 				DateTime rightNow = DateTime.Now;
 				DateTime researchStart = upgradeInfo.GetResearchTime();
@@ -640,23 +640,22 @@ public static class cCoinLab
 			switch(rowId)
 			{
 				case 4:
-					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( 4 ));
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( cQuestData.cCard_Tornado ));
 					break;
 				case 5:
-					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( 7 ));
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( cQuestData.cCard_Fence ));
 					break;
 				case 6:
-					bool shieldMax = cQuestData.IsCardRevealed(2);
-					UpdateLockedCellUI(slot, shieldMax);
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed(cQuestData.cCard_Shield));
 					break;
 				case 7:
-					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( 6 ));
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( cQuestData.cCard_Monkey ));
 					break;
 				case 8:
-					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( 5 ));
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed( cQuestData.cCard_Pigme ));
 					break;
 				case 9:
-					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed(8));
+					UpdateLockedCellUI(slot, cQuestData.IsCardRevealed(cQuestData.cCard_Spirt));
 					break;
 			}			
 			

@@ -523,7 +523,7 @@ public static class cCoinLab
 		TimeSpan timeLeftSpan = TimeSpan.FromSeconds(timeLeft);
 		
 		// same could be calculated from TimeFromSeconds too.
-		double fillBarValue = (double)elapsedTime.TotalSeconds / (double)researchPeriod;
+		double fillBarValue = elapsedTime.TotalSeconds / researchPeriod;
 		
 		// Update the fill bar
 		slotRefs.fillBar.GetComponent< UIFilledSprite >().fillAmount = Mathf.Min(1f, (float)fillBarValue);

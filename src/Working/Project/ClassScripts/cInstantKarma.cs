@@ -65,33 +65,33 @@ public static class cInstantKarma {
 		}
 	}
 
-	private static bool isPowerUnlocked(int KarmaType) {
+	private static bool isPowerUnlocked(int karmaType) {
 		
-		if (KarmaType == 5)
+		if (karmaType == 5)
 		{
 			// return if the powerup is unlocked
 			return cQuestData.IsCardRevealed(4);
 		}
 		
-		if (KarmaType == 9)
+		if (karmaType == 9)
 		{
 			// return if the powerup is unlocked
 			return cQuestData.IsCardRevealed(5);
 		}
 		
-		if (KarmaType == 8)
+		if (karmaType == 8)
 		{
 			// return if the powerup is unlocked
 			return cQuestData.IsCardRevealed(6);
 		}
 		
-		if (KarmaType == 6)
+		if (karmaType == 6)
 		{
 			// return if the powerup is unlocked
 			return cQuestData.IsCardRevealed(7);
 		}
 		
-		if (KarmaType == 10)
+		if (karmaType == 10)
 		{
 			// return if the powerup is unlocked
 			return cQuestData.IsCardRevealed(8);
@@ -100,36 +100,36 @@ public static class cInstantKarma {
 		return true;
 	}
 
-	public static bool isPowerUpActive (int KarmaType)	// check if its active
+	public static bool isPowerUpActive (int karmaType)	// check if its active
 	{
-		if(KarmaType == 1)
+		if(karmaType == 1)
 			return cTable.isShieldActive ();
 		
-		if(KarmaType == 3)
+		if(karmaType == 3)
 			return cTable.isMegaDozerActive ();
 		
-		if(KarmaType == 5)
+		if(karmaType == 5)
 			return cTable.isTornadoActive ();
 		
-		if(KarmaType == 4)
+		if(karmaType == 4)
 			return cTable.isCannonActive ();
 		
-		if(KarmaType == 2)
+		if(karmaType == 2)
 			return cTable.isQuakeOn();
 		
-		if(KarmaType == 9)
+		if(karmaType == 9)
 			return cTable.isPigmyAmbushActive ();
 		
-		if(KarmaType == 6)
+		if(karmaType == 6)
 			return cTable.isJungleFenceActive  ();
 		
-		if(KarmaType == 8)
+		if(karmaType == 8)
 			return cTable.isMonkeyMegaDozerActive ();
 		
-		if(KarmaType == 7)
+		if(karmaType == 7)
 			return cTable.isMonkeyDrumQuakeOn  ();
 		
-		if(KarmaType == 10)
+		if(karmaType == 10)
 			return cTable.isSpiritCallActive  ();
 		return false;
 		

@@ -15,7 +15,7 @@ public static class cLabNotification
     public static GameObject uiLabNotification;
     public static pLabNotifications refs;
     public static pUICommonReferences commonRefs;
-    static TweenPosition tempTween;
+    static TweenPosition savedTween;
     public static AppstateHelper permanentRefs;
 
     public static void Initialize()
@@ -52,7 +52,7 @@ public static class cLabNotification
     public static string[] specialNames = new string[] {"COIN\nREGEN", "REGEN MAX", "PRIZE LUCK", "CHIPS\nLUCK"};
 
     public static void ShowNotification(UpgradeType type, int upgradeId, int level, bool upgradeStarted, 
-        bool instant = false, bool isOfferNotification = false, int count = 1,int offertType = 1)
+        bool instant = false, bool isOfferNotification = false, int count = 1,int offerType = 1)
     {
         NotificationQ item = new NotificationQ();
 
@@ -60,7 +60,7 @@ public static class cLabNotification
         {
             DebugUtility.Debug.Log("show offer notification called.........." + isOfferNotification);
             item.isOfferNotification = true;
-            item.offerType = offertType;
+            item.offerType = offerType;
             item.offerCount = count;
         }
         else
@@ -144,7 +144,7 @@ public static class cLabNotification
             cAudio.PlaySound(cAudio.Sound.upgradeStarted);
             NGUITools.SetActive(refs.tween.gameObject, false);
 
-            tempTween = refs.tween;
+            savedTween = refs.tween;
             refs.tween = refs.tweenOfferNotification;
 
             NGUITools.SetActiveSelf(refs.coinsOffer,false);
@@ -186,7 +186,7 @@ public static class cLabNotification
         else
         {
 
-            tempTween = refs.tween;
+            savedTween = refs.tween;
 
             NGUITools.SetActive(refs.tweenOfferNotification.gameObject, false);
             NGUITools.SetActive(refs.tween.gameObject, true);
@@ -251,7 +251,7 @@ public static class cLabNotification
 
         yield return new WaitForSeconds(1f);
 		
-        refs.tween = tempTween;
+        refs.tween = savedTween;
 
         NGUITools.SetActive(uiLabNotification, false);
 

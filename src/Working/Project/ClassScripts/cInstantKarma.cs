@@ -70,31 +70,31 @@ public static class cInstantKarma {
 		if (karmaType == 5)
 		{
 			// return if the powerup is unlocked
-			return cQuestData.IsCardRevealed(4);
+			return cQuestData.IsCardRevealed(cQuestData.cCard_Tornado);
 		}
 		
 		if (karmaType == 9)
 		{
 			// return if the powerup is unlocked
-			return cQuestData.IsCardRevealed(5);
+			return cQuestData.IsCardRevealed(cQuestData.cCard_Pigme);
 		}
 		
 		if (karmaType == 8)
 		{
 			// return if the powerup is unlocked
-			return cQuestData.IsCardRevealed(6);
+			return cQuestData.IsCardRevealed(cQuestData.cCard_Monkey);
 		}
 		
 		if (karmaType == 6)
 		{
 			// return if the powerup is unlocked
-			return cQuestData.IsCardRevealed(7);
+			return cQuestData.IsCardRevealed(cQuestData.cCard_Fence);
 		}
 		
 		if (karmaType == 10)
 		{
 			// return if the powerup is unlocked
-			return cQuestData.IsCardRevealed(8);
+			return cQuestData.IsCardRevealed(cQuestData.cCard_Spirt);
 		}
 		
 		return true;

@@ -86,7 +86,7 @@ public static class cLabNotification
         if(type == RewardType.Coins)
         {
             DebugUtility.Debug.Log("Type coins");
-            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, 1);
+            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, kOfferTypeCoins);
             if (cUI.activeId == cUI.UI.mainMenu)
             {
                 cHud.SetCoinText(cMasterPrefs.Instance.Coins.ToString());
@@ -98,7 +98,7 @@ public static class cLabNotification
         else if(type == RewardType.Bucks)
         {
             DebugUtility.Debug.Log("Type bucks");
-            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, 2);
+            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, kOfferTypeBucks);
             if(cUI.activeId == cUI.UI.shop)
                 cShop.RefreshLabels();
             else if(cUI.activeId == cUI.UI.coinLab)
@@ -106,7 +106,7 @@ public static class cLabNotification
         }
         else if(type == RewardType.SpinTokens)
         {
-            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, 3);
+            ShowNotification(UpgradeType.Chip, 0, 0, false, false, true, count, kOfferTypeTokens);
             DebugUtility.Debug.Log("Type tokens");
             if(cUI.activeId == cUI.UI.shop)
                 cShop.RefreshLabels();
@@ -153,17 +153,17 @@ public static class cLabNotification
             NGUITools.SetActiveSelf(refs.potionsOffer,false);
             NGUITools.SetActiveSelf(refs.goldBarsOffer,false);
 
-            if(item.offerType == 1)
+            if(item.offerType == kOfferTypeCoins)
             {
                 refs.coinsCount.text = item.offerCount.ToString();
                 NGUITools.SetActiveSelf(refs.coinsOffer,true);
             }
-            else if(item.offerType == 2)
+            else if(item.offerType == kOfferTypeBucks)
             {
                 refs.bucksCount.text = item.offerCount.ToString();
                 NGUITools.SetActiveSelf(refs.bucksOffer,true);
             }
-            else if(item.offerType == 3)
+            else if(item.offerType == kOfferTypeTokens)
             {
                 refs.tokenCount.text = item.offerCount.ToString();
                 NGUITools.SetActiveSelf(refs.tokensOffer,true);

@@ -11,6 +11,7 @@ public class SlotTests
 	static void Open(int goldBars)
 	{
 		GameRun.Start();
+		cSaleSettings.isWeekendSale = 0;
 		cData.AddGoldbars(goldBars);
 		GameRun.Tap<eDialogPrizeClick>(h => h.type = eDialogPrizeClick.PrizeType.Diamond);
 	}
